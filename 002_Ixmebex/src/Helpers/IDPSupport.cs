@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Net.Sockets;
+using System;
+
+namespace Ixmebex.Helpers
+{
+    public class IDPSupport
+    {
+        /// <summary>
+        /// Names not listed, null included, fall to offset 6, the same value EventsUI gets.
+        /// </summary>
+        public static UInt16 GetProcessSpecificPortOffset(string processName)
+        {
+            // Add special cases here for "IDP Process Offset" Range
+            UInt16 u = 6;   // Offset for "Unknown/Undefined" processes
+
+            // A few hardcoded processes (compile time hardcodes)
+            switch (processName)
+            {            
+            case "ApplicationMain": u=0; break;
+            case "Tracker":         u=0; break;
+            case "DeviceManager":   u=1; break;
+            case "Scheduler":       u=2; break;
+            case "Logger":          u=3; break;
+            case "SystemManager":   u=4; break;
+            case "MainUI":          u=5; break;
+            case "EventsUI":        u=6; break;
+
+            // TrackerTest shares offset 2 with Scheduler.
+            case "TrackerTest":     u=2; break;
+
+
+            default: break;        
+            }
+            return u;
+        }
+
+
+        /// <summary>
+        /// Returns true only for a line with exactly three fields whose first field matches the
+        /// Windows user name, ignoring case, and whose two ports both parse as ushort. The first
+        /// such line wins. A matching line with bad ports is skipped and the search goes on. A
+        /// missing file throws from ReadFile rather than returning false.
+        /// </summary>
+        public static bool GetBroadcastPortRangeForLoggedInUser(string sUserToBroadcastRangeFileName,
+                                                                     out string sLoggedInUser, 
+                                                                     out ushort uStart, out ushort uStop)            
+        {
+            uStart = 0;
+            uStop = 0;
+
+            bool bUsersBaseBroadcastPortFound = false;
+
+            sLoggedInUser = Environment.UserName;
+
+            List<string> lsLineItems = CSVSupport.ReadFile(sUserToBroadcastRangeFileName, false);
+            foreach (string sLine in lsLineItems)
+            {
+                List<string> lsTupple = CSVSupport.DelimitedStringsToList(sLine, ",");
+                string sUserNameToCheck = lsTupple.Count > 0 ? lsTupple[0] : string.Empty;
+                if (lsTupple.Count==3 && 
+                    sUserNameToCheck.Equals(sLoggedInUser, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    // Broadcast Port Range found for logged in user.
+                    bUsersBaseBroadcastPortFound = ushort.TryParse(lsTupple[1], out uStart);
+                    if (bUsersBaseBroadcastPortFound)
+                    {
+                        bUsersBaseBroadcastPortFound = ushort.TryParse(lsTupple[2], out uStop);
+                    }
+                    if (bUsersBaseBroadcastPortFound)
+                    {
+                        break;
+                    }
+                }
+            }
+ 
+            return bUsersBaseBroadcastPortFound;
+        }
+
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Windows.Forms;
+
+namespace Ixmebex.Helpers
+{
+    public partial class TopMostNotificationForm : Form
+    {
+        public TopMostNotificationForm(string sMessage)
+        {
+            InitializeComponent();
+
+            // The local creation time heads the message.
+            this.m_Label.Text = DateTime.Now.ToString() + "\n\n" + sMessage;
+        }
+
+        private void m_ButtonClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void TopMostNotificationForm_Load(object sender, EventArgs e)
+        {
+            // TopMost comes from the designer. This also raises the window above its siblings when
+            // it first loads.
+            this.BringToFront();
+        }
+
+        private void textBox1_TextChanged(object sender, EventArgs e)
+        {
+
+        }
+    }
+}
