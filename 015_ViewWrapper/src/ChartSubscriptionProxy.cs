@@ -349,9 +349,8 @@ namespace ViewWrapper
                 return;
             lock (m_Lock)
             {
-                // This key includes WithRespectToUID, unlike the one built when subscribing; the
-                // two only find the same entry when that UID is null.
-                ObservationSubscriptionKey osk = new ObservationSubscriptionKey(oss.ObservationSourceUID, oss.WithRespectToUID);
+                // The key uses only the source UID, the same shape SubscribeTo_Observation builds.
+                ObservationSubscriptionKey osk = new ObservationSubscriptionKey(oss.ObservationSourceUID);
                 if (m_ObservationsSubscribedTo.ContainsKey(osk))
                 {
                     List<ObservationSubscriptionSourceAndItsDelegate> lo = m_ObservationsSubscribedTo[osk];
