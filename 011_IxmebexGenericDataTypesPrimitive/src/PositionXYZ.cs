@@ -137,6 +137,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 		{
 			// The indexer yields the validity flag, not the value.
 			get {return (this[0]);}
+			set {this[0] = value;}
 		}
 		[Category("PositionXYZ")]
 		[Description("Y Position Valid")]
@@ -145,6 +146,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 		public virtual bool YValid 
 		{
 			get {return (this[1]);}
+			set {this[1] = value;}
 		}
 		[Category("PositionXYZ")]
 		[Description("Z Position Valid")]
@@ -153,6 +155,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 		public virtual bool ZValid 
 		{
 			get {return (this[2]);}
+			set {this[2] = value;}
 		}
 
 		#endregion

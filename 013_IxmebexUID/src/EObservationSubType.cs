@@ -48,5 +48,8 @@ namespace Ixmebex.UID
 		
 		[Description("Surge")]				Surge						= 19,
 		[Description("Sway")]				Sway						= 20,
+		
+		[Description("Position")]			Position					= 21,
+		[Description("Easting")]			eEasting					= 22,
 	}
 }

@@ -26,5 +26,9 @@ namespace Ixmebex.UID
         [Description("Noise Measurement")]	NoiseMeasurment				= 8,
         [Description("Heave")]				Heave						= 9,
         [Description("Displacement")]		SurgeSway					= 10, 	 	
+        [Description("Reference Frame")]	ReferenceFrame				= 11,
+        [Description("Position")]			Position					= 12,
+        [Description("Velocity")]			Velocity					= 13,
+        [Description("Position (E)")]		ePosition					= 14,
 	}
 }
