@@ -121,6 +121,8 @@ namespace FeedPages
                 {
                     m_Doc.LoadXml(sString);
                     ProcessMsg(m_Doc);
+                    // A reply acknowledges the command waiting for it.
+                    bAckReceived = true;
                 }
                 catch (Exception /*ex*/)
                 {
