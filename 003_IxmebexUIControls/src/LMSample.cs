@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Ixmebex.UnitAwareControls;
 
 namespace Ixmebex.UIControls
 {
@@ -119,7 +118,7 @@ namespace Ixmebex.UIControls
                 m_bValid = false;
             }
             else
-            if (Math.Abs(m_dfElevationY) > Math.PI || Double.IsNaN(m_dfElevationX))
+            if (Math.Abs(m_dfElevationY) > Math.PI || Double.IsNaN(m_dfElevationY))
             {
                 bAccepted = false;
                 m_bValid = false;

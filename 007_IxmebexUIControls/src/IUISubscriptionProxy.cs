@@ -127,8 +127,8 @@ namespace Ixmebex.UIControls
             bool noErrors = true;
             noErrors = noErrors && XMLHelper.SaveEnumAttribute<EObservationType>(ref doc, ref observationSubscriptionSourceElement, "ObservationType", ObservationType);
             noErrors = noErrors && XMLHelper.SaveEnumAttribute<EObservationSubType>(ref doc, ref observationSubscriptionSourceElement, "ObservationSubType", ObservationSubType);
-            noErrors = noErrors && BaseUID.SaveUIDToXML(ref doc, ref observationSubscriptionSourceElement, "ObservationSourceUID", ObservationSourceUID);
-            noErrors = noErrors && BaseUID.SaveUIDToXML(ref doc, ref observationSubscriptionSourceElement, "WithRespectToUID", WithRespectToUID);            
+            if (noErrors) BaseUID.SaveUIDToXML(ref doc, ref observationSubscriptionSourceElement, "ObservationSourceUID", ObservationSourceUID);
+            if (noErrors) BaseUID.SaveUIDToXML(ref doc, ref observationSubscriptionSourceElement, "WithRespectToUID", WithRespectToUID);            
         }
 
         /// <summary>

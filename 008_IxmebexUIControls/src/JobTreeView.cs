@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GeneralUI.ReferenceFrameManager;
-using IUISubscriptionProxy;
 using Ixmebex.Helpers;
 using Ixmebex.UID;
 
@@ -161,7 +160,7 @@ namespace Ixmebex.UIControls
         bool m_bShowObservationNodes = true;        // Should the observation nodes should be shown?
         ImageProvider.ImageSize m_ImageSize = ImageProvider.ImageSize.Normal; // Defines the image size to use in the tree (Normal size is default)
         BaseUIDTree m_JobUIDTree = null;            // Local cashed version of the job tree (to avoid ThreadSync problems when recovered from another thread)
-        IUISubscriptionProxy.IUISubscriptionProxy m_IUISubscriptionProxy = null; // Proxy object used to communicate with the host.
+        IUISubscriptionProxy m_IUISubscriptionProxy = null; // Proxy object used to communicate with the host.
         /// <summary>
         /// Initialises a new instance of the JobTreeView class.
         /// </summary>
@@ -633,7 +632,7 @@ namespace Ixmebex.UIControls
         /// <summary>
         /// Subscribes to the job events of the UI proxy passed in and builds the tree if a job is loaded.
         /// </summary>
-        public void Subscribe(IUISubscriptionProxy.IUISubscriptionProxy iSP)
+        public void Subscribe(IUISubscriptionProxy iSP)
         {
             // Set the correct image size in image list
             SetTreeViewImageList();

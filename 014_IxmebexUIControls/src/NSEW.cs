@@ -170,6 +170,14 @@ namespace Ixmebex.UIControls
             base.OnLeave(e);
         }
 
+        protected override void OnTextChanged(EventArgs e)
+        {
+            // The letter shown carries the sign, so a key press or an undo that changes it also
+            // changes Sign: S and W are negative, N and E positive.
+            m_LatLongSign = (base.Text == "S" || base.Text == "W") ? LatLongSign.Negative : LatLongSign.Positive;
+            base.OnTextChanged(e);
+        }
+
         [Browsable(true),
         Category("Behavior")]
         public LatLongDirection Direction

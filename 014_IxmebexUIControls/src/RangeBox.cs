@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
 
-using IPrimitives;
 
 namespace Ixmebex.UIControls
 {

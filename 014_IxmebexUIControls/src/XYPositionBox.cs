@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using IPrimitives;
-using Helpers;
 
 namespace Ixmebex.UIControls
 {
@@ -339,7 +337,7 @@ namespace Ixmebex.UIControls
             }
             set
             {
-                Helpers.Helpers.Set_UserModified_ForChildren(this.Controls, value);
+                Helpers.Set_UserModified_ForChildren(this.Controls, value);
             }
         }
 
@@ -400,7 +398,7 @@ namespace Ixmebex.UIControls
         /// </summary>
         public void UndoModification()
         {
-            Helpers.Helpers.UndoModifictation_ForChildren(this.Controls);
+            Helpers.UndoModifictation_ForChildren(this.Controls);
         }
 #endregion
 
