@@ -54,8 +54,7 @@ namespace Ixmebex.UIControls
         /// </summary>
         private string m_LastGoodItem = "";
         /// <summary>
-        /// Colours restored when an edit is cleared or undone. The constructor sets different ones,
-        /// so a reset repaints dark blue and pink rather than black and light blue.
+        /// Colours restored when an edit is cleared or undone; the constructor records its own.
         /// </summary>
         private Color m_BackColorBeforeEdit = System.Drawing.Color.DarkBlue;
         private Color m_ForeColorBeforeEdit = Color.Pink;
@@ -81,6 +80,11 @@ namespace Ixmebex.UIControls
             CustomFormat = "dd MMM yyyy, hh:mm:ss";
             CalendarFont = new Font("Microsoft Sans Serif", 12.0F, FontStyle.Regular, GraphicsUnit.Point);
             Font = new Font("Microsoft Sans Serif", 12.0F, FontStyle.Regular, GraphicsUnit.Point);
+            m_BackColorBeforeEdit = BackColor;
+            m_ForeColorBeforeEdit = ForeColor;
+
+            InitializeComponent();
+            this.KeyDown += new KeyEventHandler(StandardTextBox_KeyDown);
         }
         /// <summary>
         /// Assigns Text directly, so no modified flag, highlight or change event follows.
@@ -265,8 +269,7 @@ namespace Ixmebex.UIControls
 
 
         /// <summary>
-        /// Hooks Enter, Leave and CloseUp to keep ActiveControl current; no constructor shown calls
-        /// it.
+        /// Hooks Enter, Leave and CloseUp to keep ActiveControl current.
         /// </summary>
         private void InitializeComponent()
         {

@@ -1,0 +1,57 @@
+using System;
+using System.Windows.Forms;
+using Ixmebex.UIControls;
+using Xunit;
+
+namespace Ixmebex.Tests
+{
+    [Collection("Issue4 forms")]
+    public class UnitBoxesTests
+    {
+        [Fact]
+        public void WrappersTakeAndGiveValuesWithinTheirRanges()
+        {
+            using (Form form = new Form())
+            {
+                DepthBox depth = new DepthBox();
+                HeadingBox heading = new HeadingBox();
+                RangeBox range = new RangeBox();
+                SpeedBox speed = new SpeedBox();
+                SimpleDistanceBox distance = new SimpleDistanceBox();
+                PitchRollBox pitchRoll = new PitchRollBox();
+                XYPositionBox xy = new XYPositionBox();
+                XYSizeBox size = new XYSizeBox();
+                form.Controls.AddRange(new Control[] { depth, heading, range, speed, distance, pitchRoll, xy, size });
+                form.Show();
+
+                depth.Depth = 12.34;
+                heading.Heading = -5;
+                range.Range = 20000;
+                speed.Speed = -3;
+                distance.Distance = -1.005;
+                pitchRoll.Pitch = 50;
+                pitchRoll.Roll = -7.12345;
+                xy.X = 1.5; xy.Y = -2.25;
+                size.X = 3; size.Y = 4.126;
+
+                // Each value comes back as set; the display is clamped to the box's range and
+                // rounded to its decimals.
+                Assert.Equal(12.34, depth.Depth);
+                Assert.Equal("12.3", depth.Box.Text);
+                Assert.Equal(-5, heading.Heading);
+                Assert.Equal("0.000", heading.Box.Text);
+                Assert.Equal("10000.0", range.Box.Text);
+                Assert.Equal("0.0", speed.Box.Text);
+                Assert.Equal(-1.005, distance.Distance);
+                Assert.Equal("45.000", pitchRoll.PitchBox.Text);
+                Assert.Equal("-7.123", pitchRoll.RollBox.Text);
+                Assert.Equal(-2.25, xy.Y);
+                Assert.Equal("1.50", xy.XBox.Text);
+                Assert.Equal("4.13", size.YBox.Text);
+
+                heading.DecimalPlaces = 1;
+                Assert.Equal("0.0", heading.Box.Text);
+            }
+        }
+    }
+}
