@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Ixmebex.Generic.DataTypes.Primitives;
 using Ixmebex.UIControls;
 using Xunit;
 
@@ -51,6 +52,22 @@ namespace Ixmebex.Tests
 
                 heading.DecimalPlaces = 1;
                 Assert.Equal("0.0", heading.Box.Text);
+
+                // XYZPositionBox shows a bound position and writes an edit back, flagging it valid.
+                XYZPositionBox xyz = new XYZPositionBox();
+                form.Controls.Add(xyz);
+                PositionXYZ position = new PositionXYZ(1.5, -2.5, 0);
+                position.ZValid = false;
+                xyz.PositionXYZ = position;
+                Assert.Equal("1.50", xyz.XBox.Text);
+                Assert.Equal("-2.50", xyz.YBox.Text);
+                Assert.False(xyz.ZValid);
+
+                FormTyping.Type(xyz.ZBox, "7.25");
+                FormTyping.Press(xyz.ZBox, Keys.Enter);
+                Assert.Equal(7.25, position.Z);
+                Assert.True(position.ZValid);
+                Assert.Equal(7.25, xyz.Z);
             }
         }
     }
