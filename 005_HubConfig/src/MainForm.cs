@@ -12,7 +12,7 @@ namespace HubConfig
     /// The main window: a chart tool for each ChartCfg, the program's log, and the instrument
     /// command line with its replies below it.
     /// </summary>
-    public class MainForm : Form
+    public class MainForm : Form, IReport
     {
         private Program m_Program;
         private TextBox m_Log = new TextBox();

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
+using A5Wrapper;
 using FeedPages;
+using HubComms;
 using Ixmebex.Communication;
-using Ixmebex.HubHelper;
 using PageInterfaces;
 using ViewWrapper;
 
@@ -18,7 +19,7 @@ namespace HubConfig
     public class Program
     {
         public static string s_sDefaultFile = "HubConfig.xml";
-        public static string s_sRootId = "HubConfig";
+        public static string s_sRootId = "Settings";
 
         // Members
         public string m_sFile;
@@ -55,9 +56,13 @@ namespace HubConfig
             m_ManagementCfg = new ManagementPortCfg(xRoot[ManagementPortCfg.s_ConfigId]);
             m_AlarmCfg = new AlarmPortCfg(xRoot[AlarmPortCfg.s_ConfigId]);
             m_MonitorCfg = new MonitorPortCfg(xRoot[MonitorPortCfg.s_ConfigId]);
-            m_LodestarCfg = new NetServer(xRoot[NetServer.s_ConfigId]);
-            TelegramCfg.LoadConfig(xRoot[TelegramCfg.s_ConfigListId]);
-            LeverArmCfg.LoadConfig(xRoot[LeverArmCfg.s_ConfigListId]);
+            m_LodestarCfg = new NetServer(xRoot[PortConfig.s_ConfigId]);
+            TelegramCfg.s_Telegrams.Clear();
+            foreach (XmlElement el in xRoot.SelectNodes(TelegramCfg.s_ConfigId))
+                TelegramCfg.s_Telegrams.Add(new TelegramCfg(el));
+            LeverArmCfg.s_LeverArms.Clear();
+            foreach (XmlElement el in xRoot.SelectNodes(LeverArmCfg.s_ConfigId))
+                LeverArmCfg.s_LeverArms.Add(new LeverArmCfg(el));
             ChartCfg.LoadConfig(xRoot[ChartCfg.s_ConfigListId]);
         }
 
@@ -102,8 +107,10 @@ namespace HubConfig
             m_AlarmCfg.SetConfig(doc, xRoot);
             m_MonitorCfg.SetConfig(doc, xRoot);
             m_LodestarCfg.SetConfig(doc, xRoot);
-            TelegramCfg.SetConfigList(doc, xRoot);
-            LeverArmCfg.SetConfigList(doc, xRoot);
+            foreach (TelegramCfg t in TelegramCfg.s_Telegrams)
+                t.SetConfig(doc, xRoot);
+            foreach (LeverArmCfg la in LeverArmCfg.s_LeverArms)
+                la.SetConfig(doc, xRoot);
             ChartCfg.SetConfigList(doc, xRoot);
             doc.Save(m_sFile);
         }
@@ -139,13 +146,13 @@ namespace HubConfig
         /// </summary>
         private void MonitorTelegram(TelegramWrapper tg)
         {
-            TelegramCfg tCfg = TelegramCfg.FindTelegramFromId(tg.m_Uid.Msg);
+            TelegramCfg tCfg = TelegramCfg.FindTelegramFromId(tg.m_Tag.Msg);
             if (tCfg == null)
                 return;
-            if (m_Telegrams.Add(tg.m_Uid.m_TgType))
-                m_Proxy.AddTelegram(tg.m_Uid);
+            if (m_Telegrams.Add(tg.m_Tag.m_TgType))
+                m_Proxy.AddTelegram(tg.m_Tag);
             for (int i = 0; i < tCfg.m_SubTypes.Count && (i + 1) * 8 <= tg.m_Data.Length; i++)
-                m_Proxy.FireObservation(tg.m_Uid, tCfg.m_SubTypes[i], BitConverter.ToDouble(tg.m_Data, i * 8));
+                m_Proxy.FireObservation(tg.m_Tag, tCfg.m_SubTypes[i], BitConverter.ToDouble(tg.m_Data, i * 8));
         }
     }
 }
