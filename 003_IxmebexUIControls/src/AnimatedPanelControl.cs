@@ -171,7 +171,7 @@ namespace Ixmebex.UIControls
                     else
                     {
                         // Shrink
-                        requestedWidth = (int)(m_nNumFramesAnimated * (float)m_fFrameWidth);
+                        requestedWidth = (int)(m_TargetWidth - m_nNumFramesAnimated * (float)m_fFrameWidth);
 
                         // Shift to "hide"
                         if (ExpandBarSide == eExpandBarSide.Left)
