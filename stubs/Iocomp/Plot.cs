@@ -310,6 +310,8 @@ namespace Iocomp.Instrumentation.Plotting
         private void SetAxisLook(Axis axis, PlotAxis plotAxis)
         {
             axis.Color = Color.Silver;
+            axis.Scale.MagAuto = false;
+            axis.Scale.Mag = 0;
             axis.Scale.FontSpec.FontColor = Color.Silver;
             axis.Scale.FontSpec.Size = 8;
             axis.Title.FontSpec.FontColor = Color.Silver;
