@@ -22,6 +22,7 @@ namespace HubConfig
         public MainForm(Program p)
         {
             m_Program = p;
+            m_Program.m_Sync = this;
             Text = "Hub Config";
             Size = new Size(1100, 800);
             GenericPage.s_Report = this;

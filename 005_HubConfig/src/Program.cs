@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
@@ -34,6 +35,11 @@ namespace HubConfig
         public ChartSubscriptionProxy m_Proxy = new ChartSubscriptionProxy();
         private ParseByteStream m_MonitorParser = new ParseByteStream();
         private HashSet<ushort> m_Telegrams = new HashSet<ushort>();
+        /// <summary>
+        /// The main window, when there is one: the proxy's subscribers are its controls, so monitor
+        /// telegrams are handed on on its thread.
+        /// </summary>
+        public ISynchronizeInvoke m_Sync = null;
 
         [STAThread]
         public static void Main(string[] args)
@@ -146,6 +152,11 @@ namespace HubConfig
         /// </summary>
         private void MonitorTelegram(TelegramWrapper tg)
         {
+            if (m_Sync != null && m_Sync.InvokeRequired)
+            {
+                m_Sync.BeginInvoke(new ParseByteStream.TelegramReceivedEvent(MonitorTelegram), new object[] { tg });
+                return;
+            }
             TelegramCfg tCfg = TelegramCfg.FindTelegramFromId(tg.m_Tag.Msg);
             if (tCfg == null)
                 return;
