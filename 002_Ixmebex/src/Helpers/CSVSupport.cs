@@ -136,7 +136,7 @@ namespace Ixmebex.Helpers
                 // +
                 // $
 
-                string sPattern = @"(?:\s*([A-Za-z0-9_\.""'$%^*\(\)-+=\[\]\{\};:@#<>?\\]+)\s*" + sDelim + @"\s*)+";
+                string sPattern = @"(?:\s*([A-Za-z0-9_\.""'$%^*\(\)\-+=\[\]\{\};:@#<>?\\]+)\s*" + sDelim + @"\s*)+";
 
 
                 Regex rx = new Regex(sPattern, RegexOptions.Singleline);

@@ -40,7 +40,7 @@ namespace Ixmebex.Helpers
         sMessage += sDescription + "\n";
       }
 
-      string sVersion = Assembly.GetEntryAssembly().GetName().Version.ToString();
+      string sVersion = (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.ToString();
       var stackFrame = new StackFrame(2, true);
       String fileName = stackFrame.GetFileName();
       int line = stackFrame.GetFileLineNumber();

@@ -245,6 +245,12 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                     if (eh.Event_Fire != null)
                     {
                         Delegate[] subscribers = eh.Event_Fire.GetInvocationList();
+                        // A failing handler is removed from the table's group, not from this copy.
+                        EventInfo group;
+                        lock (m_FiringTable)
+                        {
+                            m_FiringTable.TryGetValue(nCurrTime, out group);
+                        }
 
                         if (subscribers.Length > 30)
                         {
@@ -257,7 +263,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                         foreach (Delegate dNext in subscribers)
                         {
                             BaseDelegate eventSubscriber = dNext as BaseDelegate;
-                            FireInfo fireInfo = new FireInfo(eventSubscriber, sender, eventArgs, eh);
+                            FireInfo fireInfo = new FireInfo(eventSubscriber, sender, eventArgs, group ?? eh);
 
                             // The thread pool is used only when the caller asked for FireAsync and
                             // the group allows it. Otherwise calls run in order on the calling
