@@ -24,11 +24,6 @@ namespace Ixmebex.Helpers
       return SaveAttribute(ref doc, ref e, sName, XmlConvert.ToString(value));
     }
 
-    public static bool SaveAttribute(ref XmlDocument doc, ref XmlElement e, string sName, long value)
-    {
-      return SaveAttribute(ref doc, ref e, sName, XmlConvert.ToString(value));
-    }
-
     public static bool SaveAttribute(ref XmlDocument doc, ref XmlElement e, string sName, double value)
     {
       // "R" keeps every bit of the double.
@@ -78,13 +73,6 @@ namespace Ixmebex.Helpers
       int n;
       string s = LoadAttribute(e, sName, (string)null);
       return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out n) ? n : nDefault;
-    }
-
-    public static long LoadAttribute(XmlElement e, string sName, long nDefault)
-    {
-      long n;
-      string s = LoadAttribute(e, sName, (string)null);
-      return long.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out n) ? n : nDefault;
     }
 
     public static double LoadAttribute(XmlElement e, string sName, double nDefault)
