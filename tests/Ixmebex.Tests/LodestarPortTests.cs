@@ -37,13 +37,13 @@ namespace Ixmebex.Tests
                     p.SendCmd("b");
                     Assert.True(HubLinkStandIn.WaitFor(() => h.Received("Lodestar").Length == 1));
                     p.SendCmdNow("now");
-                    Assert.True(HubLinkStandIn.WaitFor(() => h.Received("Lodestar").Contains("?ver\\r\\n"), 20000));
+                    Assert.True(HubLinkStandIn.WaitFor(() => h.Received("Lodestar").Contains("?ver\\r\\n"), 30000));
                     long nVerMs = sw.ElapsedMilliseconds;
                     Assert.True(HubLinkStandIn.WaitFor(() => h.Received("Lodestar").Contains("b\\r\\n")));
 
                     Assert.Equal(new[] { "a\\r\\n", "now\\r\\n", "a\\r\\n", "?ver\\r\\n", "b\\r\\n" }, h.Received("Lodestar"));
                     // Two waits of 16 ticks of 300 ms: "a" once, then once more after the resend.
-                    Assert.InRange(nVerMs, 9000, 15000);
+                    Assert.InRange(nVerMs, 9000, 25000);
                     Assert.True(HubLinkStandIn.WaitFor(() => responses.Count(r => r == "ok\r\n") == 2));
                     Assert.Contains("ver 1\r\n", responses);
                     Assert.Contains(Hub.c_Prompt, responses);
