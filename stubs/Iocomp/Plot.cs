@@ -638,9 +638,10 @@ namespace Iocomp.Instrumentation.Plotting
                 if (m_Plot != null)
                     m_Plot.TrackingChanged -= new EventHandler(m_Plot_TrackingChanged);
                 m_Plot = value;
+                // Pause and Resume follow the plot's next tracking change; until then they keep
+                // the Enabled state they were given.
                 if (m_Plot != null)
                     m_Plot.TrackingChanged += new EventHandler(m_Plot_TrackingChanged);
-                UpdateTrackingButtons();
             }
         }
 
