@@ -153,6 +153,20 @@ namespace Ixmebex.Tests
             }
         }
 
+        /// <summary>
+        /// Pumps events until the condition holds or three seconds have passed.
+        /// </summary>
+        public static bool PumpUntil(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(3);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+            return condition();
+        }
+
         public static void MoveTo(Control control, Point point)
         {
             Point screen = control.PointToScreen(point);
@@ -175,11 +189,19 @@ namespace Ixmebex.Tests
             Button(1, false);
         }
 
+        /// <summary>
+        /// Clicks the toolbar button with the pointer and waits for the toolbar to handle it.
+        /// </summary>
         public static void ClickToolBarButton(Graph graph, string buttonName)
         {
             ToolBar toolBar = (ToolBar)Field(graph, "m_StandardToolBar");
             Rectangle r = toolBar.Buttons.Cast<ToolBarButton>().Single(b => b.Name == buttonName).Rectangle;
+            bool clicked = false;
+            ToolBarButtonClickEventHandler handler = (s, e) => clicked = true;
+            toolBar.ButtonClick += handler;
             PointerClick(toolBar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+            PumpUntil(() => clicked);
+            toolBar.ButtonClick -= handler;
         }
 
         public static ToolBarButton ToolBarButton(Graph graph, string buttonName)

@@ -32,11 +32,13 @@ namespace Ixmebex.Tests
                 GraphUi.Button(1, true);
                 GraphUi.MoveTo(slider, new Point(trackX + trackWidth / 2, y));
                 GraphUi.Button(1, false);
+                GraphUi.PumpUntil(() => moves.Count >= 3);
                 Assert.Equal(new[] { "0.00/0", "0.50/0", "-1.00/0" }, moves.ToArray());
                 Assert.Equal(Graph.ConvertNormalizedSliderPositionToTimeSpanSeconds(0.5), graph.XAxes[0].Span * 86400, 3);
 
                 moves.Clear();
                 GraphUi.PointerClick(slider, new Point(trackX + trackWidth, y));
+                GraphUi.PumpUntil(() => moves.Count >= 2);
                 Assert.Equal(new[] { "1.00/0", "-1.00/0" }, moves.ToArray());
                 Assert.Equal(7 * 86400, graph.XAxes[0].Span * 86400, 3);
 
@@ -44,6 +46,7 @@ namespace Ixmebex.Tests
                 moves.Clear();
                 GraphUi.Button(4, true);
                 GraphUi.Button(4, false);
+                GraphUi.PumpUntil(() => moves.Count >= 1);
                 Assert.Equal(new[] { "0.00/120" }, moves.ToArray());
                 Assert.True(slider.SliderPosition < 1);
                 Assert.Equal(Graph.ConvertNormalizedSliderPositionToTimeSpanSeconds(slider.SliderPosition), graph.XAxes[0].Span * 86400, 3);
