@@ -34,9 +34,7 @@ namespace Ixmebex.UIControls
             // 
             // m_GraphContainerWithSlider
             // 
-            this.m_GraphContainerWithSlider.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.m_GraphContainerWithSlider.Dock = System.Windows.Forms.DockStyle.Fill;
             this.m_GraphContainerWithSlider.BackColor = System.Drawing.Color.Black;
             this.m_GraphContainerWithSlider.ForeColor = System.Drawing.Color.SteelBlue;
             this.m_GraphContainerWithSlider.Location = new System.Drawing.Point(443, 0);
@@ -47,8 +45,7 @@ namespace Ixmebex.UIControls
             // 
             // m_ChannelControlPanel
             // 
-            this.m_ChannelControlPanel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left)));
+            this.m_ChannelControlPanel.Dock = System.Windows.Forms.DockStyle.Left;
             this.m_ChannelControlPanel.BackColor = System.Drawing.Color.Black;
             this.m_ChannelControlPanel.Description = "Add / Remove Channels";
             this.m_ChannelControlPanel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);

@@ -58,22 +58,12 @@ namespace Ixmebex.UIControls
         #endregion 
 
         /// <summary>
-        /// The graph always starts at the channel panel's new right edge and fills the rest of the
-        /// client area. The panel must be moved and resized first, because the graph's position is
-        /// read from it. For example, at width 907, collapsing the panel to 100 gives the graph X =
-        /// 100 and width 807.
+        /// The channel panel, docked left with its bar on its right, resizes as it expands or
+        /// collapses; the graphs, docked to fill, take the rest of the client area.
         /// </summary>
         private void m_ChannelControlPanel_ExpandCollapsePanelEvent(int requestedXOffset, int requestedWidth)
         {
-            m_ChannelControlPanel.Location =
-                new Point(m_ChannelControlPanel.Location.X + requestedXOffset, m_ChannelControlPanel.Location.Y);
             m_ChannelControlPanel.Width = requestedWidth;
-
-            m_GraphContainerWithSlider.Location =
-                new Point(m_ChannelControlPanel.Location.X + m_ChannelControlPanel.Width,
-                          m_GraphContainerWithSlider.Location.Y);
-
-            m_GraphContainerWithSlider.Width = ClientRectangle.Width - m_GraphContainerWithSlider.Location.X;
-        }  
+        }
     }
 }

@@ -24,6 +24,7 @@ namespace Ixmebex.UIControls
         private Graph m_ActiveGraph = null;
         private IUISubscriptionProxy m_IUISubscriptionProxy = null;
         private Panel m_GraphPanel;
+        private Panel m_SliderPanel;
         private TimeSlider m_TimeSlider;
         private Label m_TimeSpanLabel;
         #endregion
@@ -228,41 +229,44 @@ namespace Ixmebex.UIControls
         private void InitializeComponent()
         {
             this.m_GraphPanel = new Panel();
+            this.m_SliderPanel = new Panel();
             this.m_TimeSlider = new TimeSlider();
             this.m_TimeSpanLabel = new Label();
             this.SuspendLayout();
             // 
-            // m_GraphPanel
+            // m_GraphPanel: docked, as are the slider and its label, since under Mono anchors lose
+            // their margins when the container is laid out narrower than their left edge
             // 
-            this.m_GraphPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.m_GraphPanel.Dock = DockStyle.Fill;
             this.m_GraphPanel.BackColor = Color.Black;
-            this.m_GraphPanel.Location = new Point(0, 0);
             this.m_GraphPanel.Name = "m_GraphPanel";
-            this.m_GraphPanel.Size = new Size(464, 562);
+            // 
+            // m_SliderPanel: the span label left of the time slider, along the bottom
+            // 
+            this.m_SliderPanel.Dock = DockStyle.Bottom;
+            this.m_SliderPanel.Height = 32;
+            this.m_SliderPanel.Controls.Add(this.m_TimeSlider);
+            this.m_SliderPanel.Controls.Add(this.m_TimeSpanLabel);
             // 
             // m_TimeSpanLabel
             // 
-            this.m_TimeSpanLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.m_TimeSpanLabel.Dock = DockStyle.Left;
             this.m_TimeSpanLabel.ForeColor = Color.SteelBlue;
-            this.m_TimeSpanLabel.Location = new Point(0, 564);
             this.m_TimeSpanLabel.Name = "m_TimeSpanLabel";
-            this.m_TimeSpanLabel.Size = new Size(100, 32);
+            this.m_TimeSpanLabel.Width = 100;
             this.m_TimeSpanLabel.TextAlign = ContentAlignment.MiddleCenter;
             // 
             // m_TimeSlider
             // 
-            this.m_TimeSlider.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.m_TimeSlider.Location = new Point(100, 564);
+            this.m_TimeSlider.Dock = DockStyle.Fill;
             this.m_TimeSlider.Name = "m_TimeSlider";
-            this.m_TimeSlider.Size = new Size(364, 32);
             // 
             // GraphContainerWithSlider
             // 
             this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = Color.Black;
             this.Controls.Add(this.m_GraphPanel);
-            this.Controls.Add(this.m_TimeSpanLabel);
-            this.Controls.Add(this.m_TimeSlider);
+            this.Controls.Add(this.m_SliderPanel);
             this.ForeColor = Color.SteelBlue;
             this.Name = "GraphContainerWithSlider";
             this.Size = new Size(464, 596);

@@ -54,16 +54,12 @@ namespace Ixmebex.UIControls
         }
 
         /// <summary>
-        /// The graph control panel moves and resizes as it expands or collapses; the channels and
-        /// graphs take the rest of the width.
+        /// The graph control panel, docked left with its bar on its right, resizes as it expands or
+        /// collapses; the channels and graphs, docked to fill, take the rest of the width.
         /// </summary>
         private void m_GraphControlPanel_ExpandCollapsePanelEvent(int requestedXOffset, int requestedWidth)
         {
-            m_GraphControlPanel.Location = new Point(m_GraphControlPanel.Location.X + requestedXOffset, m_GraphControlPanel.Location.Y);
             m_GraphControlPanel.Width = requestedWidth;
-
-            m_ChannelsAndGraphs.Location = new Point(m_GraphControlPanel.Location.X + m_GraphControlPanel.Width, m_ChannelsAndGraphs.Location.Y);
-            m_ChannelsAndGraphs.Width = ClientRectangle.Width - m_ChannelsAndGraphs.Location.X;
         }
 
         private void InitializeComponent()
@@ -74,7 +70,7 @@ namespace Ixmebex.UIControls
             // 
             // m_GraphControlPanel
             // 
-            this.m_GraphControlPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
+            this.m_GraphControlPanel.Dock = DockStyle.Left;
             this.m_GraphControlPanel.IsControlBarRightAligned = true;
             this.m_GraphControlPanel.Location = new Point(0, 0);
             this.m_GraphControlPanel.Name = "m_GraphControlPanel";
@@ -84,7 +80,7 @@ namespace Ixmebex.UIControls
             // 
             // m_ChannelsAndGraphs
             // 
-            this.m_ChannelsAndGraphs.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.m_ChannelsAndGraphs.Dock = DockStyle.Fill;
             this.m_ChannelsAndGraphs.Location = new Point(272, 0);
             this.m_ChannelsAndGraphs.Name = "m_ChannelsAndGraphs";
             this.m_ChannelsAndGraphs.Size = new Size(907, 596);

@@ -103,6 +103,27 @@ namespace Ixmebex.Tests
             }
         }
 
+        /// <summary>
+        /// Shown first in a window narrower than the panels beside the graphs (as a tab page is
+        /// before its window is laid out), then widened: the plot and the slider stay inside it.
+        /// </summary>
+        [Fact]
+        public void ThePlotAndSliderFitTheToolAfterItGrowsFromASmallWindow()
+        {
+            GraphTool tool = new GraphTool();
+            using (Form form = GraphUi.Show(tool, new Size(300, 200)))
+            {
+                GraphContainerWithSlider graphs = tool.ChannelsAndGraphs.GraphContainerWithSlider;
+                graphs.ActivateGraph(graphs.CreateGraph(null, GraphType.StackedTimeSeries, "Graph", 100));
+                form.Size = new Size(1260, 650);
+                GraphUi.Pump(100);
+
+                Rectangle toolArea = tool.RectangleToScreen(tool.ClientRectangle);
+                foreach (Control c in new[] { (Control)GraphUi.Field(graphs.ActiveGraph, "m_Plot"), graphs.TimeSlider })
+                    Assert.True(toolArea.Contains(c.RectangleToScreen(c.ClientRectangle)), c.Name);
+            }
+        }
+
         [Fact]
         public void TheChannelPanelOfTheSelectedGraphsKindComesToTheFront()
         {
