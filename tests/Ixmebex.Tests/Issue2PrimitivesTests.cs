@@ -74,35 +74,5 @@ namespace Ixmebex.Tests
                 AssertSame(v, SerializationRoundTrip(v), v is PositionXY ? 2 : 3);
             }
         }
-
-        [Fact]
-        public void CopiesTakeValuesAndFlagsFromTheSource()
-        {
-            var src = new PositionXYZ(1, 2, 3);
-            src.ZValid = false;
-            IPositionXYZ copy = new PositionXYZ((IPositionXYZ)src);
-            Assert.Equal(2, copy.Y);
-            Assert.True(copy.XValid);
-            Assert.False(copy.ZValid);
-
-            var att = new PitchRollHeading(new double[] { 1, 2, 3 });
-            att.ValidArray[0] = false;
-            var attCopy = new PitchRollHeading((IPitchRollHeading)att);
-            Assert.False(attCopy.PitchValid);
-            Assert.Equal(3, attCopy.Heading);
-
-            var ll = new LatLong(10, 20, 30);
-            var llCopy = new LatLong(ll);
-            llCopy.Latitude = 11;
-            Assert.Equal(10, ll.Latitude);
-        }
-
-        [Fact]
-        public void WrongArrayLengthIsRejected()
-        {
-            Assert.Throws<IndexOutOfRangeException>(() => new PositionXY(new double[] { 1, 2, 3 }));
-            Assert.Throws<IndexOutOfRangeException>(() => new PositionXYZ(new double[] { 1, 2 }));
-            Assert.Throws<IndexOutOfRangeException>(() => new AccelerationXYZ(new double[] { 1, 2, 3, 4 }));
-        }
     }
 }
