@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Ixmebex.Helpers;
 
 namespace Ixmebex.UIControls
 {
@@ -127,7 +128,7 @@ namespace Ixmebex.UIControls
             Rectangle outline = new Rectangle(inset, inset, Width - 2 * inset, Height - 2 * inset);
             if (outline.Width > 0 && outline.Height > 0 && m_BorderWidth > 0)
             {
-                using (GraphicsPath path = RoundedRectangle(outline, 4))
+                using (GraphicsPath path = GraphicsSupport.CreateRoundedRectanglePath(outline, 4))
                 using (Pen pen = new Pen(border, m_BorderWidth))
                 {
                     g.DrawPath(pen, path);
@@ -186,18 +187,6 @@ namespace Ixmebex.UIControls
                 y = area.Bottom - size.Height;
 
             return new Rectangle(x, y, size.Width, size.Height);
-        }
-
-        private static GraphicsPath RoundedRectangle(Rectangle rect, int radius)
-        {
-            GraphicsPath path = new GraphicsPath();
-            int d = radius * 2;
-            path.AddArc(rect.X, rect.Y, d, d, 180, 90);
-            path.AddArc(rect.Right - d, rect.Y, d, d, 270, 90);
-            path.AddArc(rect.Right - d, rect.Bottom - d, d, d, 0, 90);
-            path.AddArc(rect.X, rect.Bottom - d, d, d, 90, 90);
-            path.CloseFigure();
-            return path;
         }
         #endregion
     }
