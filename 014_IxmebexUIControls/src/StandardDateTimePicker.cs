@@ -76,8 +76,7 @@ namespace Ixmebex.UIControls
             CalendarTitleBackColor = Color.SteelBlue;
             
             Format = System.Windows.Forms.DateTimePickerFormat.Custom;
-            // hh is the 12-hour clock with no AM/PM field, so 09:00 and 21:00 display the same.
-            CustomFormat = "dd MMM yyyy, hh:mm:ss";
+            CustomFormat = "dd MMM yyyy, HH:mm:ss";
             CalendarFont = new Font("Microsoft Sans Serif", 12.0F, FontStyle.Regular, GraphicsUnit.Point);
             Font = new Font("Microsoft Sans Serif", 12.0F, FontStyle.Regular, GraphicsUnit.Point);
             m_BackColorBeforeEdit = BackColor;

@@ -39,10 +39,13 @@ namespace Ixmebex.Tests
                 Ixmebex.UIControls.Helpers.SubscribeToUnitAwareControlChanges(form.Controls, (s, a) => changes.Add(((Control)s).Name + ":" + a.ChangeType));
 
                 text.Text = "start";
-                picker.Value = new DateTime(2020, 1, 2, 3, 4, 5);
+                picker.Value = new DateTime(2020, 1, 2, 21, 4, 5);
                 combo.Text = "Bravo";
                 Ixmebex.UIControls.Helpers.ClearUserModified(form.Controls);
                 Assert.False(Ixmebex.UIControls.Helpers.HasAtLeastOneUnitAwareControlChanged(form.Controls));
+                // The picker writes its text back on a navigation key: an afternoon hour keeps its value.
+                FormTyping.Press(picker, Keys.Left);
+                Assert.Equal(new DateTime(2020, 1, 2, 21, 4, 5), picker.Value);
 
                 // Text box: a key marks the edit, Escape puts the text back.
                 FormTyping.Press(text, Keys.A);
@@ -69,7 +72,7 @@ namespace Ixmebex.Tests
                 picker.Value = new DateTime(2021, 6, 7, 8, 9, 10);
                 Assert.True(picker.UserModified);
                 FormTyping.Press(picker, Keys.Escape);
-                Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), picker.Value);
+                Assert.Equal(new DateTime(2020, 1, 2, 21, 4, 5), picker.Value);
                 Assert.Equal(Color.Black, picker.BackColor);
 
                 // Combo: text that is no item goes back to the last good item on Enter.
