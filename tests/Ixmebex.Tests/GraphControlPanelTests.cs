@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue5 graphs")]
+    [Collection("Graphs")]
     public class GraphControlPanelTests
     {
         /// <summary>

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue5 graphs")]
+    [Collection("Graphs")]
     public class GraphTests
     {
         private static double OADays(DateTime t) { return t.ToOADate(); }

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue4 forms")]
+    [Collection("Forms")]
     public class JobTreeViewTests
     {
         /// <summary>

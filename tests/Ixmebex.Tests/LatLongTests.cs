@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue4 forms")]
+    [Collection("Forms")]
     public class LatLongTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue4 forms")]
+    [Collection("Forms")]
     public class LayoutControlsTests
     {
         private static Bitmap Paint(Control control)

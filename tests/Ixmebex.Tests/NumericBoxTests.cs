@@ -72,7 +72,7 @@ namespace Ixmebex.Tests
         }
     }
 
-    [Collection("Issue4 forms")]
+    [Collection("Forms")]
     public class NumericBoxTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue4 forms")]
+    [Collection("Forms")]
     public class StandardControlsTests
     {
         private static readonly Color s_Highlight = Color.FromArgb(255, 255, 164, 0);

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue5 graphs")]
+    [Collection("Graphs")]
     public class TimeSeriesButtonPanelTests
     {
         [Fact]

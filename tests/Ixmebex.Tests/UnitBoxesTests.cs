@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    [Collection("Issue4 forms")]
+    [Collection("Forms")]
     public class UnitBoxesTests
     {
         [Fact]

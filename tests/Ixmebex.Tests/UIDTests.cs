@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    public class Issue2UIDTests
+    public class UIDTests
     {
         [Fact]
         public void UIDsAreNewAndSurviveXmlThroughTheFactories()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    public class Issue2DecimatedDelegateTests
+    public class DecimatedDelegateTests
     {
         [Fact]
         public void GroupsAreCalledAtMostOncePerIntervalAndThrowersAreDropped()

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    public class Issue2TimeTests
+    public class TimeTests
     {
         [Fact]
         public void MachineTimeReferenceReadsTheClockAndShutsDown()

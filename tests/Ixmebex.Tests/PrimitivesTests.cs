@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    public class Issue2PrimitivesTests
+    public class PrimitivesTests
     {
         private static T XmlRoundTrip<T>(T value, Func<XmlElement, T> load) where T : ValidDoubleVector
         {

@@ -7,11 +7,11 @@ using Xunit;
 namespace Ixmebex.Tests
 {
     // Paths are joined with '\\' by ZipTool: the tests run with MONO_IOMAP=all, as the program does.
-    public class Issue2ZipToolTests : IDisposable
+    public class ZipToolTests : IDisposable
     {
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "ixmebex-zip-" + Guid.NewGuid().ToString("N"));
 
-        public Issue2ZipToolTests()
+        public ZipToolTests()
         {
             Directory.CreateDirectory(Path.Combine(m_Dir, "src", "sub"));
             File.WriteAllText(Path.Combine(m_Dir, "src", "a.txt"), "alpha");

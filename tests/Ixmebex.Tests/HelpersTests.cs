@@ -11,11 +11,11 @@ using Xunit;
 
 namespace Ixmebex.Tests
 {
-    public class Issue2HelpersTests : IDisposable
+    public class HelpersTests : IDisposable
     {
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "ixmebex-helpers-" + Guid.NewGuid().ToString("N"));
 
-        public Issue2HelpersTests()
+        public HelpersTests()
         {
             Directory.CreateDirectory(m_Dir);
         }
