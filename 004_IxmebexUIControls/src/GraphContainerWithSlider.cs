@@ -113,6 +113,10 @@ namespace Ixmebex.UIControls
                 return null;
 
             m_ActiveGraph = graph;
+            // Under Mono a graph loaded hidden before the panel had a window shows in it only once
+            // added again (its window was made before it had a parent).
+            m_GraphPanel.Controls.Remove(graph);
+            m_GraphPanel.Controls.Add(graph);
             foreach (Graph g in m_Graphs)
                 g.Visible = g == graph;
 

@@ -28,6 +28,10 @@ namespace Iocomp.Instrumentation.Plotting
         private bool m_bZoomSelection = false;
         private bool m_bMouseDown = false;
         private bool m_bDraggingCursor = false;
+        // A zoom selection being dragged: the chart it started in, its start, and its frame.
+        private GraphPane m_SelectionPane = null;
+        private PointF m_SelectionStart;
+        private readonly BoxObj m_SelectionBox = new BoxObj(0, 0, 0, 0, Color.White, Color.Empty);
 
         /// <summary>
         /// Raised when an axis starts or stops tracking, or axes come and go.
@@ -58,6 +62,8 @@ namespace Iocomp.Instrumentation.Plotting
             m_Zed.MasterPane.Fill = new Fill(Color.Black);
             SetZoomSelection(false);
             Controls.Add(m_Zed);
+            m_SelectionBox.Location.CoordinateFrame = CoordType.ChartFraction;
+            m_SelectionBox.Fill.IsVisible = false;
 
             m_RedrawTimer.Interval = 200;
             m_RedrawTimer.Tick += delegate { Redraw(); };
@@ -146,7 +152,9 @@ namespace Iocomp.Instrumentation.Plotting
             m_bZoomSelection = zoomSelection;
             m_Zed.IsEnableHPan = m_Zed.IsEnableVPan = true;
             m_Zed.IsEnableHZoom = m_Zed.IsEnableVZoom = true;
-            m_Zed.ZoomButtons = zoomSelection ? MouseButtons.Left : MouseButtons.None;
+            // ZedGraph's own drag zoom draws its frame through gdi32, which Mono lacks: the
+            // plot's mouse handlers draw and apply a zoom selection themselves.
+            m_Zed.ZoomButtons = MouseButtons.None;
             m_Zed.ZoomModifierKeys = Keys.None;
             m_Zed.ZoomButtons2 = MouseButtons.None;
             m_Zed.PanButtons = zoomSelection ? MouseButtons.None : MouseButtons.Left;
@@ -513,9 +521,48 @@ namespace Iocomp.Instrumentation.Plotting
                 cursor.Pointer1Position = position;
         }
 
+        /// <summary>
+        /// The selection from its start to the point, kept inside the chart it started in.
+        /// </summary>
+        private RectangleF SelectionRect(Point point)
+        {
+            RectangleF chart = m_SelectionPane.Chart.Rect;
+            float x = Math.Max(chart.Left, Math.Min(chart.Right, point.X));
+            float y = Math.Max(chart.Top, Math.Min(chart.Bottom, point.Y));
+            return RectangleF.FromLTRB(Math.Min(x, m_SelectionStart.X), Math.Min(y, m_SelectionStart.Y),
+                Math.Max(x, m_SelectionStart.X), Math.Max(y, m_SelectionStart.Y));
+        }
+
+        /// <summary>
+        /// Zooms the X axis, and the Y axis of the chart the selection was made in, to the selection.
+        /// </summary>
+        private void ZoomToSelection(GraphPane pane, RectangleF selection)
+        {
+            double xMin, yMin, xMax, yMax;
+            pane.ReverseTransform(new PointF(selection.Left, selection.Bottom), out xMin, out yMin);
+            pane.ReverseTransform(new PointF(selection.Right, selection.Top), out xMax, out yMax);
+            foreach (GraphPane p in m_Zed.MasterPane.PaneList)
+            {
+                p.XAxis.Scale.Min = xMin;
+                p.XAxis.Scale.Max = xMax;
+            }
+            pane.YAxis.Scale.Min = yMin;
+            pane.YAxis.Scale.Max = yMax;
+            m_Zed_ZoomEvent(m_Zed, null, null);
+            Redraw();
+        }
+
         private bool m_Zed_MouseDownEvent(ZedGraphControl sender, MouseEventArgs e)
         {
             m_bMouseDown = true;
+            if (m_bZoomSelection && e.Button == MouseButtons.Left)
+            {
+                m_SelectionPane = m_Zed.MasterPane.FindChartRect(e.Location);
+                m_SelectionStart = e.Location;
+                if (m_SelectionPane != null)
+                    m_SelectionPane.GraphObjList.Add(m_SelectionBox);
+                return true;
+            }
             // A shown data cursor takes the left-button drag unless a zoom selection is pending.
             m_bDraggingCursor = e.Button == MouseButtons.Left && !m_bZoomSelection && ShownCursor() != null;
             if (m_bDraggingCursor)
@@ -525,6 +572,16 @@ namespace Iocomp.Instrumentation.Plotting
 
         private bool m_Zed_MouseMoveEvent(ZedGraphControl sender, MouseEventArgs e)
         {
+            if (m_SelectionPane != null)
+            {
+                RectangleF r = SelectionRect(e.Location), chart = m_SelectionPane.Chart.Rect;
+                m_SelectionBox.Location.X = (r.Left - chart.Left) / chart.Width;
+                m_SelectionBox.Location.Y = (r.Top - chart.Top) / chart.Height;
+                m_SelectionBox.Location.Width = r.Width / chart.Width;
+                m_SelectionBox.Location.Height = r.Height / chart.Height;
+                m_Zed.Invalidate();
+                return true;
+            }
             if (!m_bDraggingCursor)
                 return false;
             MoveCursor(e.X);
@@ -539,6 +596,17 @@ namespace Iocomp.Instrumentation.Plotting
             bool handled = m_bDraggingCursor;
             m_bMouseDown = false;
             m_bDraggingCursor = false;
+            if (m_SelectionPane != null)
+            {
+                GraphPane pane = m_SelectionPane;
+                RectangleF r = SelectionRect(e.Location);
+                pane.GraphObjList.Remove(m_SelectionBox);
+                m_SelectionPane = null;
+                if (r.Width > 1 && r.Height > 1)
+                    ZoomToSelection(pane, r);
+                m_Zed.Invalidate();
+                handled = true;
+            }
             return handled;
         }
 

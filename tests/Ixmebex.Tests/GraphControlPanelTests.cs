@@ -78,19 +78,24 @@ namespace Ixmebex.Tests
                 doc.AppendChild(element);
                 tool.SaveXML(ref doc, ref element);
 
-                // A fresh tool loads the same graphs, with the same one active and its channel.
+                // A fresh tool loads the same graphs before it has a window (as the program's start
+                // does), with the same one active and its channel; the other shows once selected.
                 GraphJobProxy proxy2 = new GraphJobProxy();
                 GraphTool loaded = new GraphTool();
+                loaded.Subscribe(proxy2);
+                loaded.LoadXML(element);
                 using (Form form2 = GraphUi.Show(loaded, new Size(1260, 650)))
                 {
-                    loaded.Subscribe(proxy2);
-                    loaded.LoadXML(element);
                     GraphContainerWithSlider loadedGraphs = loaded.ChannelsAndGraphs.GraphContainerWithSlider;
                     ListView loadedList = (ListView)GraphUi.Field(loaded.GraphControlPanel, "m_GraphList");
                     Assert.Equal(new[] { "Heading", "Track" }, loadedList.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
                     Assert.Equal(graphs.ActiveGraphUID, loadedGraphs.ActiveGraphUID);
                     Assert.Equal(new[] { "Heading" }, loadedGraphs.ActiveGraph.YAxes.Select(a => a.Title.Text).ToArray());
                     Assert.Single(proxy2.Subscriptions);
+                    loadedList.Items[1].Selected = true;
+                    GraphUi.Pump(50);
+                    Graph track = loadedGraphs.ActiveGraph;
+                    Assert.True(loadedGraphs.RectangleToScreen(loadedGraphs.ClientRectangle).Contains(track.RectangleToScreen(track.ClientRectangle)));
                 }
 
                 // Remove the selected graph: its channel is unsubscribed and its neighbour selected.

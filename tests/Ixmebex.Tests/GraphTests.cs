@@ -80,6 +80,20 @@ namespace Ixmebex.Tests
                 Assert.Equal(60, graph.XAxes[0].Span * 86400, 6);
                 Assert.True(graph.XAxes[0].Tracking.Enabled);
 
+                // A selection dragged in the top band zooms the time axis and that band to it, and
+                // pauses tracking, until Resume.
+                GraphUi.ClickToolBarButton(graph, "ZoomSelectionButton");
+                double xMin = graph.XAxes[0].Min, xMax = xMin + graph.XAxes[0].Span;
+                double yMin = graph.YAxes[0].Min, yMax = yMin + graph.YAxes[0].Span;
+                GraphUi.MoveTo(graph.Plot, new Point(graph.Plot.Width * 2 / 5, graph.Plot.Height / 10));
+                GraphUi.Button(1, true);
+                GraphUi.MoveTo(graph.Plot, new Point(graph.Plot.Width * 3 / 5, graph.Plot.Height * 3 / 10));
+                GraphUi.Button(1, false);
+                Assert.False(graph.XAxes[0].Tracking.Enabled);
+                Assert.True(graph.XAxes[0].Min > xMin && graph.XAxes[0].Min + graph.XAxes[0].Span < xMax);
+                Assert.True(graph.YAxes[0].Min > yMin && graph.YAxes[0].Min + graph.YAxes[0].Span < yMax);
+                GraphUi.ClickToolBarButton(graph, "ResumeButton");
+
                 // Grid, legend, markers and cursor toggle on the plot.
                 GraphUi.ClickToolBarButton(graph, "GridButton");
                 Assert.False(graph.XAxes[0].GridLines.Visible || graph.YAxes[1].GridLines.Visible);
@@ -90,7 +104,7 @@ namespace Ixmebex.Tests
                 GraphUi.ClickToolBarButton(graph, "CursorButton");
                 Assert.True(graph.Plot.DataCursors[0].Visible);
                 Assert.Equal(new[] { "ZoomToFitButton:False", "PauseButton:False", "ResumeButton:False", "ZoomInButton:False",
-                    "GridButton:False", "LegendButton:True", "MarkersButton:False", "CursorButton:True" }, clicks.ToArray());
+                    "ZoomSelectionButton:False", "ResumeButton:False", "GridButton:False", "LegendButton:True", "MarkersButton:False", "CursorButton:True" }, clicks.ToArray());
 
                 // ClearAllData drops the plotted values: a fit then sees only what comes after.
                 graph.ClearAllData();
