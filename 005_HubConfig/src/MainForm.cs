@@ -71,9 +71,9 @@ namespace HubConfig
             LodestarPort.SubscribeToCommandResponse(CommandResponse);
         }
 
-        protected override void OnLoad(EventArgs e)
+        protected override void OnShown(EventArgs e)
         {
-            base.OnLoad(e);
+            base.OnShown(e);
             m_Program.Start();
         }
 

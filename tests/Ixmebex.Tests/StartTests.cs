@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using System.Xml;
 using FeedPages;
 using HubStandIn;
@@ -85,6 +90,53 @@ namespace Ixmebex.Tests
             {
                 p.Stop();
                 hub.Stop();
+                Directory.Delete(sFolder, true);
+            }
+        }
+
+        [Fact]
+        public void TheWindowStartsTheLinksWhereAReportFromAnotherThreadReachesTheLogOnTheWindowsThread()
+        {
+            typeof(HubConfigMain).GetField("s_Config", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ChartCfg).GetField("s_ChartList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            string sFolder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sFolder);
+            // No hub: every link of the shipped settings points at a closed socket.
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            string sSocket = ((IPEndPoint)closed.LocalEndpoint).Port.ToString();
+            closed.Stop();
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Shipped("HubConfig.xml"));
+            foreach (XmlElement el in doc.SelectNodes("//SocketId")) { el.InnerText = sSocket; }
+            string sFile = Path.Combine(sFolder, "HubConfig.xml");
+            doc.Save(sFile);
+
+            HubConfig.MainForm form = new HubConfig.MainForm(new HubConfig.Program(sFile));
+            TextBox log = (TextBox)typeof(HubConfig.MainForm).GetField("m_Log", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            List<Thread> writers = new List<Thread>();
+            log.TextChanged += (s, e) =>
+            {
+                lock (writers) { writers.Add(Thread.CurrentThread); }
+                // The first line is written while Program.Start runs: a link reports from its own thread then.
+                if (writers.Count == 1)
+                {
+                    Thread link = new Thread(() => form.LogMsg("Report from a link"));
+                    link.Start();
+                    link.Join(5000);
+                }
+            };
+            try
+            {
+                form.Show();
+                FormTyping.Pump(() => log.Text.Contains("Report from a link") && log.Text.Contains("Failed"), 10000);
+                Assert.Contains("Report from a link", log.Text);
+                Assert.Contains("Failed", log.Text);
+                lock (writers) { Assert.All(writers, t => Assert.Same(Thread.CurrentThread, t)); }
+            }
+            finally
+            {
+                form.Close();
                 Directory.Delete(sFolder, true);
             }
         }
