@@ -13,7 +13,7 @@ namespace Ixmebex.Tests
     [Collection("HubLinks")]
     public class HubRepointTests
     {
-        private static int FreeSocket()
+        internal static int FreeSocket()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -26,14 +24,23 @@ namespace Ixmebex.Tests
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sFile);
         }
 
-        [Fact]
-        public void TheShippedSettingsStartThePortsAndMonitorTelegramsReachAGraphChannel()
+        /// <summary>
+        /// A hub configuration and chart list of the test's own, and a folder for its files.
+        /// </summary>
+        private static string NewStart()
         {
-            GenericPage.s_Report = new HubLinkReport();
             typeof(HubConfigMain).GetField("s_Config", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(ChartCfg).GetField("s_ChartList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             string sFolder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(sFolder);
+            return sFolder;
+        }
+
+        [Fact]
+        public void TheShippedSettingsStartThePortsAndMonitorTelegramsReachAGraphChannel()
+        {
+            GenericPage.s_Report = new HubLinkReport();
+            string sFolder = NewStart();
 
             // The shipped stand-in, every link on a free socket.
             XmlDocument hubDoc = new XmlDocument();
@@ -97,15 +104,9 @@ namespace Ixmebex.Tests
         [Fact]
         public void TheWindowStartsTheLinksWhereAReportFromAnotherThreadReachesTheLogOnTheWindowsThread()
         {
-            typeof(HubConfigMain).GetField("s_Config", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(ChartCfg).GetField("s_ChartList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            string sFolder = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(sFolder);
+            string sFolder = NewStart();
             // No hub: every link of the shipped settings points at a closed socket.
-            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            string sSocket = ((IPEndPoint)closed.LocalEndpoint).Port.ToString();
-            closed.Stop();
+            string sSocket = HubRepointTests.FreeSocket().ToString();
             XmlDocument doc = new XmlDocument();
             doc.Load(Shipped("HubConfig.xml"));
             foreach (XmlElement el in doc.SelectNodes("//SocketId")) { el.InnerText = sSocket; }
