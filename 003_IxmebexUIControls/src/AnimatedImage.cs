@@ -22,6 +22,10 @@ namespace Ixmebex.UIControls
 					{
 						components.Dispose();
 					}
+					if (m_OldBitmap != null)
+					{
+						m_OldBitmap.Dispose();
+					}
 				}
 				base.Dispose( disposing );
 			}
@@ -104,6 +108,12 @@ namespace Ixmebex.UIControls
 				// Stopping first means a call while running restarts with the current interval.
 				// Timer.Interval rejects values below 1 with ArgumentOutOfRangeException.
 				m_AnimationTimer.Stop();
+				// A non-looping animation held on its last frame plays again from the first.
+				if (!m_bLooping && m_ImageList != null && m_nIndex == m_ImageList.Images.Count - 1)
+				{
+					m_nIndex = 0;
+					Invalidate();
+				}
 				m_AnimationTimer.Interval = m_nTimerInterval;
 				m_AnimationTimer.Start();
 				m_bRunning = true;

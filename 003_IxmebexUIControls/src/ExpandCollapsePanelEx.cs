@@ -68,8 +68,8 @@ namespace Ixmebex.UIControls
 
 			m_nNumFramesAnimated++;
 			
-			// Direction follows the bar's current Expanded state. Expanding sends widths 50, 100,
-			// 150, then 224, and collapsing sends 173, 123, 73, then 23. The last frame always
+			// Direction follows the bar's current Expanded state. Expanding sends widths 73, 123,
+			// 173, then 224, and collapsing sends 173, 123, 73, then 23. The last frame always
 			// uses the exact target width.
 			if (m_ExpandCollapseBarEx.Expanded)
 			{
@@ -87,7 +87,7 @@ namespace Ixmebex.UIControls
 				}
 				else
 				{
-					Width = (int)(m_nNumFramesAnimated * m_dAnimationWidthDelta);
+					Width = (int)(m_ExpandCollapseBarEx.Width + m_nNumFramesAnimated * m_dAnimationWidthDelta);
 
 					if (!m_ExpandCollapseBarEx.RightAligned)
 					{

@@ -249,6 +249,7 @@ namespace Ixmebex.UIControls
 						innerFace.CenterColor = m_FaceGradient2;
 						g.FillPath(innerFace, gradientPath);
 					}
+					gradientPath.Dispose();
 				}
 
 				// Draw central elevation circles
@@ -367,10 +368,10 @@ namespace Ixmebex.UIControls
 		/// <returns>Square rectangle centered inside user control for plotting</returns>
 		private RectangleF GetDrawingRectangle()
 		{
-			// Drawing goes ahead when either side is 30 or more, and the square then takes the
-			// shorter side. A 175x173 control gives centre (87,86) and a square of side 173 at
-			// (1,0); a 500x10 control gives a 10x10 square.
-			if(this.Width >= 30 || this.Height >= 30)
+			// Drawing goes ahead when both sides are 30 or more, so the face keeps some size inside
+			// the margins, and the square then takes the shorter side. A 175x173 control gives
+			// centre (87,86) and a square of side 173 at (1,0); a 500x10 control draws nothing.
+			if(this.Width >= 30 && this.Height >= 30)
 			{
 				Point c = new Point(this.Width / 2, this.Height / 2);
 				int shortestLength = 0;

@@ -184,7 +184,7 @@ namespace Ixmebex.UIControls
                 rect.Width = (int) Math.Round((m_dPercent * rect.Width) / 100);
                 // The clip confines the strips to the bar, and it stays set for the rest of this
                 // paint.
-                e.Graphics.Clip = new Region(rect);
+                e.Graphics.SetClip(rect);
 
                 if (rect.Width > 0)
                 {
@@ -195,7 +195,7 @@ namespace Ixmebex.UIControls
                    {
                       if (bDrawStrip)
                       {
-                         Rectangle stripRect = new Rectangle(new Point(x - m_StripWidth, rect.Y), new Size(m_StripWidth, rect.Height));
+                         Rectangle stripRect = new Rectangle(new Point(rect.X + x - m_StripWidth, rect.Y), new Size(m_StripWidth, rect.Height));
 
                          e.Graphics.FillRectangle(foreBrush, stripRect);
                       }
@@ -230,6 +230,7 @@ namespace Ixmebex.UIControls
                 textRect.Height -= 3;
 				
                 e.Graphics.DrawString(strCriticalText, Font, foreBrush, textRect, sf);
+                sf.Dispose();
              }
           }
        }

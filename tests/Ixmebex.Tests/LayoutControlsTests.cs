@@ -131,6 +131,11 @@ namespace Ixmebex.Tests
                     Assert.True(CountPixels(bitmap, new Rectangle(3, 3, 72, 19), c => Near(c, Color.SteelBlue)) > 300);
                     Assert.Equal(0, CountPixels(bitmap, new Rectangle(76, 3, 71, 19), c => Near(c, Color.SteelBlue)));
                 }
+                progress.Percent = 100;
+                using (Bitmap bitmap = Paint(progress))
+                {
+                    Assert.True(CountPixels(bitmap, new Rectangle(145, 3, 2, 19), c => Near(c, Color.SteelBlue)) > 0);
+                }
                 progress.Critical = true;
                 int lowRed;
                 using (Bitmap bitmap = Paint(progress))
@@ -153,6 +158,12 @@ namespace Ixmebex.Tests
                 {
                     Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(8, 8).ToArgb());
                 }
+                // Started again, it plays from its first frame.
+                animatedImage.TimerInterval = 200;
+                animatedImage.Start();
+                Func<bool> showsLime = () => { using (Bitmap bitmap = Paint(animatedImage)) return bitmap.GetPixel(8, 8).ToArgb() == Color.Lime.ToArgb(); };
+                FormTyping.Pump(showsLime, 1000);
+                Assert.True(showsLime());
                 animatedImage.Stop();
                 Assert.False(animatedImage.Running);
 
