@@ -132,8 +132,7 @@ namespace Ixmebex.UID
 		/// <returns></returns>
 		public string ToStringUnformatted ()
 		{
-			// Gives the base-10 form, which GenerateUIDFromNameValuePair also accepts when the
-			// base-64 parse fails.
+			// Gives the base-10 form, which GenerateUIDFromNameValuePair also accepts.
 			return Value.ToString ();
 		}
 
@@ -259,8 +258,7 @@ namespace Ixmebex.UID
 
 			try
 			{
-				// A length that is not a multiple of four is rejected before decoding; a base-10
-				// string like "12345" (length 5) falls through to the decimal parse in the caller.
+				// A length that is not a multiple of four is rejected before decoding.
 				if ((sBase64.Length % 4) == 0)
 				{
 					// convert the base64 encoded string to the int64 value
@@ -738,13 +736,13 @@ namespace Ixmebex.UID
 		public static BaseUID GenerateUIDFromNameValuePair (string typeAsString, string referenceFrameValue)
 		{
 			long nValue = 0;
-			// Base-64 is tried first, so a decimal value whose length is a multiple of four and
-			// which happens to be valid base-64 is read as base-64. Example: "1234" decodes to
-			// three bytes, not to 1234.
-			if (TryParse_Base64StringToInt64 (referenceFrameValue, out nValue) == false)
+			// Base-10 is tried first: the base-64 form written by the save methods always ends in
+			// a '=' pad, so it never parses as a decimal, whereas a decimal such as "1234" is also
+			// valid base-64.
+			if (long.TryParse (referenceFrameValue, out nValue) == false)
 			{
-				// try converting the type from string to int64, illegal format exceptions indicate failure
-				if (long.TryParse (referenceFrameValue, out nValue) == false)
+				// try converting the base-64 string to int64, illegal format exceptions indicate failure
+				if (TryParse_Base64StringToInt64 (referenceFrameValue, out nValue) == false)
 				{
 					// Failure to parse throws, whereas a missing attribute returned null earlier.
 					throw new System.ApplicationException (
@@ -1126,6 +1124,14 @@ namespace Ixmebex.UID
 			else if (typeAsHashCode == (typeof (GenericDeviceUID).ToString ()).GetHashCode ())
 			{
 				uidRet = new GenericDeviceUID (nValue);
+			}
+			else if (typeAsHashCode == (typeof (TODDeviceUID).ToString ()).GetHashCode ())
+			{
+				uidRet = new TODDeviceUID (nValue);
+			}
+			else if (typeAsHashCode == (typeof (PANDeviceUID).ToString ()).GetHashCode ())
+			{
+				uidRet = new PANDeviceUID (nValue);
 			}
 			
 

@@ -121,9 +121,17 @@ namespace Ixmebex.UID
             if (newTree == null)
                 newTree = new BaseUIDTree();
 
-            // Only the root's DeepCopy is called here, so orphans are not carried into newTree. A
-            // null Root will throw.
-            this.Root.DeepCopy(ref newTree.m_RootNode);
+            // An empty tree gives an empty copy; the orphans and the build setting are copied too.
+            if (this.Root != null)
+                this.Root.DeepCopy(ref newTree.m_RootNode);
+
+            foreach (BaseUIDNode orphan in m_Orphans)
+            {
+                BaseUIDNode newOrphan = null;
+                orphan.DeepCopy(ref newOrphan);
+                newTree.m_Orphans.Add(newOrphan);
+            }
+            newTree.m_bBuildTreeAsNodesAreAdded = m_bBuildTreeAsNodesAreAdded;
         }
 
 		/// <summary>
@@ -178,8 +186,7 @@ namespace Ixmebex.UID
             if (treeNodeUID == parentTreeNodeUID)
                 throw new Exception("UIDTree.AddNode() : Parent uid is same as node uid");
 
-            // The uniqueness check covers the orphans and the nodes below the root, but not the
-            // root node itself.
+            // The uniqueness check covers the orphans and every node in the tree, the root included.
             if (UIDExists(treeNodeUID))
                 throw new Exception("UIDTree.AddNode() : node already exists with that uid");
 
@@ -238,12 +245,12 @@ namespace Ixmebex.UID
             }
             else // Parent is null
             {
-                // Attaching to a null parent makes the child the root. This returns false even
-                // when it succeeds, because bSuccess is never set on this path.
+                // Attaching to a null parent makes the child the root.
                 if (Root == null)
                 {
                     Root = childNode;
                     childNode.ParentTreeNodeUID = null;
+                    bSuccess = true;
                 }
                 else
                     throw new Exception("BaseUIDTree.AttachChildToParent() : Can not have more than one root node (parent == null)");
@@ -399,18 +406,15 @@ namespace Ixmebex.UID
             
             foreach (BaseUIDNode node in nodeCollection)
             {
-                // When a node matches, its children are not searched, so a matching descendant of
-                // a matching node is not returned. The same rule applies in FindNodesByType and
-                // FindNodesByTreeUIDType.
+                // Children are searched whether or not their parent matches. In FindNodesByType and
+                // FindNodesByTreeUIDType the children of a matching node are not searched.
                 if (node.Name == name)
                 {
                     foundNodes.Add(node);
                 }
-                else
-                {
-                    List<BaseUIDNode> nextFoundNodes = FindNodesByName(node.ChildUIDNodes, name);
-                    foundNodes.AddRange(nextFoundNodes);
-                }
+
+                List<BaseUIDNode> nextFoundNodes = FindNodesByName(node.ChildUIDNodes, name);
+                foundNodes.AddRange(nextFoundNodes);
             }
             
             return foundNodes;
@@ -516,8 +520,7 @@ namespace Ixmebex.UID
             
             if (Root != null)
             {
-                // The root's own uid is not checked here, so a new node can reuse the root's uid.
-                BaseUIDNode nextNode = FindNodeByTreeUID(Root.ChildUIDNodes, treeNodeUID);
+                BaseUIDNode nextNode = FindNodeByTreeUID(treeNodeUID);
                 if (nextNode != null)
                 {
                     bExistsInTree = true;

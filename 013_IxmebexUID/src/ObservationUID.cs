@@ -57,8 +57,7 @@ namespace Ixmebex.UID
             types.AddRange(HeadingObsUID.GetDerivedTypes());
             types.AddRange(PitchRollObsUID.GetDerivedTypes());
             types.AddRange(PitchRollHeadingObsUID.GetDerivedTypes());
-            // LatLongObsUID lists only itself, so GPSLatLongObsUID is not part of this list even
-            // though it derives from LatLongObsUID.
+            // LatLongObsUID adds GPSLatLongObsUID, so it appears right after it.
             types.AddRange(LatLongObsUID.GetDerivedTypes());
             types.AddRange(GridPositionObsUID.GetDerivedTypes());
             types.AddRange(VelocityObsUID.GetDerivedTypes());
@@ -377,7 +376,15 @@ namespace Ixmebex.UID
         public override int GetStaticHashCode()
         { return this.GetType().ToString().GetHashCode(); }
 
-        public static new System.Collections.Generic.List<System.Type> GetDerivedTypes() { return new List<Type> { typeof(LatLongObsUID) }; }
+        public static new System.Collections.Generic.List<System.Type> GetDerivedTypes()
+        {
+            List<Type> types = new List<Type>();
+
+            types.Add(typeof(LatLongObsUID));
+            types.AddRange(GPSLatLongObsUID.GetDerivedTypes());
+
+            return types;
+        }
     }
 
 
@@ -403,8 +410,7 @@ namespace Ixmebex.UID
         { return this.GetType().ToString().GetHashCode(); }
 
         /// <summary>
-        /// Reaches the combined observation list only if LatLongObsUID adds it, and LatLongObsUID
-        /// lists only itself.
+        /// Reaches the combined observation list through LatLongObsUID, which adds it.
         /// </summary>
         public static new System.Collections.Generic.List<System.Type> GetDerivedTypes() { return new List<Type> { typeof(GPSLatLongObsUID) }; }
     }

@@ -38,6 +38,8 @@ namespace Ixmebex.Tests
             var rov = BaseUID.GenerateUIDFromHashCode(new ROVReferenceFrameUID().GetStaticHashCode(), 42);
             Assert.IsType<ROVReferenceFrameUID>(rov);
             Assert.Equal(42, rov.Value);
+            Assert.IsType<TODDeviceUID>(BaseUID.GenerateUIDFromHashCode(new TODDeviceUID().GetStaticHashCode(), 42));
+            Assert.IsType<PANDeviceUID>(BaseUID.GenerateUIDFromHashCode(new PANDeviceUID().GetStaticHashCode(), 42));
         }
 
         [Fact]
@@ -53,6 +55,7 @@ namespace Ixmebex.Tests
             Assert.Contains(typeof(TransceiverDeviceUID), types);
             Assert.Contains(typeof(ShipReferenceFrameUID), types);
             Assert.Contains(typeof(DataObjectUID), types);
+            Assert.Contains(typeof(GPSLatLongObsUID), types);
         }
 
         [Fact]
