@@ -14,7 +14,9 @@ namespace Ixmebex.UIControls
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            NativePrintSupport.ChangeClipboardChain(this.Handle, nextClipboardViewer);
+            // Only while the window exists: reading Handle after it is gone would create a new one.
+            if (disposing && this.IsHandleCreated)
+                NativePrintSupport.ChangeClipboardChain(this.Handle, nextClipboardViewer);
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -1449,6 +1449,8 @@ namespace Ixmebex.UIControls
                 // Image is in Bitmap format
                 if (data.GetDataPresent(System.Windows.Forms.DataFormats.Bitmap))
                 {
+                    if (m_UserControlBitmap != null)
+                        m_UserControlBitmap.Dispose();
                     m_UserControlBitmap = data.GetData(System.Windows.Forms.DataFormats.Bitmap) as Bitmap;
                     // The clipboard bitmap is converted in place before any print uses it.
                     ConvertToGreyScaleAndInvert();
@@ -1491,6 +1493,8 @@ namespace Ixmebex.UIControls
             Rectangle area = new Rectangle(0, 0, m_UserControlBitmap.Width, m_UserControlBitmap.Height);
             // Draws the bitmap back onto itself through the colour matrix.
             graphics.DrawImage(m_UserControlBitmap, area, 0, 0, m_UserControlBitmap.Width, m_UserControlBitmap.Height, GraphicsUnit.Pixel, attributes);
+            graphics.Dispose();
+            attributes.Dispose();
         }
 
         /// <summary>
@@ -1504,7 +1508,7 @@ namespace Ixmebex.UIControls
             inputAltKey.ki.wScan = 0;
             inputAltKey.ki.time = 0;
             inputAltKey.ki.dwFlags = 0;
-            inputAltKey.ki.dwExtraInfo = 0;
+            inputAltKey.ki.dwExtraInfo = IntPtr.Zero;
 
             //  Send Alt Key down 
             inputAltKey.ki.wVk = (ushort)NativePrintSupport.VK.MENU;
@@ -1539,19 +1543,19 @@ namespace Ixmebex.UIControls
             // advances by the height measured for "Source: ".
             float fHeight = headerPoint.Y;
 
-            e.Graphics.DrawString("Source: ", m_FntBold, new SolidBrush(Color.DarkBlue), new PointF(headerPoint.X, fHeight));
+            e.Graphics.DrawString("Source: ", m_FntBold, Brushes.DarkBlue, new PointF(headerPoint.X, fHeight));
             SizeF layout = e.Graphics.MeasureString("Source: ", m_FntBold);
 
             // Without a parent form the source value is left blank.
             if (ParentForm != null)
-                e.Graphics.DrawString("Marksman " + ParentForm.Text, m_FntRegular, new SolidBrush(Color.DarkBlue), new PointF(headerPoint.X + 120, fHeight));
+                e.Graphics.DrawString("Marksman " + ParentForm.Text, m_FntRegular, Brushes.DarkBlue, new PointF(headerPoint.X + 120, fHeight));
             fHeight += layout.Height;
 
-            e.Graphics.DrawString("Date / Time: ", m_FntBold, new SolidBrush(Color.DarkBlue), new PointF(headerPoint.X, fHeight));
-            e.Graphics.DrawString(DateTime.Now.ToLongDateString() + " @ " + DateTime.Now.ToLongTimeString(), m_FntRegular, new SolidBrush(Color.DarkBlue), new PointF(headerPoint.X + 120, fHeight));
+            e.Graphics.DrawString("Date / Time: ", m_FntBold, Brushes.DarkBlue, new PointF(headerPoint.X, fHeight));
+            e.Graphics.DrawString(DateTime.Now.ToLongDateString() + " @ " + DateTime.Now.ToLongTimeString(), m_FntRegular, Brushes.DarkBlue, new PointF(headerPoint.X + 120, fHeight));
             fHeight += layout.Height + 2;
 
-            e.Graphics.DrawLine(new Pen(new SolidBrush(Color.DarkBlue)), headerPoint.X, fHeight, headerPoint.X + e.MarginBounds.Width, fHeight);
+            e.Graphics.DrawLine(Pens.DarkBlue, headerPoint.X, fHeight, headerPoint.X + e.MarginBounds.Width, fHeight);
 
             // The bitmap starts below the rule line. The running height is passed on so the image
             // fits the space that is left.
@@ -1609,6 +1613,7 @@ namespace Ixmebex.UIControls
             dlg.Document = m_PrintDocument;
             dlg.WindowState = FormWindowState.Maximized;
             dlg.ShowDialog();
+            dlg.Dispose();
         }
 
         /// <summary>

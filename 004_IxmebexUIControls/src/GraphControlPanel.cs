@@ -97,6 +97,7 @@ namespace Ixmebex.UIControls
          
          DataObjectUID         activeUID = this.GraphContainerWithSlider.ActiveGraphUID;
          ListViewItem listItem;
+         m_GraphList.Items.Clear();
          foreach ( Graph iGraph in this.GraphContainerWithSlider.GraphCollection )
          {
             listItem = new ListViewItem ( iGraph.GraphName );

@@ -24,16 +24,18 @@ namespace Ixmebex.UIControls
             }
 
             /// <summary>
-            /// Marshal.SizeOf of this struct is what CaptureAndSave passes to SendInput as cbSize,
-            /// so the fixed Size of 28 is the size Windows sees.
+            /// Marshal.SizeOf of this struct is what CaptureAndSave passes to SendInput as cbSize.
+            /// Windows aligns the input union after type to a pointer and sizes it by its largest
+            /// member, MOUSEINPUT, which is 8 bytes longer than KEYBDINPUT: the two padding fields
+            /// make that 28 bytes in a 32-bit process and 40 in a 64-bit one.
             /// </summary>
-            [StructLayout(LayoutKind.Explicit, Size = 28)]
+            [StructLayout(LayoutKind.Sequential)]
             public struct INPUT
             {
-                [FieldOffset(0)]
                 public uint type;
-                [FieldOffset(4)]
                 public KEYBDINPUT ki;
+                private uint padding1;
+                private uint padding2;
             }
 
             public struct KEYBDINPUT
@@ -41,8 +43,8 @@ namespace Ixmebex.UIControls
                 public ushort wVk;
                 public ushort wScan;
                 public uint dwFlags;
-                public long time;
-                public uint dwExtraInfo;
+                public uint time;
+                public IntPtr dwExtraInfo;
             }
 
             [DllImport("user32.dll", CharSet = CharSet.Auto)]

@@ -541,7 +541,13 @@ namespace Ixmebex.UIControls
         /// </summary>
         private void PopulateButtons()
         {
+            Control[] oldGroups = new Control[m_DistributePanel.Controls.Count];
+            m_DistributePanel.Controls.CopyTo(oldGroups, 0);
             m_DistributePanel.Controls.Clear();
+            foreach (Control oldGroup in oldGroups)
+            {
+                oldGroup.Dispose();
+            }
 
             Graph activeGraph = this.GraphContainerWithSlider.ActiveGraph;
             if (activeGraph != null)

@@ -260,6 +260,7 @@ namespace Ixmebex.UIControls
                             sf.LineAlignment = StringAlignment.Center;
 
                             g.DrawString("Zoom", Font, brText, buttonRect, sf);
+                            sf.Dispose();
 
                             //
                             // slider arrows

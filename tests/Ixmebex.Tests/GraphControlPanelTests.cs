@@ -89,6 +89,9 @@ namespace Ixmebex.Tests
                     GraphContainerWithSlider loadedGraphs = loaded.ChannelsAndGraphs.GraphContainerWithSlider;
                     ListView loadedList = (ListView)GraphUi.Field(loaded.GraphControlPanel, "m_GraphList");
                     Assert.Equal(new[] { "Heading", "Track" }, loadedList.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                    // Loading again replaces the graphs and their list items.
+                    loaded.LoadXML(element);
+                    Assert.Equal(new[] { "Heading", "Track" }, loadedList.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
                     Assert.Equal(graphs.ActiveGraphUID, loadedGraphs.ActiveGraphUID);
                     Assert.Equal(new[] { "Heading" }, loadedGraphs.ActiveGraph.YAxes.Select(a => a.Title.Text).ToArray());
                     Assert.Single(proxy2.Subscriptions);

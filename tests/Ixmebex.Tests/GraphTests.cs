@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using Iocomp.Classes;
@@ -183,6 +184,26 @@ namespace Ixmebex.Tests
                     loaded.Dispose();
                 }
             }
+        }
+
+        /// <summary>
+        /// Closing the window destroys the graph's window before the graph is disposed; leaving
+        /// the clipboard viewer chain must not create it again. The keystrokes sent for a print
+        /// are declared at the size Windows expects of INPUT (28 bytes, 40 in a 64-bit process).
+        /// </summary>
+        [Fact]
+        public void DisposingTheWindowCreatesNoNewGraphWindowAndPrintKeysHaveTheInputSize()
+        {
+            Graph graph = new Graph();
+            Form form = GraphUi.Show(graph, new Size(400, 300));
+            int created = 0;
+            graph.HandleCreated += (s, e) => created++;
+            form.Dispose();
+            Assert.True(graph.IsDisposed);
+            Assert.Equal(0, created);
+
+            Assert.Equal(IntPtr.Size == 8 ? 40 : 28, Marshal.SizeOf(typeof(Graph.NativePrintSupport.INPUT)));
+            Assert.Equal(IntPtr.Size, (int)Marshal.OffsetOf(typeof(Graph.NativePrintSupport.INPUT), "ki"));
         }
 
         [Fact]

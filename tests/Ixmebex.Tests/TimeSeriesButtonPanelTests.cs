@@ -29,16 +29,16 @@ namespace Ixmebex.Tests
                 tool.ChannelsAndGraphs.ChannelControlPanel.OnGraphAdded(graphs.ActiveGraphUID);
                 Graph graph = graphs.ActiveGraph;
 
-                // The frame combo has the job's frames, World chosen; with no observation selected
-                // nothing can be added.
-                Assert.Equal(proxy.World, buttons.FrameOfReferenceCombo.SelectedItemUID);
+                // The frame combo has the job's frames, the first that is not World chosen; with no
+                // observation selected nothing can be added.
+                Assert.Equal(proxy.Ship, buttons.FrameOfReferenceCombo.SelectedItemUID);
                 Assert.False(addToNewAxis.Enabled);
 
-                // Position needs the frame: it is subscribed relative to World.
+                // Position needs the frame: it is subscribed relative to Ship.
                 channels.JobTree.SetSelectedNode(new ObservationUID(23));
                 Assert.True(addToNewAxis.Enabled);
                 GraphUi.Click(addToNewAxis);
-                Assert.Equal(proxy.World, proxy.Subscriptions.Single().Key.WithRespectToUID);
+                Assert.Equal(proxy.Ship, proxy.Subscriptions.Single().Key.WithRespectToUID);
 
                 // Heading has no frame; Add of the first axis's group puts Roll beside it.
                 channels.JobTree.SetSelectedNode(new ObservationUID(20));

@@ -192,7 +192,7 @@ namespace Ixmebex.IntelligentCombos
                 {
                     if (firstVehicleRFUID != null)
                     {
-                        this.SelectedItemUID = worldRFUID;
+                        this.SelectedItemUID = firstVehicleRFUID;
                     }
                     else
                     {
@@ -221,7 +221,7 @@ namespace Ixmebex.IntelligentCombos
                     // ignore the empty ones or with a single entry.
                     if (tmpList.Count != 0 && tmpList.Count != 1)
                     {
-                        HashSet<ReferenceFrameUID> tmpReferenceFrameList = new HashSet<ReferenceFrameUID>();
+                        HashSet<ReferenceFrameUID> tmpReferenceFrameList = new HashSet<ReferenceFrameUID>(tmpList);
 
                         // build up a list of items we need to remove as we're iterating                        
                         List<ReferenceFrameUID> removeReferenceFrameList = new List<ReferenceFrameUID>();
@@ -258,10 +258,10 @@ namespace Ixmebex.IntelligentCombos
                             }
                         }
 
-                        // copy the flagged items into the result set
+                        // take the flagged items out of the result set
                         foreach (ReferenceFrameUID rfUID in removeReferenceFrameList)
                         {
-                            tmpReferenceFrameList.Add(rfUID);
+                            tmpReferenceFrameList.Remove(rfUID);
                         }
 
                         if (tmpReferenceFrameList.Count > 1)
