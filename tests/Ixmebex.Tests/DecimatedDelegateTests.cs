@@ -44,6 +44,22 @@ namespace Ixmebex.Tests
             dd.Fire(this, EventArgs.Empty);
             Assert.Equal(0, n);
             Assert.Equal(0, dd.SubscriberCount);
+
+            // The same odd interval as on subscribing, and a synchronous target subscribed with forced async.
+            dd.SubscribeTo(h, 301);
+            dd.UnSubscribeTo(h, 301);
+            Assert.Equal(0, dd.SubscriberCount);
+            var target = new SyncTarget();
+            dd.SubscribeTo(target.Handle, 100, true);
+            dd.UnSubscribeTo(target.Handle, 100);
+            Assert.Equal(0, dd.SubscriberCount);
+        }
+
+        private class SyncTarget : IForceSynchronizeInvoke
+        {
+            public void Handle(object sender, EventArgs e)
+            {
+            }
         }
     }
 }

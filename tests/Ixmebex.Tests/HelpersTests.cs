@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml;
@@ -37,6 +38,18 @@ namespace Ixmebex.Tests
             Assert.Equal(new List<double> { 1, 2.5, 3 }, CSVSupport.DelimitedDoublesToList(lines[0], ","));
             Assert.Equal(new List<string> { "a-b", "c_d", "e" }, CSVSupport.DelimitedStringsToList(lines[1], ","));
             Assert.Null(CSVSupport.DelimitedDoublesToList("x,y", ","));
+
+            // A dot decimal reads the same where the culture's decimal mark is a comma.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(new List<double> { 1, 2.5, 3 }, CSVSupport.DelimitedDoublesToList(lines[0], ","));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -83,6 +96,10 @@ namespace Ixmebex.Tests
             var again = new CmdLineParser(p.FormatAllArgsAsCmdLine().Split(' '));
             Assert.True(again.ParsedOK);
             Assert.Equal(p.FormatAllArgsAsCmdLine(), again.FormatAllArgsAsCmdLine());
+
+            // Dotted machine names and IPv4 addresses are kept whole.
+            Assert.Equal("hub.example.net", new CmdLineParser(new[] { "/remote:hub.example.net" }).ConnectedMachine);
+            Assert.Equal("192.168.1.20", new CmdLineParser(new[] { "/local:192.168.1.20" }).ConnectedMachine);
         }
 
         [Theory]
@@ -158,6 +175,10 @@ namespace Ixmebex.Tests
             PTPDateTime pParsed;
             Assert.True(PTPDateTime.TryParse("2021-06-07 08:09:10", out pParsed));
             Assert.Equal(10, pParsed.Second);
+
+            // Formatting through an object reference gives the date and time, not the type name.
+            Assert.Equal(q.ToString(), ((object)q).ToString());
+            Assert.Equal(p.ToString(), ((object)p).ToString());
 
             var doc = new XmlDocument();
             XmlElement e = doc.CreateElement("Times");

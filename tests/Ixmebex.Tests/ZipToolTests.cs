@@ -64,5 +64,20 @@ namespace Ixmebex.Tests
             Assert.Equal("alpha", File.ReadAllText(Path.Combine(m_Dir, "src", "a.txt")));
             Assert.Equal("charlie", File.ReadAllText(Path.Combine(m_Dir, "src", "sub", "c.txt")));
         }
+
+        [Fact]
+        public void UnzipsAFileListStoredOutsideItsRootBesideTheArchive()
+        {
+            string zips = Path.Combine(m_Dir, "zips");
+            string zip = Path.Combine(zips, "list.zip");
+            Directory.CreateDirectory(zips);
+
+            Assert.Equal(1, ZipTool.ZipFilesList(zip, new List<string> { Path.Combine(m_Dir, "src", "a.txt") }, Path.Combine(m_Dir, "src") + "/"));
+            File.Delete(Path.Combine(m_Dir, "src", "a.txt"));
+            Assert.Equal(1, ZipTool.UnZipFilesList(zip, null));
+
+            Assert.False(File.Exists(Path.Combine(m_Dir, "src", "a.txt")));
+            Assert.Equal("alpha", File.ReadAllText(Path.Combine(zips, "a.txt")));
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -96,7 +97,7 @@ namespace Ixmebex.Helpers
 
                     foreach (Capture cItem in g.Captures)
                     {
-                        double dValue = Convert.ToDouble(cItem.ToString());
+                        double dValue = Convert.ToDouble(cItem.ToString(), CultureInfo.InvariantCulture);
                         sValues.Add(dValue);
                     }
 

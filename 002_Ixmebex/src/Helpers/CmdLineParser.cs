@@ -259,7 +259,7 @@ namespace Ixmebex.Helpers
     private string Chomp(ref string input)
     {
       string result = "";
-      char[] space = new char[] { ',', '.', ';', ':', '/' };
+      char[] space = new char[] { ',', ';', ':', '/' };
       string[] Tokens = input.Split(space, 2, StringSplitOptions.RemoveEmptyEntries);
       if (Tokens.Length == 2)
         input = Tokens[1];

@@ -46,6 +46,7 @@ namespace Ixmebex.Helpers
         {
             Console.ForegroundColor = colour;
             string sMessage = string.Format(format, args);
+            Console.WriteLine(sMessage);
             Console.ForegroundColor = ConsoleColor.White;
         }
 

@@ -208,7 +208,7 @@ namespace Ixmebex.Helpers
             return m_DateTime.ToLongTimeString();
         }
 
-        public String ToString()
+        public override String ToString()
         {
             return m_DateTime.ToString();
         }

@@ -9,8 +9,8 @@ namespace Ixmebex.Helpers
         {
             InitializeComponent();
 
-            // The local creation time heads the message.
-            this.m_Label.Text = DateTime.Now.ToString() + "\n\n" + sMessage;
+            // The local creation time heads the message. Set as lines, as a text box breaks lines only at CR LF.
+            this.m_Label.Lines = (DateTime.Now.ToString() + "\n\n" + sMessage).Replace("\r", "").Split('\n');
         }
 
         private void m_ButtonClose_Click(object sender, EventArgs e)

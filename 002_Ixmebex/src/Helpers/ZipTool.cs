@@ -195,8 +195,12 @@ namespace Ixmebex.Helpers
           zipstream.SetComment(sFilesToZipRootFolder);
           foreach (string sFileName in FileList)
           {
-            AddFile(zipstream, sFileName, nTrim);
-            nFilesZipped++;
+            // The marker of a folder with no matching files is not a file
+            if (File.Exists(sFileName))
+            {
+              AddFile(zipstream, sFileName, nTrim);
+              nFilesZipped++;
+            }
           }
           zipstream.Finish();
           zipstream.Close();
@@ -381,8 +385,11 @@ namespace Ixmebex.Helpers
                   }
                 }
                 
-                AddFile(zipstream, NewFile, nTrim);
-                nFilesZipped++;
+                if (File.Exists(NewFile))
+                {
+                  AddFile(zipstream, NewFile, nTrim);
+                  nFilesZipped++;
+                }
               }
             }
             else
@@ -455,7 +462,10 @@ namespace Ixmebex.Helpers
             }
             else
             {
-              sPath = zipComment;
+              // The stored root is used only inside the archive's own folder, else the files go beside the archive
+              string sZipFolder = Path.GetDirectoryName(Path.GetFullPath(sZipFileName));
+              bool bInside = !string.IsNullOrEmpty(zipComment) && IsInsideFolder(sZipFolder, zipComment);
+              sPath = bInside ? zipComment : sZipFolder;
             }
             string sFile = Path.GetFileName(file.Name);
 

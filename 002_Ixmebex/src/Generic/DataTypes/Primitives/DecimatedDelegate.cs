@@ -157,6 +157,10 @@ namespace Ixmebex.Generic.DataTypes.Primitives
         {
             lock (m_FiringTable)
             {
+                // Rounded down as in SubscribeTo, so the same interval finds the same group.
+                if ((nMinFireIntervalMS & 1) != 0)
+                    nMinFireIntervalMS--;
+
                 bool bFireAsync = false;
                 long nKey = GenerateKey(eh, nMinFireIntervalMS, false, out bFireAsync);
 
@@ -164,6 +168,13 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                 {
                     EventInfo ei = m_FiringTable[nKey];
                     ei.Event_Fire -= eh;
+                }
+
+                // A synchronous target subscribed with forced async is in the async group.
+                long nAsyncKey = GenerateKey(true, nMinFireIntervalMS);
+                if (nAsyncKey != nKey && m_FiringTable.ContainsKey(nAsyncKey))
+                {
+                    m_FiringTable[nAsyncKey].Event_Fire -= eh;
                 }
             }
         }
@@ -315,10 +326,10 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                 string msg = string.Format("DecimatedDelegate.Fire \"{0}\" EVENTARGS CONTAINS DATA THAT IS NOT MARKED AS SERIALIZABLE\n\n{1}\n\nOurStack:{2}", DelegateName, e.ToString(), s);
                 // Only one notice window is started at a time. Further failures are only logged
                 // until it is closed.
-                if (m_NotifyThread == null)
+                Thread notifyThread = new Thread(new ParameterizedThreadStart(UIFormNotifyThread));
+                if (Interlocked.CompareExchange(ref m_NotifyThread, notifyThread, null) == null)
                 {
-                    m_NotifyThread = new Thread(new ParameterizedThreadStart(UIFormNotifyThread));
-                    m_NotifyThread.Start(msg);
+                    notifyThread.Start(msg);
                 }
                 WindowsEvent.Log(msg, 2);
             }
@@ -330,10 +341,10 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                     "DecimatedDelegate.Fire \"{0}\" Could be either:\n" +
                     " \"Cannot call non-public or static methods remotely\"\n" +
                     "         ... or : InitializeLifetimeService not returning null on target of invocation\n\n{1}\n\nOurStack:{2}", DelegateName, e.ToString(), s);
-                if (m_NotifyThread == null)
+                Thread notifyThread = new Thread(new ParameterizedThreadStart(UIFormNotifyThread));
+                if (Interlocked.CompareExchange(ref m_NotifyThread, notifyThread, null) == null)
                 {
-                    m_NotifyThread = new Thread(new ParameterizedThreadStart(UIFormNotifyThread));
-                    m_NotifyThread.Start(msg);
+                    notifyThread.Start(msg);
                 }
 
                 WindowsEvent.Log(msg, 3);
