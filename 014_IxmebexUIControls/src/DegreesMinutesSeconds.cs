@@ -245,10 +245,11 @@ namespace Ixmebex.UIControls {
 			set
 			{
 				// Splits the magnitude, e.g. -12.5125 gives 12, m=30.75, 30, s=45.0, with the
-				// Negative sign set afterwards.
+				// Negative sign set afterwards. Minutes are rounded to 8 places first, so float error
+				// such as 51.3 giving m=17.99999999999983 does not floor them a minute too low.
 				Double val = Math.Abs(value);
 				int d = (int)Math.Floor(val);
-				Double m = (val - d) * 60;
+				Double m = Math.Round((val - d) * 60, 8);
 				int mm = (int)Math.Floor(m);
 				Double s = (m - mm) * 60;
 

@@ -126,12 +126,14 @@ namespace Ixmebex.UIControls
         }
 
         /// <summary>
-        /// The size is fixed at this value. Each resize is undone in LatitudeLongitude_SizeChanged.
+        /// The size is fixed at the laid-out size taken in the constructor. Each resize is undone in
+        /// LatitudeLongitude_SizeChanged.
         /// </summary>
-        private Size m_InitialSize = new Size(210, 50);
+        private Size m_InitialSize = new Size();
         public LatitudeLongitude()
         {
             InitializeComponent();
+            m_InitialSize = PreferredSize;
 
             DoubleBuffered = true;
 

@@ -414,9 +414,11 @@ namespace Ixmebex.UIControls
             if (m_LastGoodItem != null)
             {
                 // The comparison ignores case. A match restores the baseline colours and its exact
-                // casing, so returning to the original letter drops the highlight.
+                // casing, so returning to the original letter drops the highlight and the modified
+                // state.
                 if (string.Compare(Text, m_LastGoodItem.ToString(), true) == 0)
                 {
+                    m_bModified = false;
                     base.ForeColor = m_ForeColorBeforeEdit;
                     base.BackColor = m_BackColorBeforeEdit;
                     base.Text = m_LastGoodItem.ToString();

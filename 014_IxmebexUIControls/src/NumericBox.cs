@@ -272,7 +272,7 @@ namespace Ixmebex.UIControls
                 else if (e.KeyChar == (char)Keys.Enter)
                 {
                     // Enter commits the typed text the same way focus validation does.
-                    OnValidated(null);
+                    OnValidated(EventArgs.Empty);
                 }
                 else
                 {
@@ -302,6 +302,7 @@ namespace Ixmebex.UIControls
             // Runs after both branches. It compares the new value against the last good value to
             // choose highlight or plain colors.
             SetColorsAndFireNotification();
+            base.OnValidated(e);
         }
         protected override void OnLeave(EventArgs e)
         {

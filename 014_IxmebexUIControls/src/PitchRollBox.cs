@@ -111,9 +111,9 @@ namespace Ixmebex.UIControls
         [Category("Behavior")]
         public double MinValue
         {
-            // Forwards to the pitch box only.
+            // Reads pitch; the setter gives both boxes the same limit.
             get { return m_NumericBoxPitch.MinValue; }
-            set { m_NumericBoxPitch.MinValue = value; }
+            set { m_NumericBoxPitch.MinValue = value; m_NumericBoxRoll.MinValue = value; }
         }
 
         /// <summary>
@@ -124,9 +124,9 @@ namespace Ixmebex.UIControls
         [Category("Behavior")]
         public double MaxValue
         {
-            // Forwards to the pitch box only.
+            // Reads pitch; the setter gives both boxes the same limit.
             get { return m_NumericBoxPitch.MaxValue; }
-            set { m_NumericBoxPitch.MaxValue = value; }
+            set { m_NumericBoxPitch.MaxValue = value; m_NumericBoxRoll.MaxValue = value; }
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace Ixmebex.UIControls
             // to the RangeBox.
             m_NumericBoxRange.UnitAwareControlChangeEvent += new UnitAwareControlChangeDelegate(m_NumericBoxRange_UnitAwareControlChangeEvent);
             m_NumericBoxRange.NumericValidityChangedEvent += new NumericBox.ValidityChangedDelegate(m_NumericBoxRange_NumericValidityChangedEvent);
+            m_NumericBoxRange.MouseClick += new MouseEventHandler(m_NumericBoxRange_MouseClick);
         }
 
         /// <summary>

@@ -188,6 +188,7 @@ namespace Ixmebex.UIControls {
 			m_NumericBoxDistance.UnitAwareControlChangeEvent += new UnitAwareControlChangeDelegate(m_NumericBoxDistance_UnitAwareControlChangeEvent);
 			// On every validity change the unit label is rewritten, always with "m".
 			m_NumericBoxDistance.NumericValidityChangedEvent += new NumericBox.ValidityChangedDelegate(m_NumericBoxDistance_NumericValidityChangedEvent);
+			m_NumericBoxDistance.MouseClick += new MouseEventHandler(m_NumericBoxDistance_MouseClick);
 		}
 
 		public override Object InitializeLifetimeService() {return null;}

@@ -140,6 +140,8 @@ namespace Ixmebex.UIControls
             // Any validity change resets the unit label to "m/s", which keeps it in sync after a
             // change.
             m_NumericBoxSpeed.NumericValidityChangedEvent += new NumericBox.ValidityChangedDelegate(m_NumericBoxSpeed_NumericValidityChangedEvent);
+            // A click in the box is passed on as SpeedBoxFocusEvent.
+            m_NumericBoxSpeed.MouseClick += new MouseEventHandler(m_NumericBoxSpeed_MouseClick);
         }
 
         /// <summary>

@@ -95,10 +95,11 @@ namespace Ixmebex.UIControls
 
         private void ValidateCheckBox()
         {
-            // Toggling back to the accepted state only restores colors. It raises no event and
-            // does not clear m_bModified.
+            // Toggling back to the accepted state restores colors and clears m_bModified. It
+            // raises no event.
             if (Checked == m_LastGoodItem)
             {
+                m_bModified = false;
                 base.ForeColor = m_ForeColorBeforeEdit;
                 base.BackColor = m_BackColorBeforeEdit;
             }
@@ -134,9 +135,8 @@ namespace Ixmebex.UIControls
                 if (value == true)
                 {
                     m_bModified = true;
-                    // value is true here, so the accepted state always becomes false whatever
-                    // Checked is.
-                    m_LastGoodItem = !value;
+                    // The accepted state becomes the other state, so undo toggles the box back.
+                    m_LastGoodItem = !Checked;
                     base.ForeColor = m_HighlightForeColor;
                     base.BackColor = m_HighlightBackColor;
                 }

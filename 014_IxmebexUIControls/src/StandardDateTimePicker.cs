@@ -44,8 +44,8 @@ namespace Ixmebex.UIControls
         #endregion
         private bool m_bModified = false;
         /// <summary>
-        /// Only read when UserModified is set to true, which copies it into m_LastGoodItem; nothing
-        /// in this class assigns it, so it stays empty.
+        /// The text last accepted by UserModified = false, before any later set from code; setting
+        /// UserModified to true copies it into m_LastGoodItem as the undo target.
         /// </summary>
         private string m_ValueBeforeSet = "";
         /// <summary>
@@ -200,7 +200,7 @@ namespace Ixmebex.UIControls
                 else
                 {
                     m_bModified = false;
-                    m_LastGoodItem = Text;
+                    m_ValueBeforeSet = m_LastGoodItem = Text;
 
                     ForeColor = m_ForeColorBeforeEdit;
                     BackColor = m_BackColorBeforeEdit;

@@ -48,10 +48,11 @@ namespace Ixmebex.UIControls
 
 		protected override void OnClick(System.EventArgs e)
 		{
-			// Marks the next CheckedChanged as user-caused; OnClick runs before the check state
-			// changes.
+			// Marks the CheckedChanged that base.OnClick raises as user-caused; a click on a checked
+			// button raises none, so the mark is cleared afterwards.
 			m_bUserChangedSomething = true;
 			base.OnClick(e);
+			m_bUserChangedSomething = false;
 		}
 
 		protected override void OnCheckedChanged(System.EventArgs e)

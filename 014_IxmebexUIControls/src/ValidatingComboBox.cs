@@ -225,6 +225,7 @@ namespace Ixmebex.UIControls
         /// </summary>
         public void FakeQuietUserTextEntry(string value)
         {
+            m_bUserChangedSomething = false;    // A key pressed earlier does not make this set a user one
             Text = value;
         }
         /// <summary>

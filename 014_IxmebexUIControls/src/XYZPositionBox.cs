@@ -307,10 +307,9 @@ namespace Ixmebex.UIControls
 		
 
 		/// <summary>
-		/// Handles a user edit in the starboard box: writes the value into the bound position,
-		/// marks X valid and re-raises the event from this control. If no position has been bound,
-		/// or ControlValue won't convert to a double, the exception is logged and the event is not
-		/// passed on.
+		/// Handles a user edit in the starboard box: writes the value into the bound position, if
+		/// one is bound, marks X valid and re-raises the event from this control. If ControlValue
+		/// won't convert to a double, the exception is logged and the event is not passed on.
 		/// </summary>
 		private void m_NumericBoxX_UnitAwareControlChangeEvent(object sender, UnitAwareControlChangeEventArgs value)
 		{
@@ -318,8 +317,11 @@ namespace Ixmebex.UIControls
 			{
 				// The position object is updated before listeners hear of the change, so a handler
 				// reading PositionXYZ sees the new value.
-				m_IPositionXYZ.X = System.Convert.ToDouble(value.ControlValue);
-				m_IPositionXYZ.XValid = true;
+				if (m_IPositionXYZ != null)
+				{
+					m_IPositionXYZ.X = System.Convert.ToDouble(value.ControlValue);
+					m_IPositionXYZ.XValid = true;
+				}
 				// Copy this event out.
 				if (UnitAwareControlChangeEvent != null)
 					UnitAwareControlChangeEvent(this, value);
@@ -338,8 +340,11 @@ namespace Ixmebex.UIControls
 		{
 			try
 			{
-				m_IPositionXYZ.Y = System.Convert.ToDouble(value.ControlValue);
-				m_IPositionXYZ.YValid = true;
+				if (m_IPositionXYZ != null)
+				{
+					m_IPositionXYZ.Y = System.Convert.ToDouble(value.ControlValue);
+					m_IPositionXYZ.YValid = true;
+				}
 				// Copy this event out.
 				if (UnitAwareControlChangeEvent != null)
 					UnitAwareControlChangeEvent(this, value);
@@ -358,8 +363,11 @@ namespace Ixmebex.UIControls
 		{
 			try
 			{
-				m_IPositionXYZ.Z = System.Convert.ToDouble(value.ControlValue);
-				m_IPositionXYZ.ZValid = true;
+				if (m_IPositionXYZ != null)
+				{
+					m_IPositionXYZ.Z = System.Convert.ToDouble(value.ControlValue);
+					m_IPositionXYZ.ZValid = true;
+				}
 				// Copy this event out.
 				if (UnitAwareControlChangeEvent != null)
 					UnitAwareControlChangeEvent(this, value);

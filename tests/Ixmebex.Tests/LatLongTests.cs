@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Ixmebex.UIControls;
@@ -25,6 +26,17 @@ namespace Ixmebex.Tests
                 Assert.Equal(new[] { "12", "30", "45.0000" }, parts.Select(b => b.Text).ToArray());
                 Assert.Equal("S", hemisphere.Text);
                 Assert.Equal(-12.5125, dms.DecimalDegrees);
+                // Float error in the minutes of 51.3 does not take a minute off.
+                dms.DecimalDegrees = 51.3;
+                Assert.Equal(new[] { "51", "18", "0.0000" }, parts.Select(b => b.Text).ToArray());
+                dms.DecimalDegrees = -12.5125;
+
+                // A resize goes back to the laid-out size, so both fields stay whole.
+                latLong.Size = new Size(100, 20);
+                foreach (DegreesMinutesSeconds field in latLong.Controls.OfType<DegreesMinutesSeconds>())
+                {
+                    Assert.True(latLong.ClientRectangle.Contains(field.Bounds), field.Name);
+                }
 
                 latLong.DecimalLatitude = 51.5;
                 latLong.DecimalLongitude = -0.1275;

@@ -98,9 +98,12 @@ namespace Ixmebex.Tests
                 Assert.True(box.UserModified);
                 Assert.Equal(ChangeType.NewValue, changes[changes.Count - 1].ChangeType);
 
+                int validated = 0;
+                box.Validated += (s, a) => validated++;
                 FormTyping.Press(box, Keys.Enter);
                 Assert.Equal(12.5, box.Value);
                 Assert.Equal("12.50", box.Text);
+                Assert.Equal(1, validated);
 
                 // The display is clamped to MaxValue and rounded to DecimalPlaces.
                 box.Value = 123.456;

@@ -81,6 +81,11 @@ namespace Ixmebex.Tests
                 FormTyping.Press(combo, Keys.Enter);
                 Assert.Equal("Bravo", combo.Text);
                 Assert.False(combo.UserModified);
+                // A quiet set after a key is no user edit.
+                FormTyping.Press(combo, Keys.C);
+                combo.FakeQuietUserTextEntry("Charlie");
+                Assert.False(combo.UserModified);
+                Assert.Equal(Color.Black, combo.BackColor);
 
                 Assert.Contains("text:NewValue", changes);
                 Assert.Contains("text:Reset", changes);
@@ -96,6 +101,7 @@ namespace Ixmebex.Tests
                 Assert.True(Ixmebex.UIControls.Helpers.HasAtLeastOneUnitAwareControlChanged(form.Controls));
                 Ixmebex.UIControls.Helpers.UndoModifictation_ForChildren(form.Controls);
                 Assert.False(Ixmebex.UIControls.Helpers.HasAtLeastOneUnitAwareControlChanged(form.Controls));
+                Assert.Equal(new DateTime(2020, 1, 2, 21, 4, 5), picker.Value);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Ixmebex.Generic.DataTypes.Primitives;
 using Ixmebex.UIControls;
@@ -52,6 +53,26 @@ namespace Ixmebex.Tests
 
                 heading.DecimalPlaces = 1;
                 Assert.Equal("0.0", heading.Box.Text);
+
+                // The pitch and roll limits apply to both angles.
+                pitchRoll.MinValue = -60;
+                pitchRoll.MaxValue = 60;
+                pitchRoll.Roll = -50;
+                Assert.Equal("-50.000", pitchRoll.RollBox.Text);
+                pitchRoll.Roll = 50;
+                Assert.Equal("50.000", pitchRoll.RollBox.Text);
+
+                // A click in the box raises the range, speed and distance focus events.
+                int focus = 0;
+                range.RangeBoxFocusEvent += (s, a) => focus++;
+                speed.SpeedBoxFocusEvent += (s, a) => focus++;
+                distance.DistanceBoxFocusEvent += (s, a) => focus++;
+                MethodInfo onMouseClick = typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (NumericBox box in new[] { range.Box, speed.Box, distance.Box })
+                {
+                    onMouseClick.Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                }
+                Assert.Equal(3, focus);
 
                 // XYZPositionBox shows a bound position and writes an edit back, flagging it valid.
                 XYZPositionBox xyz = new XYZPositionBox();
