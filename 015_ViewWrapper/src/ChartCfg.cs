@@ -42,25 +42,24 @@ namespace ViewWrapper
 
         }
         /// <summary>
-        /// If a list already exists it is only cleared and nothing is loaded, so only the first
-        /// call on an empty state reads charts from XML.
+        /// An existing list is cleared first, so the charts read replace any held before.
         /// </summary>
         public static void LoadConfig(XmlElement xEl)
         {
             if (s_ChartList != null)
             {
                 s_ChartList.Clear();
-                return;
             }
 
             // Instantiate the list
             s_ChartList = ChartCfg.GetList();
             ChartCfg cm = null;
 
-            // Every child is cast with as; a non-element child such as a comment becomes null and
-            // goes to the constructor.
+            // Only element children are charts; a comment or text node is skipped.
             foreach (object oEl in xEl)
             {
+                if (!(oEl is XmlElement))
+                    continue;
                 cm = new ChartCfg(oEl as XmlElement);
                 s_ChartList.Add(cm);
             }

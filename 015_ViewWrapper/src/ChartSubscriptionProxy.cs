@@ -101,10 +101,10 @@ namespace ViewWrapper
                         on.ObservationType = tCfg.m_eoType;
                         on.ObservationSubType = eos;
                         on.Name = eos.ToString();
-                        // The field's UID is just the subtype value, so fields with the same
-                        // subtype under different telegrams share a UID and are told apart only by
-                        // parent.
-                        on.TreeNodeUID = new ObservationUID((long)eos);
+                        // The field's UID is the telegram type above the subtype value, so fields
+                        // with the same subtype under different telegrams keep apart; its low 16
+                        // bits are still the subtype.
+                        on.TreeNodeUID = new ObservationUID(((long)TelegramId.m_TgType << 16) | (long)eos);
                         try
                         {
                             m_MessageTree.AttachChildToParent(on, t);
@@ -271,12 +271,12 @@ namespace ViewWrapper
             PageInterfaces.GenericPage.s_Report.LogMsg(string.Format("Subscribe to observation from {2}: {0}:{1}", oss.ObservationType.ToString(), oss.ObservationSubType.ToString(), oss.ObservationSourceUID.ToString()));
             try
             {
-                // The lazy creation runs outside the lock, so two first subscribers on different
-                // threads can each create a dictionary.
-                if (m_ObservationsSubscribedTo == null)
-                    m_ObservationsSubscribedTo = new Dictionary<ObservationSubscriptionKey, List<ObservationSubscriptionSourceAndItsDelegate>>();
                 lock (m_Lock)
                 {
+                    // Created under the lock, so two first subscribers on different threads share
+                    // one dictionary.
+                    if (m_ObservationsSubscribedTo == null)
+                        m_ObservationsSubscribedTo = new Dictionary<ObservationSubscriptionKey, List<ObservationSubscriptionSourceAndItsDelegate>>();
                     // The key uses only the source UID (WithRespectToUID is null), which is the
                     // same shape FireObservation builds.
                     ObservationSubscriptionKey osk = new ObservationSubscriptionKey(oss.ObservationSourceUID);
@@ -383,8 +383,9 @@ namespace ViewWrapper
         }
 
         /// <summary>
-        /// Runs without m_Lock. Only the first entry whose subtype matches receives the value,
-        /// timestamped with the current UTC time rather than the telegram time.
+        /// The matching entries are copied under m_Lock and called after it is released. Every
+        /// entry whose subtype matches receives the value, timestamped with the current UTC time
+        /// rather than the telegram time.
         /// </summary>
         public void FireObservation(Ixmebex.HubHelper.TelegramUid Telegram, EObservationSubType valueType, double dValue)
         {
@@ -393,20 +394,16 @@ namespace ViewWrapper
                 // The key is built from the telegram type cast to a reference frame UID, so a
                 // subscriber's source UID must equal that type value.
                 ObservationSubscriptionKey osk = new ObservationSubscriptionKey(new ReferenceFrameUID((long)Telegram.m_TgType));
-                if(m_ObservationsSubscribedTo.ContainsKey(osk))
+                List<ObservationSubscriptionSourceAndItsDelegate> lo = null;
+                lock (m_Lock)
                 {
-                    List<ObservationSubscriptionSourceAndItsDelegate> lo = m_ObservationsSubscribedTo[osk];
-                    if(lo!=null && lo.Count>0)
+                    if(m_ObservationsSubscribedTo.ContainsKey(osk))
+                        lo = m_ObservationsSubscribedTo[osk].FindAll(o => o.ObservationSubscriptionSource.ObservationSubType == valueType);
+                }
+                if(lo!=null && lo.Count>0)
+                {
+                    foreach(ObservationSubscriptionSourceAndItsDelegate osad in lo)
                     {
-                        ObservationSubscriptionSourceAndItsDelegate osad = null;
-                        foreach(ObservationSubscriptionSourceAndItsDelegate o in lo)
-                        {
-                            if(o.ObservationSubscriptionSource.ObservationSubType == valueType)
-                            {
-                                osad = o;
-                                break;
-                            }
-                        }
                         if(osad!=null && osad.IsValid())
                         {
                             try

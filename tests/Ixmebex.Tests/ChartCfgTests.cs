@@ -59,6 +59,10 @@ namespace Ixmebex.Tests
             proxy.FireObservation(new TelegramUid(1, 16), EObservationSubType.Pitch, 0.25);
             Assert.Single(go.PlottedPoints);
             Assert.Equal("2", ChartCfg.FindChartFromId(2).m_xCfg["Id"].InnerText);
+
+            // Loading again, with the list already filled, reads the two views anew.
+            ChartCfg.LoadConfig(root["ViewMap"]);
+            Assert.Equal(new ushort[] { 1, 2 }, ChartCfg.GetList().Select(cfg => cfg.m_nId).ToArray());
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using FeedPages;
@@ -81,7 +82,7 @@ namespace Ixmebex.Tests
         }
 
         [Fact]
-        public void AFieldChannelGetsItsValuesOnlyUntilItIsRemovedWithOrWithoutAFrame()
+        public void EveryChartOnAFieldGetsItsValuesOnlyUntilItIsRemovedWithOrWithoutAFrame()
         {
             ChartSubscriptionProxy proxy = NewProxy();
             proxy.AddTelegram(new TelegramUid(1, 16));
@@ -92,19 +93,33 @@ namespace Ixmebex.Tests
             Graph graph = new Graph();
             graph.SetXAxisTimeBased();
             graph.Subscribe(proxy);
+            Graph other = new Graph();
+            other.SetXAxisTimeBased();
+            other.Subscribe(proxy);
+            int nRemoved = 0;
+            ObservationDataDelegate removed = (s, e) => nRemoved++;
 
             foreach (ReferenceFrameUID frame in new ReferenceFrameUID[] { null, vessel })
             {
                 graph.RemoveAllChannels();
+                other.RemoveAllChannels();
                 graph.AddTimeChannelToNewStackingYAxis(new ObservationSubscriptionSource(pitch.SourceUID, pitch.ObservationType, pitch.ObservationSubType, frame));
                 graph.AddTimeChannelToNewStackingYAxis(new ObservationSubscriptionSource(roll.SourceUID, roll.ObservationType, roll.ObservationSubType, frame));
+                // A second chart on the same field, with a source of its own.
+                other.AddTimeChannelToNewStackingYAxis(new ObservationSubscriptionSource(pitch.SourceUID, pitch.ObservationType, pitch.ObservationSubType, frame));
                 GraphObservation goPitch = graph.GetGraphObservationsForYAxis(graph.YAxes[0].Name).Single();
                 GraphObservation goRoll = graph.GetGraphObservationsForYAxis(graph.YAxes[1].Name).Single();
+                GraphObservation goOther = other.GetGraphObservationsForYAxis(other.YAxes[0].Name).Single();
+                ObservationSubscriptionSource oss = new ObservationSubscriptionSource(pitch.SourceUID, pitch.ObservationType, pitch.ObservationSubType, frame);
+                proxy.SubscribeTo_Observation(removed, oss, 1);
+                proxy.UnSubscribeTo_Observation(removed, oss);
 
                 proxy.FireObservation(new TelegramUid(1, 16), EObservationSubType.Pitch, 1.5);
                 proxy.FireObservation(new TelegramUid(2, 17), EObservationSubType.Sway, 2.5);
                 Assert.Equal(new[] { 1.5 }, goPitch.PlottedPoints.Cast<TimePlotPoint>().Select(p => p.YValue).ToArray());
+                Assert.Equal(new[] { 1.5 }, goOther.PlottedPoints.Cast<TimePlotPoint>().Select(p => p.YValue).ToArray());
                 Assert.Empty(goRoll.PlottedPoints);
+                Assert.Equal(0, nRemoved);
 
                 // Once unsubscribed, the next channel on the same field is the one that gets its values.
                 graph.RemoveChannel(goPitch);
@@ -113,6 +128,44 @@ namespace Ixmebex.Tests
                 proxy.FireObservation(new TelegramUid(1, 16), EObservationSubType.Pitch, 3.5);
                 Assert.Equal(new[] { 3.5 }, goAgain.PlottedPoints.Cast<TimePlotPoint>().Select(p => p.YValue).ToArray());
             }
+        }
+
+        [Fact]
+        public void ValuesFiredWhileAnotherThreadSubscribesAndUnsubscribesReachTheFieldsSubscribers()
+        {
+            ChartSubscriptionProxy proxy = NewProxy();
+            proxy.AddTelegram(new TelegramUid(1, 16));
+            ObservationUIDNode pitch = Field(proxy, "Attitude", "Pitch");
+            for (int n = 0; n < 50; n++)
+                proxy.SubscribeTo_Observation((s, e) => { }, new ObservationSubscriptionSource(pitch.SourceUID, pitch.ObservationType, EObservationSubType.Heading, null), 1);
+            int nRoll = 0;
+            proxy.SubscribeTo_Observation((s, e) => nRoll++, new ObservationSubscriptionSource(pitch.SourceUID, pitch.ObservationType, EObservationSubType.Roll, null), 1);
+            bool bDone = false;
+            Thread churn = new Thread(() =>
+            {
+                ObservationDataDelegate del = (s, e) => { };
+                while (!Volatile.Read(ref bDone))
+                {
+                    ObservationSubscriptionSource oss = new ObservationSubscriptionSource(pitch.SourceUID, pitch.ObservationType, pitch.ObservationSubType, null);
+                    proxy.SubscribeTo_Observation(del, oss, 1);
+                    proxy.UnSubscribeTo_Observation(del, oss);
+                }
+            });
+            churn.Start();
+            try
+            {
+                for (int i = 0; i < 20000; i++)
+                {
+                    proxy.FireObservation(new TelegramUid(1, 16), EObservationSubType.Pitch, i);
+                    proxy.FireObservation(new TelegramUid(1, 16), EObservationSubType.Roll, i);
+                }
+            }
+            finally
+            {
+                Volatile.Write(ref bDone, true);
+                churn.Join();
+            }
+            Assert.Equal(20000, nRoll);
         }
 
         [Fact]
