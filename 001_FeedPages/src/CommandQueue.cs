@@ -140,14 +140,14 @@ namespace FeedPages
         public void Connect()
         {
             GenericPage.s_Report.LogMsg(string.Format("{0} Port: try to connect", m_PortName));
-            m_Connection.Open();
+            if (m_Connection != null) { m_Connection.Open(); }
             // Opening clears any pending CloseWhenEmpty request.
             m_bDisconnect = false;
         }
 
         public virtual void Disconnect()
         {
-            if (m_Connection.m_Connected == Ixmebex.Communication.ConnectionStatus.Connected)
+            if (m_Connection != null && m_Connection.m_Connected == Ixmebex.Communication.ConnectionStatus.Connected)
             {
                 m_Connection.Close();
             }
@@ -200,61 +200,66 @@ namespace FeedPages
             // restarted at the end only while commands remain.
             m_tmCmd.Stop();
 
-            if (m_Connection != null && m_Connection.m_Connected == Ixmebex.Communication.ConnectionStatus.Connected && 
-                    m_cmdQueue.Count > 0)
+            // Commands are queued from other threads: the queue and the wait state change only
+            // under this lock, as in AddCommand.
+            lock (m_cmdQueue)
             {
-                if (bAckReceived)
+                if (m_Connection != null && m_Connection.m_Connected == Ixmebex.Communication.ConnectionStatus.Connected && 
+                        m_cmdQueue.Count > 0)
                 {
-                    InsHub_Command cmd = m_cmdQueue.Dequeue();
-                    bAckReceived = false;
-                    if (cmd.isBinary())
+                    if (bAckReceived)
                     {
-                        Execute(cmd.CreateBinary());
-                    }
-                    else
-                    {
-                        Execute(cmd.CreateCommand());
-                    }
-                    m_sLastcommandSend = cmd;
-                    m_nWaitForCommandResponse = 0;
-                    m_bTrySendingLastCmd = false;
-                }
-                else
-                {
-                    m_nWaitForCommandResponse++;
-                    // On the second 16-tick wait the command is given up and the next one may be
-                    // sent.
-                    if (m_nWaitForCommandResponse == 16 && m_bTrySendingLastCmd)
-                    {
-                        bAckReceived = true;                    
-                    }
-
-                    // On the first 16-tick wait the last command is sent once more and the counter
-                    // restarts.
-                    if (m_nWaitForCommandResponse == 16 && !m_bTrySendingLastCmd)
-                    {
+                        InsHub_Command cmd = m_cmdQueue.Dequeue();
                         bAckReceived = false;
-                        if (m_sLastcommandSend.isBinary())
+                        if (cmd.isBinary())
                         {
-                            Execute(m_sLastcommandSend.CreateBinary());
+                            Execute(cmd.CreateBinary());
                         }
                         else
                         {
-                            Execute(m_sLastcommandSend.CreateCommand());
+                            Execute(cmd.CreateCommand());
                         }
+                        m_sLastcommandSend = cmd;
                         m_nWaitForCommandResponse = 0;
-                        m_bTrySendingLastCmd = true;
+                        m_bTrySendingLastCmd = false;
+                    }
+                    else
+                    {
+                        m_nWaitForCommandResponse++;
+                        // On the second 16-tick wait the command is given up and the next one may be
+                        // sent.
+                        if (m_nWaitForCommandResponse == 16 && m_bTrySendingLastCmd)
+                        {
+                            bAckReceived = true;                    
+                        }
+
+                        // On the first 16-tick wait the last command is sent once more and the counter
+                        // restarts.
+                        if (m_nWaitForCommandResponse == 16 && !m_bTrySendingLastCmd)
+                        {
+                            bAckReceived = false;
+                            if (m_sLastcommandSend.isBinary())
+                            {
+                                Execute(m_sLastcommandSend.CreateBinary());
+                            }
+                            else
+                            {
+                                Execute(m_sLastcommandSend.CreateCommand());
+                            }
+                            m_nWaitForCommandResponse = 0;
+                            m_bTrySendingLastCmd = true;
+                        }
                     }
                 }
-            }
 
-            // An empty queue stops the timer even if the last command is still unacknowledged;
-            // AddCommand restarts it.
-            if (m_cmdQueue.Count == 0)
-            {
-                bStartTimer = false;
+                // An empty queue stops the timer even if the last command is still unacknowledged;
+                // AddCommand restarts it.
+                if (m_cmdQueue.Count == 0)
+                {
+                    bStartTimer = false;
 
-                if (m_bDisconnect) { Disconnect(); }
+                    if (m_bDisconnect) { Disconnect(); }
+                }
             }
 
             if (bStartTimer)
@@ -285,8 +290,11 @@ namespace FeedPages
 
         protected void AddCommand(InsHub_Command cmd)
         {
-            m_cmdQueue.Enqueue(cmd);
-            InitTimer();
+            lock (m_cmdQueue)
+            {
+                m_cmdQueue.Enqueue(cmd);
+                InitTimer();
+            }
         }
 
 

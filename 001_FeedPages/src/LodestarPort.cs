@@ -45,9 +45,12 @@ namespace FeedPages {
 				m_Connection.RemoveListener(DataHandler);
 			}
 			
-			// s_Config must name a known link type, because CreateConnection returns null for any
-			// other.
+			// CreateConnection returns null for an unknown link type: the port then has no link.
 			m_Connection = CreateConnection(s_Config);
+			if (m_Connection == null) {
+				GenericPage.s_Report.LogMsg(string.Format("{0} Port: no link of type {1}", m_PortName, s_Config.GetName()));
+				return;
+			}
 			m_Connection.AddConnectionStatus(ConnectionHandler);
 
 			hm.SubscribeToLodestar(PortCfgHandler);
@@ -125,9 +128,13 @@ namespace FeedPages {
 		}
 		/// <summary>
 		/// Replaces the config and drops the shared port, so GetPort builds a fresh one with the
-		/// new config. The old instance is not disconnected here.
+		/// new config. The old instance is disconnected and no longer follows the hub's config.
 		/// </summary>
 		public static LodestarPort NewPort(IPortConfig pCfg) {
+			if (s_Port != null) {
+				HubConfigMain.GetConfig().UnsubscribeToLodestar(s_Port.PortCfgHandler);
+				s_Port.Disconnect();
+			}
 			s_Config = pCfg;
 			s_Port = null;
 			return GetPort();

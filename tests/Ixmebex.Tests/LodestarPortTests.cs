@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using FeedPages;
 using HubConfig;
 using HubStandIn;
+using InsHubCmd;
 using Ixmebex.Communication;
+using PageInterfaces;
 using Xunit;
 
 namespace Ixmebex.Tests
@@ -54,6 +59,31 @@ namespace Ixmebex.Tests
                     LodestarPort.UnsubscribeFromCommandResponse(onResponse);
                     p.Disconnect();
                 }
+            }
+        }
+
+        [Fact]
+        public void CommandsQueuedFromManyThreadsAreAllKept()
+        {
+            using (HubLinkStandIn h = new HubLinkStandIn())
+            {
+                // Not connected, so the timer sends nothing and every command stays queued.
+                LodestarPort p = LodestarPort.NewPort(new NetServer(h.PortElement("Lodestar")));
+                Parallel.For(0, 100000, i => p.SendCmd("a"));
+                Assert.Equal(100000, ((Queue<InsHub_Command>)typeof(CommandQueue).GetField("m_cmdQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p)).Count);
+            }
+        }
+
+        [Fact]
+        public void UnknownLinkTypeGivesAPortWithNoLink()
+        {
+            using (HubLinkStandIn h = new HubLinkStandIn())
+            {
+                LodestarPort p = LodestarPort.NewPort(new NetServer(h.PortElement("Lodestar", "Other")));
+                p.Connect();
+                p.SendCmd("a");
+                p.Disconnect();
+                Assert.Contains(((HubLinkReport)GenericPage.s_Report).m_Lines, s => s.Contains("Other"));
             }
         }
 
