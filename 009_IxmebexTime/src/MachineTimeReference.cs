@@ -14,8 +14,9 @@ namespace Ixmebex.Time
         private DateTime m_UTCReference;
         private long m_OffsetFromMaster;
         /// <summary>
-        /// Static, so every instance shares it. Each parameterless construction overwrites it with
-        /// a new thread, and Shutdown or Dispose on any instance reaches only the latest one.
+        /// Static, so every instance shares it. Each parameterless construction shuts the previous
+        /// thread down and replaces it with a new one, and Shutdown or Dispose on any instance
+        /// reaches that one.
         /// </summary>
         private static PTPTimeThread m_PTPTimeThread;
 
@@ -40,6 +41,10 @@ namespace Ixmebex.Time
             m_OffsetFromMaster = 0;
             m_UTCReference = new DateTime(0);
             // We need one PTP time thread per machine.
+            if (m_PTPTimeThread != null)
+            {
+                m_PTPTimeThread.ShutDown();
+            }
             m_PTPTimeThread = new PTPTimeThread();
         }
 

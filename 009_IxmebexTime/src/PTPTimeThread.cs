@@ -6,8 +6,9 @@ using System.Runtime.InteropServices;
 namespace Ixmebex.Time
 {
     /// <summary>
-    /// The constructor starts a thread that calls the native Start and then blocks until ShutDown.
-    /// It is not a background thread, so it keeps the process alive until ShutDown is called.
+    /// The constructor starts a thread that calls the native Start, blocks until ShutDown and then
+    /// calls the native Stop. It is not a background thread, so it keeps the process alive until
+    /// ShutDown is called.
     /// </summary>
     public class PTPTimeThread
     {
@@ -33,6 +34,7 @@ namespace Ixmebex.Time
         {
             bool bRet = Start();
             m_PTPRunningEvent.WaitOne();  // Don't exit thread.
+            Stop();
         }
 
         public long GetUTCTimeOffset()
@@ -46,10 +48,12 @@ namespace Ixmebex.Time
 
         public void ShutDown()
         {
-            // Setting the event lets PTPThreadProc return. Repeated calls are harmless because the
-            // event stays set.
+            // Setting the event lets PTPThreadProc stop the service and return; waiting for it
+            // keeps that Stop ahead of a later Start. Repeated calls are harmless because the event
+            // stays set.
             if (m_PTPRunningEvent != null)
                 m_PTPRunningEvent.Set();
+            m_PTPClientThread.Join();
 
         }
 

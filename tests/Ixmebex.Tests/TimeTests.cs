@@ -11,9 +11,10 @@ namespace Ixmebex.Tests
         [Fact]
         public void MachineTimeReferenceReadsTheClockAndShutsDown()
         {
-            var reference = new MachineTimeReference();
-            Thread ptpThread = (Thread)typeof(PTPTimeThread).GetField("m_PTPClientThread", BindingFlags.NonPublic | BindingFlags.Instance)
+            Func<Thread> ptp = () => (Thread)typeof(PTPTimeThread).GetField("m_PTPClientThread", BindingFlags.NonPublic | BindingFlags.Instance)
                 .GetValue(typeof(MachineTimeReference).GetField("m_PTPTimeThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+            var reference = new MachineTimeReference();
+            Thread ptpThread = ptp();
             try
             {
                 Assert.False(reference.IsValid);
@@ -30,6 +31,11 @@ namespace Ixmebex.Tests
 
                 var copy = new MachineTimeReference(reference);
                 Assert.True(copy == reference);
+
+                // A second instance ends the first one's thread; Shutdown then ends the second's.
+                new MachineTimeReference();
+                Assert.True(ptpThread.Join(5000));
+                ptpThread = ptp();
             }
             finally
             {
