@@ -99,7 +99,7 @@ namespace Ixmebex.Tests
 
             // Dotted machine names and IPv4 addresses are kept whole.
             Assert.Equal("hub.example.net", new CmdLineParser(new[] { "/remote:hub.example.net" }).ConnectedMachine);
-            Assert.Equal("192.168.1.20", new CmdLineParser(new[] { "/local:192.168.1.20" }).ConnectedMachine);
+            Assert.Equal("127.0.0.1", new CmdLineParser(new[] { "/local:127.0.0.1" }).ConnectedMachine);
         }
 
         [Theory]
