@@ -90,7 +90,7 @@ namespace Ixmebex.Helpers
 
                 if (m.Success)
                 {
-                    List<double> sValues=new List<double>();
+                    List<double> dValues=new List<double>();
                     
                     Group g = m.Groups[1];
                     CaptureCollection cc = g.Captures;
@@ -98,10 +98,10 @@ namespace Ixmebex.Helpers
                     foreach (Capture cItem in g.Captures)
                     {
                         double dValue = Convert.ToDouble(cItem.ToString(), CultureInfo.InvariantCulture);
-                        sValues.Add(dValue);
+                        dValues.Add(dValue);
                     }
 
-                    return sValues;
+                    return dValues;
                 }
                 else
                 {

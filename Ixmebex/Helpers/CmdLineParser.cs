@@ -74,8 +74,8 @@ namespace Ixmebex.Helpers
 
     public string FormatAllArgsAsCmdLine()
     {
-      string str = "/detect:{0} /timeout:{1} /monitor:{2} /sPort:{3} /fPort:{4} /uiMode:{5} /startAll:{6} /processes:{7} /{8}:{9}";
-      string result = string.Format(str, RemoteServerTimeoutDetection, ServerTimeoutMS, MonitorOnly, 
+      string format = "/detect:{0} /timeout:{1} /monitor:{2} /sPort:{3} /fPort:{4} /uiMode:{5} /startAll:{6} /processes:{7} /{8}:{9}";
+      string result = string.Format(format, RemoteServerTimeoutDetection, ServerTimeoutMS, MonitorOnly, 
                         StartPort, FinishPort, UIMode, StartAll, Processes, (IsLocal) ? "local" : "remote", ConnectedMachine);
       return result;
     }
@@ -259,8 +259,8 @@ namespace Ixmebex.Helpers
     private string Chomp(ref string input)
     {
       string result = "";
-      char[] space = new char[] { ',', ';', ':', '/' };
-      string[] Tokens = input.Split(space, 2, StringSplitOptions.RemoveEmptyEntries);
+      char[] separators = new char[] { ',', ';', ':', '/' };
+      string[] Tokens = input.Split(separators, 2, StringSplitOptions.RemoveEmptyEntries);
       if (Tokens.Length == 2)
         input = Tokens[1];
       else

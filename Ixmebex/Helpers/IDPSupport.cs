@@ -12,27 +12,27 @@ namespace Ixmebex.Helpers
         public static UInt16 GetProcessSpecificPortOffset(string processName)
         {
             // Add special cases here for "IDP Process Offset" Range
-            UInt16 u = 6;   // Offset for "Unknown/Undefined" processes
+            UInt16 uOffset = 6;   // Offset for "Unknown/Undefined" processes
 
             // A few hardcoded processes (compile time hardcodes)
             switch (processName)
             {            
-            case "ApplicationMain": u=0; break;
-            case "Tracker":         u=0; break;
-            case "DeviceManager":   u=1; break;
-            case "Scheduler":       u=2; break;
-            case "Logger":          u=3; break;
-            case "SystemManager":   u=4; break;
-            case "MainUI":          u=5; break;
-            case "EventsUI":        u=6; break;
+            case "ApplicationMain": uOffset=0; break;
+            case "Tracker":         uOffset=0; break;
+            case "DeviceManager":   uOffset=1; break;
+            case "Scheduler":       uOffset=2; break;
+            case "Logger":          uOffset=3; break;
+            case "SystemManager":   uOffset=4; break;
+            case "MainUI":          uOffset=5; break;
+            case "EventsUI":        uOffset=6; break;
 
             // TrackerTest shares offset 2 with Scheduler.
-            case "TrackerTest":     u=2; break;
+            case "TrackerTest":     uOffset=2; break;
 
 
             default: break;        
             }
-            return u;
+            return uOffset;
         }
 
 
@@ -56,16 +56,16 @@ namespace Ixmebex.Helpers
             List<string> lsLineItems = CSVSupport.ReadFile(sUserToBroadcastRangeFileName, false);
             foreach (string sLine in lsLineItems)
             {
-                List<string> lsTupple = CSVSupport.DelimitedStringsToList(sLine, ",");
-                string sUserNameToCheck = lsTupple.Count > 0 ? lsTupple[0] : string.Empty;
-                if (lsTupple.Count==3 && 
+                List<string> lsTuple = CSVSupport.DelimitedStringsToList(sLine, ",");
+                string sUserNameToCheck = lsTuple.Count > 0 ? lsTuple[0] : string.Empty;
+                if (lsTuple.Count==3 && 
                     sUserNameToCheck.Equals(sLoggedInUser, StringComparison.CurrentCultureIgnoreCase))
                 {
                     // Broadcast Port Range found for logged in user.
-                    bUsersBaseBroadcastPortFound = ushort.TryParse(lsTupple[1], out uStart);
+                    bUsersBaseBroadcastPortFound = ushort.TryParse(lsTuple[1], out uStart);
                     if (bUsersBaseBroadcastPortFound)
                     {
-                        bUsersBaseBroadcastPortFound = ushort.TryParse(lsTupple[2], out uStop);
+                        bUsersBaseBroadcastPortFound = ushort.TryParse(lsTuple[2], out uStop);
                     }
                     if (bUsersBaseBroadcastPortFound)
                     {

@@ -286,8 +286,8 @@ namespace Ixmebex.Helpers
 
         public PTPDateTime ToLocalTime()
         {
-            DateTime dtUTC = m_DateTime.ToLocalTime();
-            return new PTPDateTime(dtUTC.Ticks, dtUTC.Kind);
+            DateTime dtLocal = m_DateTime.ToLocalTime();
+            return new PTPDateTime(dtLocal.Ticks, dtLocal.Kind);
         }
 
         #endregion

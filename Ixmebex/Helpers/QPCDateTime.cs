@@ -246,8 +246,8 @@ namespace Ixmebex.Helpers
 
         public QPCDateTime ToLocalTime()
         {
-            DateTime dtUTC = m_DateTime.ToLocalTime();
-            return new QPCDateTime(dtUTC.Ticks, dtUTC.Kind);
+            DateTime dtLocal = m_DateTime.ToLocalTime();
+            return new QPCDateTime(dtLocal.Ticks, dtLocal.Kind);
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace Ixmebex.Helpers
             this.m_Label.TabIndex = 3;
             this.m_Label.Text = "Hello World\r\nThis is Text";
             this.m_Label.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.m_Label.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+            this.m_Label.TextChanged += new System.EventHandler(this.m_Label_TextChanged);
             // 
             // TopMostNotificationForm
             // 

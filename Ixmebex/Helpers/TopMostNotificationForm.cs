@@ -25,7 +25,7 @@ namespace Ixmebex.Helpers
             this.BringToFront();
         }
 
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void m_Label_TextChanged(object sender, EventArgs e)
         {
 
         }

@@ -18,19 +18,19 @@ namespace Ixmebex.Helpers
 // Zip up a single file
     public static void ZipFile(string sZipFileName, string sFileName)
     {
-      string str;
+      string sMessage;
       if (!File.Exists(sFileName))
       {
-        str = string.Format("Cannot find selected file to be zipped, file: \n\n{0}", sFileName);
-        MessageBox.Show(str, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        sMessage = string.Format("Cannot find selected file to be zipped, file: \n\n{0}", sFileName);
+        MessageBox.Show(sMessage, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       }
       else
       {
         if (File.Exists(sZipFileName))
         {
-          str = string.Format("Zip file {0} already exists.\n\nDo you want to replace it?.",
+          sMessage = string.Format("Zip file {0} already exists.\n\nDo you want to replace it?.",
                               Path.GetFileName(sZipFileName));
-          if (MessageBox.Show(str, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) ==
+          if (MessageBox.Show(sMessage, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) ==
               DialogResult.Yes)
           {
             File.Delete(sZipFileName);
@@ -70,18 +70,18 @@ namespace Ixmebex.Helpers
 
     public static void UnZipFile(string sZipFileName, string sFileName)
     {
-      string str;
+      string sMessage;
       if (!File.Exists(sZipFileName))
       {
-        str = string.Format("Cannot find selected zip file: \n\n{0}", sZipFileName);
-        MessageBox.Show(str, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        sMessage = string.Format("Cannot find selected zip file: \n\n{0}", sZipFileName);
+        MessageBox.Show(sMessage, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       }
       else
       {
         if (File.Exists(sFileName))
         {
-          str = string.Format("File {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sFileName));
-          if (MessageBox.Show(str, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) ==
+          sMessage = string.Format("File {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sFileName));
+          if (MessageBox.Show(sMessage, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) ==
               DialogResult.Yes)
           {
             File.Delete(sFileName);
@@ -99,8 +99,8 @@ namespace Ixmebex.Helpers
           var data = new byte[4096];
           if (File.Exists(sFileName))
           {
-            str = string.Format("File {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sFileName));
-            if (MessageBox.Show(str, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) ==
+            sMessage = string.Format("File {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sFileName));
+            if (MessageBox.Show(sMessage, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) ==
                 DialogResult.Yes)
             {
               File.Delete(sFileName);
@@ -168,10 +168,10 @@ namespace Ixmebex.Helpers
       if (File.Exists(sZipFileName))
       {
         // We will replace the file
-        string str;
+        string sMessage;
 
-        str = string.Format("Zip file {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sZipFileName));
-        if (MessageBox.Show(str, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+        sMessage = string.Format("Zip file {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sZipFileName));
+        if (MessageBox.Show(sMessage, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
         {
           File.Delete(sZipFileName);
         }
@@ -223,10 +223,10 @@ namespace Ixmebex.Helpers
 
       if (!File.Exists(sZipFileName))
       {
-        string str;
+        string sMessage;
 
-        str = string.Format("Cannot find selected zip file: \n\n{0}", sZipFileName);
-        MessageBox.Show(str, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        sMessage = string.Format("Cannot find selected zip file: \n\n{0}", sZipFileName);
+        MessageBox.Show(sMessage, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
         return 0;
       }
@@ -334,10 +334,10 @@ namespace Ixmebex.Helpers
       if (File.Exists(sZipFileName))
       {
         // We will replace the file
-        string str;
+        string sMessage;
 
-        str = string.Format("Zip file {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sZipFileName));
-        if (MessageBox.Show(str, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+        sMessage = string.Format("Zip file {0} already exists.\n\nDo you want to replace it?.", Path.GetFileName(sZipFileName));
+        if (MessageBox.Show(sMessage, "File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
         {
           File.Delete(sZipFileName);
         }
@@ -435,10 +435,10 @@ namespace Ixmebex.Helpers
 
       if (!File.Exists(sZipFileName))
       {
-        string str;
+        string sMessage;
 
-        str = string.Format("Cannot find selected zip file: \n\n{0}", sZipFileName);
-        MessageBox.Show(str, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        sMessage = string.Format("Cannot find selected zip file: \n\n{0}", sZipFileName);
+        MessageBox.Show(sMessage, "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
         return 0;
       }

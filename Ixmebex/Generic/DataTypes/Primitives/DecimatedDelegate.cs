@@ -143,9 +143,9 @@ namespace Ixmebex.Generic.DataTypes.Primitives
         {
             lock (m_FiringTable)
             {
-                ICollection<long> values = m_FiringTable.Keys;
+                ICollection<long> keys = m_FiringTable.Keys;
 
-                foreach (long nNextKey in values)
+                foreach (long nNextKey in keys)
                 {
                     EventInfo ei = m_FiringTable[nNextKey];
                     ei.Event_Fire -= eh;
@@ -313,17 +313,17 @@ namespace Ixmebex.Generic.DataTypes.Primitives
             EventInfo ei = null;
             fireInfo.GetEventInfo(ref ei);
 
-            string s = "";
+            string sOurStack = "";
 
             try
             {
-                d(null, fireInfo.Eventargs);
+                d(null, fireInfo.EventArgs);
             }
             catch (System.Runtime.Serialization.SerializationException e)
             {
                 ei.Event_Fire -= d;
 
-                string msg = string.Format("DecimatedDelegate.Fire \"{0}\" EVENTARGS CONTAINS DATA THAT IS NOT MARKED AS SERIALIZABLE\n\n{1}\n\nOurStack:{2}", DelegateName, e.ToString(), s);
+                string msg = string.Format("DecimatedDelegate.Fire \"{0}\" EVENTARGS CONTAINS DATA THAT IS NOT MARKED AS SERIALIZABLE\n\n{1}\n\nOurStack:{2}", DelegateName, e.ToString(), sOurStack);
                 // Only one notice window is started at a time. Further failures are only logged
                 // until it is closed.
                 Thread notifyThread = new Thread(new ParameterizedThreadStart(UIFormNotifyThread));
@@ -340,7 +340,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                 string msg = string.Format(
                     "DecimatedDelegate.Fire \"{0}\" Could be either:\n" +
                     " \"Cannot call non-public or static methods remotely\"\n" +
-                    "         ... or : InitializeLifetimeService not returning null on target of invocation\n\n{1}\n\nOurStack:{2}", DelegateName, e.ToString(), s);
+                    "         ... or : InitializeLifetimeService not returning null on target of invocation\n\n{1}\n\nOurStack:{2}", DelegateName, e.ToString(), sOurStack);
                 Thread notifyThread = new Thread(new ParameterizedThreadStart(UIFormNotifyThread));
                 if (Interlocked.CompareExchange(ref m_NotifyThread, notifyThread, null) == null)
                 {

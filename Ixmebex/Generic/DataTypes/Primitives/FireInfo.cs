@@ -32,7 +32,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
             }
         }
 
-        public EventArgs Eventargs
+        public EventArgs EventArgs
         {
             get
             {
