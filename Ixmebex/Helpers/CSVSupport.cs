@@ -93,7 +93,6 @@ namespace Ixmebex.Helpers
                     List<double> dValues=new List<double>();
                     
                     Group g = m.Groups[1];
-                    CaptureCollection cc = g.Captures;
 
                     foreach (Capture cItem in g.Captures)
                     {
@@ -147,7 +146,6 @@ namespace Ixmebex.Helpers
                 if (m.Success)
                 {
                     Group g = m.Groups[1];
-                    CaptureCollection cc = g.Captures;
 
                     foreach (Capture cItem in g.Captures)
                     {

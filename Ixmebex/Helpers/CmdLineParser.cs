@@ -56,8 +56,7 @@ namespace Ixmebex.Helpers
 
     public string GetHelpString(string programName)
     {
-      string result;
-      result = string.Format("{0} [/detect:<true/false>]\n"
+      return string.Format("{0} [/detect:<true/false>]\n"
                               + "        [/timeout:<millisecs>]\n"
                               + "        [/monitor:<true/false>]\n"
                               + "        [/sPort:<startPort>]\n"
@@ -68,16 +67,13 @@ namespace Ixmebex.Helpers
                               + "        [/remote:<machineName>]\n"
                               + "        [/startAll:<true/false>\n"
                               , programName);
-
-      return result;
     }
 
     public string FormatAllArgsAsCmdLine()
     {
       string format = "/detect:{0} /timeout:{1} /monitor:{2} /sPort:{3} /fPort:{4} /uiMode:{5} /startAll:{6} /processes:{7} /{8}:{9}";
-      string result = string.Format(format, RemoteServerTimeoutDetection, ServerTimeoutMS, MonitorOnly, 
+      return string.Format(format, RemoteServerTimeoutDetection, ServerTimeoutMS, MonitorOnly, 
                         StartPort, FinishPort, UIMode, StartAll, Processes, (IsLocal) ? "local" : "remote", ConnectedMachine);
-      return result;
     }
 
     public void Parse(string[] args)

@@ -114,8 +114,7 @@ namespace Ixmebex.Helpers
         /// </summary>
         public PTPDateTime Add(TimeSpan value)
         {
-            PTPDateTime nRes = new PTPDateTime(m_DateTime.Add(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new PTPDateTime(m_DateTime.Add(value).Ticks, m_DateTime.Kind);
         }
 
         /// <summary>
@@ -124,14 +123,12 @@ namespace Ixmebex.Helpers
         /// </summary>
         public PTPDateTime AddMilliseconds(double value)
         {
-            PTPDateTime nRes = new PTPDateTime(m_DateTime.AddMilliseconds(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new PTPDateTime(m_DateTime.AddMilliseconds(value).Ticks, m_DateTime.Kind);
         }
 
         public PTPDateTime AddTicks(long value)
         {
-            PTPDateTime nRes = new PTPDateTime(m_DateTime.AddTicks(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new PTPDateTime(m_DateTime.AddTicks(value).Ticks, m_DateTime.Kind);
         }
 
         /// <summary>
@@ -194,8 +191,7 @@ namespace Ixmebex.Helpers
 
         public PTPDateTime Subtract(TimeSpan value)
         {
-            PTPDateTime nRes = new PTPDateTime(m_DateTime.Subtract(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new PTPDateTime(m_DateTime.Subtract(value).Ticks, m_DateTime.Kind);
         }
 
         public double ToOADate()
@@ -299,8 +295,7 @@ namespace Ixmebex.Helpers
         /// </summary>
         public static PTPDateTime operator +(PTPDateTime d, TimeSpan t)
         {
-            PTPDateTime nRes = new PTPDateTime((d.m_DateTime + t).Ticks, d.m_DateTime.Kind);
-            return nRes;
+            return new PTPDateTime((d.m_DateTime + t).Ticks, d.m_DateTime.Kind);
         }
 
         public static bool operator ==(PTPDateTime d1, PTPDateTime d2)
@@ -344,8 +339,7 @@ namespace Ixmebex.Helpers
 
         public static PTPDateTime operator -(PTPDateTime d, TimeSpan t)
         {
-            PTPDateTime nRes = new PTPDateTime((d.m_DateTime - t).Ticks, d.m_DateTime.Kind);
-            return nRes;
+            return new PTPDateTime((d.m_DateTime - t).Ticks, d.m_DateTime.Kind);
         }
         #endregion
 

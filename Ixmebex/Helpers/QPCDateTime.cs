@@ -106,8 +106,7 @@ namespace Ixmebex.Helpers
         /// </summary>
         public QPCDateTime Add(TimeSpan value)
         {
-            QPCDateTime nRes = new QPCDateTime(m_DateTime.Add(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new QPCDateTime(m_DateTime.Add(value).Ticks, m_DateTime.Kind);
         }
 
         /// <summary>
@@ -115,14 +114,12 @@ namespace Ixmebex.Helpers
         /// </summary>
         public QPCDateTime AddMilliseconds(double value)
         {
-            QPCDateTime nRes = new QPCDateTime(m_DateTime.AddMilliseconds(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new QPCDateTime(m_DateTime.AddMilliseconds(value).Ticks, m_DateTime.Kind);
         }
 
         public QPCDateTime AddTicks(long value)
         {
-            QPCDateTime nRes = new QPCDateTime(m_DateTime.AddTicks(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new QPCDateTime(m_DateTime.AddTicks(value).Ticks, m_DateTime.Kind);
         }
 
         /// <summary>
@@ -191,9 +188,7 @@ namespace Ixmebex.Helpers
         /// </summary>
         public static QPCDateTime Parse(String s)
         {
-            QPCDateTime nRes = new QPCDateTime(DateTime.Parse(s));
-
-            return nRes;
+            return new QPCDateTime(DateTime.Parse(s));
         }
 
         public TimeSpan Subtract(QPCDateTime value)
@@ -203,8 +198,7 @@ namespace Ixmebex.Helpers
 
         public QPCDateTime Subtract(TimeSpan value)
         {
-            QPCDateTime nRes = new QPCDateTime(m_DateTime.Subtract(value).Ticks, m_DateTime.Kind);
-            return nRes;
+            return new QPCDateTime(m_DateTime.Subtract(value).Ticks, m_DateTime.Kind);
         }
 
         public double ToOADate()
@@ -293,8 +287,7 @@ namespace Ixmebex.Helpers
 
         public static QPCDateTime operator +(QPCDateTime d, TimeSpan t)
         {
-            QPCDateTime nRes = new QPCDateTime((d.m_DateTime + t).Ticks, d.m_DateTime.Kind);
-            return nRes;
+            return new QPCDateTime((d.m_DateTime + t).Ticks, d.m_DateTime.Kind);
         }
 
         public static bool operator ==(QPCDateTime d1, QPCDateTime d2)
@@ -337,8 +330,7 @@ namespace Ixmebex.Helpers
 
         public static QPCDateTime operator -(QPCDateTime d, TimeSpan t)
         {
-            QPCDateTime nRes = new QPCDateTime((d.m_DateTime - t).Ticks, d.m_DateTime.Kind);
-            return nRes;
+            return new QPCDateTime((d.m_DateTime - t).Ticks, d.m_DateTime.Kind);
         }
         #endregion
 

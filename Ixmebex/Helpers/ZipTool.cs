@@ -583,8 +583,6 @@ namespace Ixmebex.Helpers
       {
         byte[] data = new byte[4096];
         string strippedName = sFileName.Remove(0, nTrim);
-        string sFile = Path.GetFileName(sFileName);
-        string sPath = Path.GetDirectoryName(sFileName);
 
         ZipEntry DataEntry = new ZipEntry(strippedName);
         FileInfo fi = new FileInfo(sFileName);

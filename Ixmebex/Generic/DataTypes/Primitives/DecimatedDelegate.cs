@@ -227,8 +227,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 
                 foreach (long nNextKey in keys)
                 {
-                    long nCurrTime = nNextKey;
-                    EventInfo eh = m_FiringTable[nCurrTime];
+                    EventInfo eh = m_FiringTable[nNextKey];
                     long nMSSinceLastFired = eh.StopWatch.ElapsedMilliseconds;
                     if (nMSSinceLastFired > eh.MinFireIntervalMS || eh.MinFireIntervalMS == 0)
                     {
@@ -237,7 +236,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                         eh.StopWatch.Reset();
                         eh.StopWatch.Start();
                         EventInfo ei = eh.CloneWithoutStopwatch();
-                        FiringTableClone.Add(nCurrTime, ei);
+                        FiringTableClone.Add(nNextKey, ei);
                     }
                 }
 
@@ -247,8 +246,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
             // unsubscribes does not deadlock or change the collection being enumerated.
             foreach (long nNextKey in FiringTableClone.Keys)
             {
-                long nCurrTime = nNextKey;
-                EventInfo eh = FiringTableClone[nCurrTime];
+                EventInfo eh = FiringTableClone[nNextKey];
                 // unsubscribing a EH from an event of the event source while handling that eveent made the
                 // source drop dead
                 try
@@ -260,7 +258,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
                         EventInfo group;
                         lock (m_FiringTable)
                         {
-                            m_FiringTable.TryGetValue(nCurrTime, out group);
+                            m_FiringTable.TryGetValue(nNextKey, out group);
                         }
 
                         if (subscribers.Length > 30)
