@@ -96,7 +96,7 @@ namespace FeedPages
         public int GetLogFlags() { return 0; }
         public UInt16 GetLogPeriod() { return 0; }
 
-        public void SetLogPeriod(UInt16 nFlag) { }
+        public void SetLogPeriod(UInt16 nPeriod) { }
         public void SetLogFlags(int nFlag) { }
 
         public void SetFormat(StreamFormat sf) { throw (new NotImplementedException()); }
@@ -271,14 +271,14 @@ namespace FeedPages
         /// <summary>
         /// Send Alarm port message
         /// </summary>
-        /// <param name="sCmd"></param>
-        public override bool Execute(byte[] sCmd)
+        /// <param name="bCmd"></param>
+        public override bool Execute(byte[] bCmd)
         {
             bool bRetVal = false;
             if (m_Connection != null)
             {
                 Telegram tg = new Telegram();
-                tg.Packet = sCmd;
+                tg.Packet = bCmd;
                 // Every alarm-port telegram carries the same tag, TelegramUid(0, 0x5b).
                 tg.m_MsgTag = new TelegramUid(0, 0x5b);
                 SendTelegram(tg);

@@ -163,7 +163,7 @@ namespace FeedPages
 
         protected System.Timers.Timer m_tmCmd;
         private bool bAckReceived = true;
-        private InsHub_Command m_sLastcommandSend;
+        private InsHub_Command m_LastCommandSent;
         private ushort m_nWaitForCommandResponse;
 
         private bool m_bTrySendingLastCmd;
@@ -219,7 +219,7 @@ namespace FeedPages
                         {
                             Execute(cmd.CreateCommand());
                         }
-                        m_sLastcommandSend = cmd;
+                        m_LastCommandSent = cmd;
                         m_nWaitForCommandResponse = 0;
                         m_bTrySendingLastCmd = false;
                     }
@@ -238,13 +238,13 @@ namespace FeedPages
                         if (m_nWaitForCommandResponse == 16 && !m_bTrySendingLastCmd)
                         {
                             bAckReceived = false;
-                            if (m_sLastcommandSend.isBinary())
+                            if (m_LastCommandSent.isBinary())
                             {
-                                Execute(m_sLastcommandSend.CreateBinary());
+                                Execute(m_LastCommandSent.CreateBinary());
                             }
                             else
                             {
-                                Execute(m_sLastcommandSend.CreateCommand());
+                                Execute(m_LastCommandSent.CreateCommand());
                             }
                             m_nWaitForCommandResponse = 0;
                             m_bTrySendingLastCmd = true;

@@ -174,13 +174,13 @@ namespace FeedPages {
 				s_ReceiveLineEvent(sMsg);
 			}
 		}
-		private static event CommandResponse m_ProcessResponse;
+		private static event CommandResponse s_ProcessResponse;
 		public static void SubscribeToCommandResponse(CommandResponse e) {
-			m_ProcessResponse += e;
+			s_ProcessResponse += e;
 		}
 		public static void UnsubscribeFromCommandResponse(CommandResponse e) {
-			if (m_ProcessResponse != null)
-				m_ProcessResponse -= e;
+			if (s_ProcessResponse != null)
+				s_ProcessResponse -= e;
 		}
 		/// <summary>
 		/// Question marks are stripped before splitting. Each CR LF line is offered to
@@ -196,7 +196,7 @@ namespace FeedPages {
 			foreach (string line in lines) {
 				if(LodestarCfg.ParseLine(line)) FireMsgDescription(LodestarCfg.s_sDescription);
 			}
-			if(m_ProcessResponse != null) m_ProcessResponse(sMsg);
+			if(s_ProcessResponse != null) s_ProcessResponse(sMsg);
 		}
 		// The configuration has changed
 		private void PortCfgHandler(HubConfig.NetServer nc) {
@@ -210,17 +210,17 @@ namespace FeedPages {
 		/// </summary>
 		public void UpdatePortCfg(IPAddress ip, uint nSocket) { // time to reset the socket
 			try {
-				INetClient n = s_Config as INetClient; // what we currently have
-				if (nSocket != n.GetSocketId()) {
+				INetClient nc = s_Config as INetClient; // what we currently have
+				if (nSocket != nc.GetSocketId()) {
 					GenericPage.s_Report.LogMsg("Sockets are different");
 				}
-				if (ip.Equals(n.GetIpAddress()) == false) {
+				if (ip.Equals(nc.GetIpAddress()) == false) {
 					GenericPage.s_Report.LogMsg("IPAddess is different");
 				}
-				if (nSocket != n.GetSocketId() || ip.Equals(n.GetIpAddress()) == false) {
+				if (nSocket != nc.GetSocketId() || ip.Equals(nc.GetIpAddress()) == false) {
 					Disconnect();
-					n.SetIpAddress(ip);
-					n.SetSocketId(nSocket);
+					nc.SetIpAddress(ip);
+					nc.SetSocketId(nSocket);
 				}
 			}
 			catch (Exception e) { GenericPage.s_Report.LogMsg(e.ToString()); }
@@ -262,11 +262,11 @@ namespace FeedPages {
 			}
 			return bOk;
 		}
-		public override bool Execute(byte[] sCmd) {
+		public override bool Execute(byte[] bCmd) {
 			bool bOk = false;
 			if (m_Connection != null) {
 				Telegram t = new Telegram();
-				t.Packet = sCmd;
+				t.Packet = bCmd;
 				t.m_MsgTag = TelegramUid.Filter_LsCommand();
 
 				SendTelegram(t); // allows us to trace the message if it is being logged

@@ -109,7 +109,7 @@ namespace FeedPages {
 			return 0;
 		}
 
-		public void SetLogPeriod(ushort nFlag) {
+		public void SetLogPeriod(ushort nPeriod) {
 		}
 
 		public void SetLogFlags(int nFlag) {
@@ -134,14 +134,14 @@ namespace FeedPages {
 		public bool UpdateDetails(IPortConfig pc) {
 			bool bOk = false;
 			try {
-				INetClient pcO = (INetClient)pc;
-				if (SocketId != pcO.GetSocketId()) {
-					SocketId = pcO.GetSocketId();
+				INetClient nc = (INetClient)pc;
+				if (SocketId != nc.GetSocketId()) {
+					SocketId = nc.GetSocketId();
 					bOk = true;
 				}
 				// object.Equals compares by value and copes with a null address.
-				if (!object.Equals(IpAddress, pcO.GetIpAddress())) {
-					IpAddress = pcO.GetIpAddress();
+				if (!object.Equals(IpAddress, nc.GetIpAddress())) {
+					IpAddress = nc.GetIpAddress();
 					bOk = true;
 				}
 			}
@@ -382,11 +382,11 @@ namespace FeedPages {
 			var encoding = new System.Text.ASCIIEncoding();
 			return Execute(encoding.GetBytes(sCmd));
 		}
-		public override bool Execute(byte[] sCmd) {
+		public override bool Execute(byte[] bCmd) {
 			bool bOk = false;
 			if (m_Connection != null) {
 				Telegram t = new Telegram();
-				t.Packet = sCmd;
+				t.Packet = bCmd;
 				// Tagged as manager traffic. A true result means the command was sent, not that it
 				// was answered.
 				t.m_MsgTag = TelegramUid.Filter_Manager();

@@ -93,7 +93,7 @@ namespace FeedPages {
 		public ushort GetLogPeriod() {
 			return 0;
 		}
-		public void SetLogPeriod(ushort nFlag) {
+		public void SetLogPeriod(ushort nPeriod) {
 		}
 		public void SetLogFlags(int nFlag) {
 		}
@@ -114,13 +114,13 @@ namespace FeedPages {
 		public bool UpdateDetails(IPortConfig pc) {
 			bool bOk = false;
 			try {
-				INetClient pcO = (INetClient)pc;
-				if (SocketId != pcO.GetSocketId()) {
-					SocketId = pcO.GetSocketId();
+				INetClient nc = (INetClient)pc;
+				if (SocketId != nc.GetSocketId()) {
+					SocketId = nc.GetSocketId();
 					bOk = true;
 				}
-				if (!object.Equals(IpAddress, pcO.GetIpAddress())) {
-					IpAddress = pcO.GetIpAddress();
+				if (!object.Equals(IpAddress, nc.GetIpAddress())) {
+					IpAddress = nc.GetIpAddress();
 					bOk = true;
 				}
 			}
