@@ -218,7 +218,7 @@ namespace FeedPages
         /// <param name="nc"></param>
         void PortCfgHandler(NetServer nc)
         {
-            GenericPage.s_Report.LogMsg(string.Format("Update {0} Port to {1}:{2}", ((PortConfig)nc).Name, nc.GetIpAddress(), nc.GetSocketId()));
+            GenericPage.s_Report.LogMsg(string.Format("Update {0} Port to {1}:{2}", nc.Name, nc.GetIpAddress(), nc.GetSocketId()));
             try
             {
                 // A change to either socket or address closes the current link before the new
