@@ -146,7 +146,7 @@ namespace Ixmebex.UIControls
                     else
                     {
                         // Expand
-                        requestedWidth = (int)(m_nNumFramesAnimated * (float)m_fFrameWidth);
+                        requestedWidth = (int)(m_nNumFramesAnimated * m_fFrameWidth);
 
                         // Shift to "un hide"
                         if (ExpandBarSide == eExpandBarSide.Left)
@@ -171,7 +171,7 @@ namespace Ixmebex.UIControls
                     else
                     {
                         // Shrink
-                        requestedWidth = (int)(m_TargetWidth - m_nNumFramesAnimated * (float)m_fFrameWidth);
+                        requestedWidth = (int)(m_TargetWidth - m_nNumFramesAnimated * m_fFrameWidth);
 
                         // Shift to "hide"
                         if (ExpandBarSide == eExpandBarSide.Left)

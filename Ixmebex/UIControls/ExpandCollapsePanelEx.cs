@@ -73,7 +73,7 @@ namespace Ixmebex.UIControls
 			// uses the exact target width.
 			if (m_ExpandCollapseBarEx.Expanded)
 			{
-				if ((int)m_nNumFramesAnimated == m_nNumAnimationFrames)
+				if (m_nNumFramesAnimated == m_nNumAnimationFrames)
 				{
 					Width = m_ExpandedWidth;
 
@@ -97,7 +97,7 @@ namespace Ixmebex.UIControls
 			}
 			else
 			{
-				if ((int)m_nNumFramesAnimated == m_nNumAnimationFrames)
+				if (m_nNumFramesAnimated == m_nNumAnimationFrames)
 				{
 					Width = m_ExpandCollapseBarEx.Width;
 

@@ -284,7 +284,7 @@ namespace Ixmebex.UIControls
 				// print 'mean'
 				using(SolidBrush brush = new SolidBrush(m_AcceptedMeanColor))
 				{
-					g.DrawString("Mean", this.Font, brush, (float)(meanKeyRect.Right + 3), (float)(meanKeyRect.Top - 2));
+					g.DrawString("Mean", this.Font, brush, meanKeyRect.Right + 3, meanKeyRect.Top - 2);
 				}
 
 				// ellipse rect inside face rectangle
@@ -299,7 +299,7 @@ namespace Ixmebex.UIControls
 				using(SolidBrush brush = new SolidBrush(m_AcceptedSampleColor))
 				{
 					g.FillEllipse(brush, nonMeanKeyRect);
-					g.DrawString("Sample", this.Font, brush, (float)(nonMeanKeyRect.Right + 3), (float)(nonMeanKeyRect.Top - 2));
+					g.DrawString("Sample", this.Font, brush, nonMeanKeyRect.Right + 3, nonMeanKeyRect.Top - 2);
 				}
 
 			}

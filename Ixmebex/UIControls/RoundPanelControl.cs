@@ -74,7 +74,7 @@ namespace Ixmebex.UIControls
 
             // Inset by half the pen width, rounded up, so the centred border stroke stays inside
             // the control; width 3 gives an inset of 2.
-            int borderSize = (int)Math.Ceiling((float)(m_BorderWidth / 2.0f));
+            int borderSize = (int)Math.Ceiling(m_BorderWidth / 2.0f);
             rect.Inflate(-borderSize, -borderSize);
 
             // Create the path for the control
@@ -98,7 +98,7 @@ namespace Ixmebex.UIControls
             // Draw the border
             if (m_BorderWidth > 0)
             {
-                using (Pen borderPen = new Pen(m_BorderColor, (float)m_BorderWidth))
+                using (Pen borderPen = new Pen(m_BorderColor, m_BorderWidth))
                 {
                     e.Graphics.DrawPath(borderPen, path);
                 }
