@@ -29,7 +29,7 @@ namespace Ixmebex.UIControls
 
         // Animation
         private int m_nNumAnimationFrames = 2;
-        private int m_nAnimationSpeed = 50;
+        private int m_nAnimationInterval = 50;
         private float m_fFrameWidth = 0.0f;
 
         // Internal
@@ -83,7 +83,7 @@ namespace Ixmebex.UIControls
             this.DoubleBuffered = true;
 
             // Set defaults
-            timerAnimate.Interval = m_nAnimationSpeed;
+            timerAnimate.Interval = m_nAnimationInterval;
         }
 
         /// <summary>

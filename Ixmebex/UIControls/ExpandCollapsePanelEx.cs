@@ -63,8 +63,8 @@ namespace Ixmebex.UIControls
 
 		private void m_AnimationTimer_Tick(object sender, System.EventArgs e)
 		{
-			int X = 0;
-			int Width = 0;
+			int requestedXOffset = 0;
+			int requestedWidth = 0;
 
 			m_nNumFramesAnimated++;
 			
@@ -75,23 +75,23 @@ namespace Ixmebex.UIControls
 			{
 				if (m_nNumFramesAnimated == m_nNumAnimationFrames)
 				{
-					Width = m_ExpandedWidth;
+					requestedWidth = m_ExpandedWidth;
 
 					if (!m_ExpandCollapseBarEx.RightAligned)
 					{
 						// The offset is the same truncated delta on every tick: negative while
 						// expanding, positive while collapsing, and 0 when the bar is
 						// right-aligned.
-						X = -1 * (int) m_dAnimationWidthDelta;
+						requestedXOffset = -1 * (int) m_dAnimationWidthDelta;
 					}
 				}
 				else
 				{
-					Width = (int)(m_ExpandCollapseBarEx.Width + m_nNumFramesAnimated * m_dAnimationWidthDelta);
+					requestedWidth = (int)(m_ExpandCollapseBarEx.Width + m_nNumFramesAnimated * m_dAnimationWidthDelta);
 
 					if (!m_ExpandCollapseBarEx.RightAligned)
 					{
-						X = -1 * (int) m_dAnimationWidthDelta;
+						requestedXOffset = -1 * (int) m_dAnimationWidthDelta;
 					}
 				}
 			}
@@ -99,27 +99,27 @@ namespace Ixmebex.UIControls
 			{
 				if (m_nNumFramesAnimated == m_nNumAnimationFrames)
 				{
-					Width = m_ExpandCollapseBarEx.Width;
+					requestedWidth = m_ExpandCollapseBarEx.Width;
 
 					if (!m_ExpandCollapseBarEx.RightAligned)
 					{
-						X = (int) m_dAnimationWidthDelta;
+						requestedXOffset = (int) m_dAnimationWidthDelta;
 					}
 				}
 				else
 				{
-					Width = (int)(m_ExpandedWidth - m_nNumFramesAnimated * m_dAnimationWidthDelta);
+					requestedWidth = (int)(m_ExpandedWidth - m_nNumFramesAnimated * m_dAnimationWidthDelta);
 
 					if (!m_ExpandCollapseBarEx.RightAligned)
 					{
-						X = (int) m_dAnimationWidthDelta;
+						requestedXOffset = (int) m_dAnimationWidthDelta;
 					}
 				}
 			}
 
 			if (ExpandCollapsePanelEvent != null)
 			{
-				ExpandCollapsePanelEvent(X, Width);
+				ExpandCollapsePanelEvent(requestedXOffset, requestedWidth);
 			}
 
 			if (m_nNumFramesAnimated >= m_nNumAnimationFrames)

@@ -510,13 +510,13 @@ namespace Ixmebex.UIControls
 			{
 				if(m_Samples[ssC].GetXY(out rx, out ry, rect, out isAccepted))
 				{
-					// The margin constant doubles as the dot diameter; radius/2 is integer
+					// The margin constant doubles as the dot diameter; diameter/2 is integer
 					// division, so a 10 pixel dot is offset 5 pixels to centre it.
-					int radius = cMARGIN;
+					int diameter = cMARGIN;
 					// Slots whose GetXY returns false are skipped, so cleared or never set samples
 					// leave no dot.
-					g.FillEllipse(isAccepted ? acceptedBrush : noAcceptedBrush, rx - radius/2, ry - radius/2, radius, radius);
-					g.DrawEllipse(Pens.Black, rx - radius/2, ry - radius/2, radius, radius);
+					g.FillEllipse(isAccepted ? acceptedBrush : noAcceptedBrush, rx - diameter/2, ry - diameter/2, diameter, diameter);
+					g.DrawEllipse(Pens.Black, rx - diameter/2, ry - diameter/2, diameter, diameter);
 				}
 			}
 			acceptedBrush.Dispose();

@@ -99,16 +99,16 @@ namespace Ixmebex.UIControls
 		public bool	GetXY	(out float fX, out float fY, RectangleF rect, out bool bAccepted)
 		{
 			PointF		ptCenter = new PointF(rect.X + (rect.Width / 2), rect.Y + (rect.Height / 2));
-			double		dfUnitsPerDegreeX;
-			double		dfUnitsPerDegreeY;
+			double		dfUnitsPerRadianX;
+			double		dfUnitsPerRadianY;
 
 			fX = 0;
 			fY = 0;
 
 			// Scales the offset so that PI/2 reaches the edge of rect. For a 200-wide rect that is
 			// about 63.66 units per radian, so X=0.524 lands 33 units right of the centre.
-			dfUnitsPerDegreeX = (rect.Width / 2) / (Math.PI/2);
-			dfUnitsPerDegreeY = (rect.Height / 2) / (Math.PI/2);
+			dfUnitsPerRadianX = (rect.Width / 2) / (Math.PI/2);
+			dfUnitsPerRadianY = (rect.Height / 2) / (Math.PI/2);
 
             // An offset beyond PI or NaN marks the sample invalid, and it stays invalid until
             // SetLM is called again.
@@ -127,8 +127,8 @@ namespace Ixmebex.UIControls
             {
 			    // The (int) casts truncate toward zero, so points snap to whole units from the
 			    // centre. Y is subtracted because screen Y grows downward.
-			    fX = ptCenter.X + (int) (m_dfElevationX * dfUnitsPerDegreeX);
-			    fY = ptCenter.Y - (int) (m_dfElevationY * dfUnitsPerDegreeY);
+			    fX = ptCenter.X + (int) (m_dfElevationX * dfUnitsPerRadianX);
+			    fY = ptCenter.Y - (int) (m_dfElevationY * dfUnitsPerRadianY);
 
 			    bAccepted = m_bAccepted;
             }
