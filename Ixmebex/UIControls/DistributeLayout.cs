@@ -42,7 +42,6 @@ namespace Ixmebex.UIControls
             else
             {
                 Rectangle displayRectangle = parent.DisplayRectangle;
-                Point parentLocation = displayRectangle.Location;
 
                 switch (FlowDirection)
                 {

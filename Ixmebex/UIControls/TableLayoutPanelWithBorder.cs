@@ -20,7 +20,6 @@ namespace Ixmebex.UIControls
 
 		protected override void OnCellPaint(TableLayoutCellPaintEventArgs e)
 		{
-			Graphics	graphicsFront = e.Graphics;
 			Rectangle	rect = e.CellBounds;
 			// Pens
 			Pen				pen = new Pen(Color.DimGray, 0);
