@@ -322,7 +322,7 @@ namespace Ixmebex.UIControls
         public void PutSample(short sSampleNumber, double dfL, double dfM, bool bAccepted)
 		{
 			// Indexes outside 0 to 7 are ignored without error. Any index inside the range is
-			// written directly; the shown code does not check that it follows the last one used.
+			// written directly; nothing checks that it follows the last one used.
 			if(!(sSampleNumber < 0 || sSampleNumber >= cMAX_CROSSES))
 			{
 				// Each set repaints the whole control, so placing several samples queues one paint
