@@ -116,7 +116,7 @@ namespace Ixmebex.UIControls
 		/// A copy of image A with image B, scaled by the given factor of A's size, drawn over its
 		/// top left corner.
 		/// </summary>
-		public static Image AddImageBToToTopLeftOfImageA(Image imageA, Image imageB, float scale)
+		public static Image AddImageBToTopLeftOfImageA(Image imageA, Image imageB, float scale)
 		{
 			Bitmap result = new Bitmap(imageA.Width, imageA.Height, PixelFormat.Format32bppArgb);
 			using (Graphics g = Graphics.FromImage(result))

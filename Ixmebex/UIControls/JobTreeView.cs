@@ -1334,7 +1334,7 @@ namespace Ixmebex.UIControls
                 Image baseImg = imgList.Images[i];
                 
                 Image addImg = ImageProvider.GetDataTraceImage(m_ImageSize, false);
-                Image compImg = ImageProvider.AddImageBToToTopLeftOfImageA(addImg, baseImg, 0.75f);
+                Image compImg = ImageProvider.AddImageBToTopLeftOfImageA(addImg, baseImg, 0.75f);
                 // These entries are appended after everything copied from currentList. If 46
                 // images were copied, for example, the data-trace versions take indices 46 to 68
                 // and the cloaked ones 69 to 91.
@@ -1348,7 +1348,7 @@ namespace Ixmebex.UIControls
                 Image baseImg = imgList.Images[i];
                 
                 Image addImg = ImageProvider.GetDataTraceImage(m_ImageSize, true);
-                Image compImg = ImageProvider.AddImageBToToTopLeftOfImageA(addImg, baseImg, 0.75f);
+                Image compImg = ImageProvider.AddImageBToTopLeftOfImageA(addImg, baseImg, 0.75f);
                 m_TreeView.ImageList.Images.Add(compImg);
             }
 
