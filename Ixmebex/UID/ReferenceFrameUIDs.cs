@@ -65,7 +65,7 @@ namespace Ixmebex.UID
     /// </summary>
     public override string ToString()
     {
-      string str = string.Format("ReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("ReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -138,7 +138,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("DeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("DeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -203,7 +203,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AcousticDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("AcousticDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -255,7 +255,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("TransceiverDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("TransceiverDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -304,7 +304,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("BeaconDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("BeaconDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -350,7 +350,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PositionDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("PositionDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -396,7 +396,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PitchRollDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("PitchRollDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -442,7 +442,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("HeadingDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("HeadingDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -488,7 +488,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PANDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("PANDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -534,7 +534,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PitchRollHeadingDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("PitchRollHeadingDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -587,7 +587,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("DepthDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("DepthDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -640,7 +640,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ReportDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("ReportDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -697,7 +697,7 @@ namespace Ixmebex.UID
     /// </summary>
     public override string ToString()
     {
-      string str = string.Format("NavigationSensorHubDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("NavigationSensorHubDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -743,7 +743,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("TODDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("TODDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -796,7 +796,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("GenericDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("GenericDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -842,7 +842,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("INSDeviceUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("INSDeviceUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -896,7 +896,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AlarmUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("AlarmUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -953,7 +953,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AlarmStateChangeUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("AlarmStateChangeUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1007,7 +1007,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("EventUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("EventUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1061,7 +1061,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AcousticCycleUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("AcousticCycleUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1115,7 +1115,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AcousticEventUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("AcousticEventUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1173,7 +1173,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("VehicleReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("VehicleReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1236,7 +1236,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("WorldReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("WorldReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1290,7 +1290,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("WayPointReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("WayPointReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1351,7 +1351,7 @@ namespace Ixmebex.UID
     /// </summary>
     public override string ToString()
     {
-      string str = string.Format("TemporaryReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("TemporaryReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1405,7 +1405,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("BeaconGroupReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("BeaconGroupReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1459,7 +1459,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ArrayReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("ArrayReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1513,7 +1513,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("RigReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("RigReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1571,7 +1571,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ShipReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("ShipReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1625,7 +1625,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ROVReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("ROVReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1679,7 +1679,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("StructureReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("StructureReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
@@ -1733,7 +1733,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("DiverReferenceFrameUID: {0}", ((object) this.ValueAsBase64String()));
+      string str = string.Format("DiverReferenceFrameUID: {0}", this.ValueAsBase64String());
       return str;
     }
 
