@@ -120,10 +120,8 @@ namespace Ixmebex.UID
 		{
 			// The text form is the base-64 of the eight value bytes, so it always ends in one '='
 			// pad, e.g. a Value of 0 gives "AAAAAAAAAAA=".
-			string ret = string.Format ("BaseUID: {0}",
+			return string.Format ("BaseUID: {0}",
 				ValueAsBase64String ());
-			
-			return ret;
 		}
 
 		/// <summary>
@@ -329,9 +327,7 @@ namespace Ixmebex.UID
 		{ 
 			// Device and reference frame UID types map 1:1 and share a type here, so the input
 			// type is returned unchanged.
-			Type device = refType;	
-			
-			return device;
+			return refType;
 		}
 
 		/// <summary>
@@ -344,9 +340,7 @@ namespace Ixmebex.UID
 		public static Type GetReferenceFrameUIDTypeFromDeviceUIDType (Type DeviceType)
 		{
 			// Returns the same type as given, the reverse of the mapping above.
-			Type refFrame = DeviceType;
-
-			return refFrame;
+			return DeviceType;
 		}
 		#endregion
 

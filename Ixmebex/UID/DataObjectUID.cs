@@ -72,10 +72,8 @@ namespace Ixmebex.UID
 		#region Functions
 		public override string ToString ()
 		{
-			string ret = string.Format ("DataObjectUID: {0}",
+			return string.Format ("DataObjectUID: {0}",
 			                             ValueAsBase64String ());
-			
-			return ret;
 		}
 
 		/// <summary>

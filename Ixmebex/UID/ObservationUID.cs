@@ -29,8 +29,7 @@ namespace Ixmebex.UID
         /// </summary>
         public override string ToString()
         {
-            string s = string.Format("ObservationUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("ObservationUID: {0}", ValueAsBase64String());
         }
 
         /// <summary>
@@ -90,8 +89,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("AssociationUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("AssociationUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -117,8 +115,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("RangeObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("RangeObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -153,8 +150,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("USBLVectorObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("USBLVectorObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -177,8 +173,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("LBLRangeObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("LBLRangeObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -201,8 +196,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("USBLRangeObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("USBLRangeObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -225,8 +219,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("AccelerationObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("AccelerationObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -249,8 +242,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("DisplacementObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("DisplacementObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -273,8 +265,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("DepthObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("DepthObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -297,8 +288,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("HeadingObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("HeadingObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -321,8 +311,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("PitchRollObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("PitchRollObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -345,8 +334,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("PitchRollHeadingObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("PitchRollHeadingObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -369,8 +357,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("LatLongObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("LatLongObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -402,8 +389,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("GPSLatLongObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("GPSLatLongObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -429,8 +415,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("GridPositionObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("GridPositionObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -453,8 +438,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("VelocityObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("VelocityObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -477,8 +461,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("PressureObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("PressureObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -501,8 +484,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("SalinityObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("SalinityObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -525,8 +507,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("SpeedObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("SpeedObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -549,8 +530,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("TemperatureObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("TemperatureObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -573,8 +553,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("SoundSpeedObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("SoundSpeedObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()
@@ -597,8 +576,7 @@ namespace Ixmebex.UID
 
         public override string ToString()
         {
-            string s = string.Format("NoiseObsUID: {0}", ValueAsBase64String());
-            return s;
+            return string.Format("NoiseObsUID: {0}", ValueAsBase64String());
         }
 
         public override int GetStaticHashCode()

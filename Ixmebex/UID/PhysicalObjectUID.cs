@@ -72,10 +72,8 @@ namespace Ixmebex.UID
 		#region Functions
 		public override string ToString ()
 		{
-			string ret = string.Format ("PhysicalObjectUID: {0}",
+			return string.Format ("PhysicalObjectUID: {0}",
 				ValueAsBase64String ());
-			
-			return ret;
 		}
 
 		/// <summary>

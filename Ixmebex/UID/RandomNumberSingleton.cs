@@ -148,8 +148,7 @@ namespace Ixmebex.UID
 
             // The second draw fills the high word; the two draws are separate lock acquisitions,
             // so another thread may draw between them.
-            UInt64 nRandomMix = (UInt64)(nRandom2 << 32) | nRandom1;
-            return nRandomMix;
+            return (UInt64)(nRandom2 << 32) | nRandom1;
         }
 
         public Int64 _RandomInt64()
@@ -159,9 +158,7 @@ namespace Ixmebex.UID
             // positive and never zero, since the low word is never zero.
             UInt64 nHigh32 = _RandomUInt32() & unchecked((UInt64)Int32.MaxValue); //+ve sense
 
-            Int64 nRandomMix = (((Int64)nHigh32) << 32) | (Int64)nLow32;
-
-            return nRandomMix;
+            return (((Int64)nHigh32) << 32) | (Int64)nLow32;
         }
 
         /// <summary>

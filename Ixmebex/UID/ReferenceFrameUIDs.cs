@@ -65,8 +65,7 @@ namespace Ixmebex.UID
     /// </summary>
     public override string ToString()
     {
-      string str = string.Format("ReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("ReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     /// <summary>
@@ -138,8 +137,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("DeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("DeviceUID: {0}", this.ValueAsBase64String());
     }
 
     /// <summary>
@@ -203,8 +201,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AcousticDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("AcousticDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -255,8 +252,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("TransceiverDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("TransceiverDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -304,8 +300,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("BeaconDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("BeaconDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -350,8 +345,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PositionDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("PositionDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -396,8 +390,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PitchRollDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("PitchRollDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -442,8 +435,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("HeadingDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("HeadingDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -488,8 +480,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PANDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("PANDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -534,8 +525,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("PitchRollHeadingDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("PitchRollHeadingDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -587,8 +577,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("DepthDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("DepthDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -640,8 +629,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ReportDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("ReportDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -697,8 +685,7 @@ namespace Ixmebex.UID
     /// </summary>
     public override string ToString()
     {
-      string str = string.Format("NavigationSensorHubDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("NavigationSensorHubDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -743,8 +730,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("TODDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("TODDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -796,8 +782,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("GenericDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("GenericDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -842,8 +827,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("INSDeviceUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("INSDeviceUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -896,8 +880,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AlarmUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("AlarmUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -953,8 +936,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AlarmStateChangeUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("AlarmStateChangeUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1007,8 +989,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("EventUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("EventUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1061,8 +1042,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AcousticCycleUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("AcousticCycleUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1115,8 +1095,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("AcousticEventUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("AcousticEventUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1173,8 +1152,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("VehicleReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("VehicleReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1236,8 +1214,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("WorldReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("WorldReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1290,8 +1267,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("WayPointReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("WayPointReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1351,8 +1327,7 @@ namespace Ixmebex.UID
     /// </summary>
     public override string ToString()
     {
-      string str = string.Format("TemporaryReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("TemporaryReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1405,8 +1380,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("BeaconGroupReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("BeaconGroupReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1459,8 +1433,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ArrayReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("ArrayReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1513,8 +1486,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("RigReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("RigReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     /// <summary>
@@ -1571,8 +1543,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ShipReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("ShipReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1625,8 +1596,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("ROVReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("ROVReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1679,8 +1649,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("StructureReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("StructureReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
@@ -1733,8 +1702,7 @@ namespace Ixmebex.UID
 
     public override string ToString()
     {
-      string str = string.Format("DiverReferenceFrameUID: {0}", this.ValueAsBase64String());
-      return str;
+      return string.Format("DiverReferenceFrameUID: {0}", this.ValueAsBase64String());
     }
 
     public override int GetStaticHashCode()
