@@ -39,12 +39,12 @@ namespace Ixmebex.UID
 
         private void SeedRandomNumberGenerator()
         {
-            long nClockTicks = (long)0;
+            long nClockTicks = 0;
             QueryPerformanceCounter(out nClockTicks);
             // Only the low 31 bits of the counter are kept, so the seed is non-negative before
             // negation; a counter value whose low 31 bits are zero gives a seed of 0, which the
             // assert below catches only in debug builds.
-            int nRandomSeed = (int)(nClockTicks & (long)Int32.MaxValue);
+            int nRandomSeed = (int)(nClockTicks & Int32.MaxValue);
 
             // -ve number acts same to Ran3 as a new seed
             Debug.Assert(nRandomSeed != 0);
@@ -125,7 +125,7 @@ namespace Ixmebex.UID
 
             // Scales [0, 1) onto the 32-bit range; since _Ran3 steps by 1e-9, at most about a
             // billion distinct values appear, spaced roughly 4.3 apart.
-            UInt32 nRandom = (UInt32)(((double)UInt32.MaxValue) * random) & UInt32.MaxValue;
+            UInt32 nRandom = (UInt32)(UInt32.MaxValue * random) & UInt32.MaxValue;
 
             // Zero is treated as an unusable identifier: the generator is reseeded from the
             // counter and one more value is drawn.
@@ -134,7 +134,7 @@ namespace Ixmebex.UID
                 DebugWriteStackTrace(10);
                 SeedRandomNumberGenerator();
                 random = _Ran3(0);
-                nRandom = (UInt32)(((double)UInt32.MaxValue) * random) & UInt32.MaxValue;
+                nRandom = (UInt32)(UInt32.MaxValue * random) & UInt32.MaxValue;
             }
             // The retry is single, so only this debug assert guards against a second zero.
             Debug.Assert(nRandom != 0);
@@ -148,7 +148,7 @@ namespace Ixmebex.UID
 
             // The second draw fills the high word; the two draws are separate lock acquisitions,
             // so another thread may draw between them.
-            return (UInt64)(nRandom2 << 32) | nRandom1;
+            return (nRandom2 << 32) | nRandom1;
         }
 
         public Int64 _RandomInt64()
