@@ -29,7 +29,7 @@ namespace Ixmebex.UID
     /// <summary>
     /// Builds this UID from an existing UIDType value, which is handled by the base class.
     /// </summary>
-    public ReferenceFrameUID(UID.UIDType tUID)
+    public ReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -54,7 +54,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.ReferenceFrameUID.CategoryName;
+        return ReferenceFrameUID.CategoryName;
       }
     }
 
@@ -90,21 +90,21 @@ namespace Ixmebex.UID
       // A new list is built on every call, so callers may modify the result without affecting
       // later calls.
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.ReferenceFrameUID));
+      typeList.Add(typeof (ReferenceFrameUID));
       // The order of these calls fixes the order of the returned list. Callers that rely on
       // position will see a change if calls are reordered or inserted.
-      typeList.AddRange(Ixmebex.UID.VehicleReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.DeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.WayPointReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.WorldReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.BeaconGroupReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.ArrayReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(VehicleReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(DeviceUID.GetDerivedTypes());
+      typeList.AddRange(WayPointReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(WorldReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(BeaconGroupReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(ArrayReferenceFrameUID.GetDerivedTypes());
       return typeList;
     }
   }
 
   [Serializable]
-  public class DeviceUID : Ixmebex.UID.ReferenceFrameUID
+  public class DeviceUID : ReferenceFrameUID
   {
     public DeviceUID()
     {
@@ -115,7 +115,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public DeviceUID(UID.UIDType tUID)
+    public DeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -131,7 +131,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.DeviceUID.CategoryName;
+        return DeviceUID.CategoryName;
       }
     }
 
@@ -156,23 +156,23 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.DeviceUID));
-      typeList.AddRange(Ixmebex.UID.AcousticDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.PositionDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.PitchRollDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.HeadingDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.PitchRollHeadingDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.DepthDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.ReportDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.GenericDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.NavControllerDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.TODDeviceUID.GetDerivedTypes());
+      typeList.Add(typeof (DeviceUID));
+      typeList.AddRange(AcousticDeviceUID.GetDerivedTypes());
+      typeList.AddRange(PositionDeviceUID.GetDerivedTypes());
+      typeList.AddRange(PitchRollDeviceUID.GetDerivedTypes());
+      typeList.AddRange(HeadingDeviceUID.GetDerivedTypes());
+      typeList.AddRange(PitchRollHeadingDeviceUID.GetDerivedTypes());
+      typeList.AddRange(DepthDeviceUID.GetDerivedTypes());
+      typeList.AddRange(ReportDeviceUID.GetDerivedTypes());
+      typeList.AddRange(GenericDeviceUID.GetDerivedTypes());
+      typeList.AddRange(NavControllerDeviceUID.GetDerivedTypes());
+      typeList.AddRange(TODDeviceUID.GetDerivedTypes());
       return typeList;
     }
   }
 
   [Serializable]
-  public class AcousticDeviceUID : Ixmebex.UID.DeviceUID
+  public class AcousticDeviceUID : DeviceUID
   {
     public AcousticDeviceUID()
     {
@@ -183,7 +183,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public AcousticDeviceUID(UID.UIDType tUID)
+    public AcousticDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -215,15 +215,15 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.AcousticDeviceUID));
-      typeList.AddRange(Ixmebex.UID.TransceiverDeviceUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.BeaconDeviceUID.GetDerivedTypes());
+      typeList.Add(typeof (AcousticDeviceUID));
+      typeList.AddRange(TransceiverDeviceUID.GetDerivedTypes());
+      typeList.AddRange(BeaconDeviceUID.GetDerivedTypes());
       return typeList;
     }
   }
 
   [Serializable]
-  public class TransceiverDeviceUID : Ixmebex.UID.AcousticDeviceUID
+  public class TransceiverDeviceUID : AcousticDeviceUID
   {
     public TransceiverDeviceUID()
     {
@@ -234,7 +234,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public TransceiverDeviceUID(UID.UIDType tUID)
+    public TransceiverDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -265,13 +265,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.TransceiverDeviceUID));
+      typeList.Add(typeof (TransceiverDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class BeaconDeviceUID : Ixmebex.UID.AcousticDeviceUID
+  public class BeaconDeviceUID : AcousticDeviceUID
   {
     public BeaconDeviceUID()
     {
@@ -282,7 +282,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public BeaconDeviceUID(UID.UIDType tUID)
+    public BeaconDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -310,13 +310,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.BeaconDeviceUID));
+      typeList.Add(typeof (BeaconDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class PositionDeviceUID : Ixmebex.UID.DeviceUID
+  public class PositionDeviceUID : DeviceUID
   {
     public PositionDeviceUID()
     {
@@ -327,7 +327,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public PositionDeviceUID(UID.UIDType tUID)
+    public PositionDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -355,13 +355,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.PositionDeviceUID));
+      typeList.Add(typeof (PositionDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class PitchRollDeviceUID : Ixmebex.UID.DeviceUID
+  public class PitchRollDeviceUID : DeviceUID
   {
     public PitchRollDeviceUID()
     {
@@ -372,7 +372,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public PitchRollDeviceUID(UID.UIDType tUID)
+    public PitchRollDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -400,13 +400,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.PitchRollDeviceUID));
+      typeList.Add(typeof (PitchRollDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class HeadingDeviceUID : Ixmebex.UID.DeviceUID
+  public class HeadingDeviceUID : DeviceUID
   {
     public HeadingDeviceUID()
     {
@@ -417,7 +417,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public HeadingDeviceUID(UID.UIDType tUID)
+    public HeadingDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -445,13 +445,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.HeadingDeviceUID));
+      typeList.Add(typeof (HeadingDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class PANDeviceUID : Ixmebex.UID.DeviceUID
+  public class PANDeviceUID : DeviceUID
   {
     public PANDeviceUID()
     {
@@ -462,7 +462,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public PANDeviceUID(UID.UIDType tUID)
+    public PANDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -490,13 +490,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.PANDeviceUID));
+      typeList.Add(typeof (PANDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class PitchRollHeadingDeviceUID : Ixmebex.UID.DeviceUID
+  public class PitchRollHeadingDeviceUID : DeviceUID
   {
     public PitchRollHeadingDeviceUID()
     {
@@ -507,7 +507,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public PitchRollHeadingDeviceUID(UID.UIDType tUID)
+    public PitchRollHeadingDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -535,13 +535,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.PitchRollHeadingDeviceUID));
+      typeList.Add(typeof (PitchRollHeadingDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class DepthDeviceUID : Ixmebex.UID.DeviceUID
+  public class DepthDeviceUID : DeviceUID
   {
     public DepthDeviceUID()
     {
@@ -552,7 +552,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public DepthDeviceUID(UID.UIDType tUID)
+    public DepthDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -571,7 +571,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.DepthDeviceUID.CategoryName;
+        return DepthDeviceUID.CategoryName;
       }
     }
 
@@ -587,13 +587,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.DepthDeviceUID));
+      typeList.Add(typeof (DepthDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class ReportDeviceUID : Ixmebex.UID.DeviceUID
+  public class ReportDeviceUID : DeviceUID
   {
     public ReportDeviceUID()
     {
@@ -604,7 +604,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public ReportDeviceUID(UID.UIDType tUID)
+    public ReportDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -623,7 +623,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.ReportDeviceUID.CategoryName;
+        return ReportDeviceUID.CategoryName;
       }
     }
 
@@ -639,13 +639,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.ReportDeviceUID));
+      typeList.Add(typeof (ReportDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class NavControllerDeviceUID : Ixmebex.UID.DeviceUID
+  public class NavControllerDeviceUID : DeviceUID
   {
     public NavControllerDeviceUID()
     {
@@ -656,7 +656,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public NavControllerDeviceUID(UID.UIDType tUID)
+    public NavControllerDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -675,7 +675,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.NavControllerDeviceUID.CategoryName;
+        return NavControllerDeviceUID.CategoryName;
       }
     }
 
@@ -695,13 +695,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.NavControllerDeviceUID));
+      typeList.Add(typeof (NavControllerDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class TODDeviceUID : Ixmebex.UID.DeviceUID
+  public class TODDeviceUID : DeviceUID
   {
     public TODDeviceUID()
     {
@@ -712,7 +712,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public TODDeviceUID(UID.UIDType tUID)
+    public TODDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -740,13 +740,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.TODDeviceUID));
+      typeList.Add(typeof (TODDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class GenericDeviceUID : Ixmebex.UID.DeviceUID
+  public class GenericDeviceUID : DeviceUID
   {
     public GenericDeviceUID()
     {
@@ -757,7 +757,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public GenericDeviceUID(UID.UIDType tUID)
+    public GenericDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -776,7 +776,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.GenericDeviceUID.CategoryName;
+        return GenericDeviceUID.CategoryName;
       }
     }
 
@@ -792,13 +792,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.GenericDeviceUID));
+      typeList.Add(typeof (GenericDeviceUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class INSDeviceUID : Ixmebex.UID.DeviceUID
+  public class INSDeviceUID : DeviceUID
   {
     public INSDeviceUID()
     {
@@ -809,7 +809,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public INSDeviceUID(UID.UIDType tUID)
+    public INSDeviceUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -837,7 +837,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.INSDeviceUID));
+      typeList.Add(typeof (INSDeviceUID));
       return typeList;
     }
   }
@@ -847,7 +847,7 @@ namespace Ixmebex.UID
   /// appears in ReferenceFrameUID.GetDerivedTypes.
   /// </summary>
   [Serializable]
-  public class AlarmUID : Ixmebex.UID.DataObjectUID
+  public class AlarmUID : DataObjectUID
   {
     public AlarmUID()
     {
@@ -858,7 +858,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public AlarmUID(UID.UIDType tUID)
+    public AlarmUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -874,7 +874,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.AlarmUID.CategoryName;
+        return AlarmUID.CategoryName;
       }
     }
 
@@ -893,7 +893,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.AlarmUID));
+      typeList.Add(typeof (AlarmUID));
       return typeList;
     }
   }
@@ -903,7 +903,7 @@ namespace Ixmebex.UID
   /// AlarmUID.GetDerivedTypes does not include it.
   /// </summary>
   [Serializable]
-  public class AlarmStateChangeUID : Ixmebex.UID.DataObjectUID
+  public class AlarmStateChangeUID : DataObjectUID
   {
     public AlarmStateChangeUID()
     {
@@ -914,7 +914,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public AlarmStateChangeUID(UID.UIDType tUID)
+    public AlarmStateChangeUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -930,7 +930,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.AlarmStateChangeUID.CategoryName;
+        return AlarmStateChangeUID.CategoryName;
       }
     }
 
@@ -946,7 +946,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.AlarmStateChangeUID));
+      typeList.Add(typeof (AlarmStateChangeUID));
       return typeList;
     }
   }
@@ -956,7 +956,7 @@ namespace Ixmebex.UID
   /// child.
   /// </summary>
   [Serializable]
-  public class EventUID : Ixmebex.UID.DataObjectUID
+  public class EventUID : DataObjectUID
   {
     public EventUID()
     {
@@ -967,7 +967,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public EventUID(UID.UIDType tUID)
+    public EventUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -983,7 +983,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.EventUID.CategoryName;
+        return EventUID.CategoryName;
       }
     }
 
@@ -999,7 +999,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.EventUID));
+      typeList.Add(typeof (EventUID));
       return typeList;
     }
   }
@@ -1009,7 +1009,7 @@ namespace Ixmebex.UID
   /// frame lists.
   /// </summary>
   [Serializable]
-  public class AcousticCycleUID : Ixmebex.UID.DataObjectUID
+  public class AcousticCycleUID : DataObjectUID
   {
     public AcousticCycleUID()
     {
@@ -1020,7 +1020,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public AcousticCycleUID(UID.UIDType tUID)
+    public AcousticCycleUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1036,7 +1036,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.AcousticCycleUID.CategoryName;
+        return AcousticCycleUID.CategoryName;
       }
     }
 
@@ -1052,7 +1052,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.AcousticCycleUID));
+      typeList.Add(typeof (AcousticCycleUID));
       return typeList;
     }
   }
@@ -1062,7 +1062,7 @@ namespace Ixmebex.UID
   /// contain it.
   /// </summary>
   [Serializable]
-  public class AcousticEventUID : Ixmebex.UID.DataObjectUID
+  public class AcousticEventUID : DataObjectUID
   {
     public AcousticEventUID()
     {
@@ -1073,7 +1073,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public AcousticEventUID(UID.UIDType tUID)
+    public AcousticEventUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1089,7 +1089,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.AcousticEventUID.CategoryName;
+        return AcousticEventUID.CategoryName;
       }
     }
 
@@ -1105,7 +1105,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.AcousticEventUID));
+      typeList.Add(typeof (AcousticEventUID));
       return typeList;
     }
   }
@@ -1115,7 +1115,7 @@ namespace Ixmebex.UID
   /// GetDerivedTypes below.
   /// </summary>
   [Serializable]
-  public class VehicleReferenceFrameUID : Ixmebex.UID.ReferenceFrameUID
+  public class VehicleReferenceFrameUID : ReferenceFrameUID
   {
     public VehicleReferenceFrameUID()
     {
@@ -1126,7 +1126,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public VehicleReferenceFrameUID(UID.UIDType tUID)
+    public VehicleReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1146,7 +1146,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.VehicleReferenceFrameUID.CategoryName;
+        return VehicleReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1166,18 +1166,18 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.VehicleReferenceFrameUID));
-      typeList.AddRange(Ixmebex.UID.RigReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.ShipReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.ROVReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.StructureReferenceFrameUID.GetDerivedTypes());
-      typeList.AddRange(Ixmebex.UID.DiverReferenceFrameUID.GetDerivedTypes());
+      typeList.Add(typeof (VehicleReferenceFrameUID));
+      typeList.AddRange(RigReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(ShipReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(ROVReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(StructureReferenceFrameUID.GetDerivedTypes());
+      typeList.AddRange(DiverReferenceFrameUID.GetDerivedTypes());
       return typeList;
     }
   }
 
   [Serializable]
-  public class WorldReferenceFrameUID : Ixmebex.UID.ReferenceFrameUID
+  public class WorldReferenceFrameUID : ReferenceFrameUID
   {
     public WorldReferenceFrameUID()
     {
@@ -1188,7 +1188,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public WorldReferenceFrameUID(UID.UIDType tUID)
+    public WorldReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1208,7 +1208,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.WorldReferenceFrameUID.CategoryName;
+        return WorldReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1224,13 +1224,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.WorldReferenceFrameUID));
+      typeList.Add(typeof (WorldReferenceFrameUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class WayPointReferenceFrameUID : Ixmebex.UID.ReferenceFrameUID
+  public class WayPointReferenceFrameUID : ReferenceFrameUID
   {
     public WayPointReferenceFrameUID()
     {
@@ -1241,7 +1241,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public WayPointReferenceFrameUID(UID.UIDType tUID)
+    public WayPointReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1261,7 +1261,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.WayPointReferenceFrameUID.CategoryName;
+        return WayPointReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1277,7 +1277,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.WayPointReferenceFrameUID));
+      typeList.Add(typeof (WayPointReferenceFrameUID));
       return typeList;
     }
   }
@@ -1286,7 +1286,7 @@ namespace Ixmebex.UID
   /// TemporaryReferenceFrameUID derives from ReferenceFrameUID like the other frame kinds.
   /// </summary>
   [Serializable]
-  public class TemporaryReferenceFrameUID : Ixmebex.UID.ReferenceFrameUID
+  public class TemporaryReferenceFrameUID : ReferenceFrameUID
   {
     public TemporaryReferenceFrameUID()
     {
@@ -1297,7 +1297,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public TemporaryReferenceFrameUID(UID.UIDType tUID)
+    public TemporaryReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1317,7 +1317,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.TemporaryReferenceFrameUID.CategoryName;
+        return TemporaryReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1337,13 +1337,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.TemporaryReferenceFrameUID));
+      typeList.Add(typeof (TemporaryReferenceFrameUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class BeaconGroupReferenceFrameUID : Ixmebex.UID.ReferenceFrameUID
+  public class BeaconGroupReferenceFrameUID : ReferenceFrameUID
   {
     public BeaconGroupReferenceFrameUID()
     {
@@ -1354,7 +1354,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public BeaconGroupReferenceFrameUID(UID.UIDType tUID)
+    public BeaconGroupReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1374,7 +1374,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.BeaconGroupReferenceFrameUID.CategoryName;
+        return BeaconGroupReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1390,13 +1390,13 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.BeaconGroupReferenceFrameUID));
+      typeList.Add(typeof (BeaconGroupReferenceFrameUID));
       return typeList;
     }
   }
 
   [Serializable]
-  public class ArrayReferenceFrameUID : Ixmebex.UID.ReferenceFrameUID
+  public class ArrayReferenceFrameUID : ReferenceFrameUID
   {
     public ArrayReferenceFrameUID()
     {
@@ -1407,7 +1407,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public ArrayReferenceFrameUID(UID.UIDType tUID)
+    public ArrayReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1427,7 +1427,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.ArrayReferenceFrameUID.CategoryName;
+        return ArrayReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1443,7 +1443,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.ArrayReferenceFrameUID));
+      typeList.Add(typeof (ArrayReferenceFrameUID));
       return typeList;
     }
   }
@@ -1453,7 +1453,7 @@ namespace Ixmebex.UID
   /// type checks.
   /// </summary>
   [Serializable]
-  public class RigReferenceFrameUID : Ixmebex.UID.VehicleReferenceFrameUID
+  public class RigReferenceFrameUID : VehicleReferenceFrameUID
   {
     public RigReferenceFrameUID()
     {
@@ -1464,7 +1464,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public RigReferenceFrameUID(UID.UIDType tUID)
+    public RigReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1480,7 +1480,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.RigReferenceFrameUID.CategoryName;
+        return RigReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1500,7 +1500,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.RigReferenceFrameUID));
+      typeList.Add(typeof (RigReferenceFrameUID));
       return typeList;
     }
   }
@@ -1510,7 +1510,7 @@ namespace Ixmebex.UID
   /// GetDerivedTypes.
   /// </summary>
   [Serializable]
-  public class ShipReferenceFrameUID : Ixmebex.UID.VehicleReferenceFrameUID
+  public class ShipReferenceFrameUID : VehicleReferenceFrameUID
   {
     public ShipReferenceFrameUID()
     {
@@ -1521,7 +1521,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public ShipReferenceFrameUID(UID.UIDType tUID)
+    public ShipReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1537,7 +1537,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.ShipReferenceFrameUID.CategoryName;
+        return ShipReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1553,7 +1553,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.ShipReferenceFrameUID));
+      typeList.Add(typeof (ShipReferenceFrameUID));
       return typeList;
     }
   }
@@ -1563,7 +1563,7 @@ namespace Ixmebex.UID
   /// GetDerivedTypes.
   /// </summary>
   [Serializable]
-  public class ROVReferenceFrameUID : Ixmebex.UID.VehicleReferenceFrameUID
+  public class ROVReferenceFrameUID : VehicleReferenceFrameUID
   {
     public ROVReferenceFrameUID()
     {
@@ -1574,7 +1574,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public ROVReferenceFrameUID(UID.UIDType tUID)
+    public ROVReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1590,7 +1590,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.ROVReferenceFrameUID.CategoryName;
+        return ROVReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1606,7 +1606,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.ROVReferenceFrameUID));
+      typeList.Add(typeof (ROVReferenceFrameUID));
       return typeList;
     }
   }
@@ -1616,7 +1616,7 @@ namespace Ixmebex.UID
   /// GetDerivedTypes.
   /// </summary>
   [Serializable]
-  public class StructureReferenceFrameUID : Ixmebex.UID.VehicleReferenceFrameUID
+  public class StructureReferenceFrameUID : VehicleReferenceFrameUID
   {
     public StructureReferenceFrameUID()
     {
@@ -1627,7 +1627,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public StructureReferenceFrameUID(UID.UIDType tUID)
+    public StructureReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1643,7 +1643,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.StructureReferenceFrameUID.CategoryName;
+        return StructureReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1659,7 +1659,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.StructureReferenceFrameUID));
+      typeList.Add(typeof (StructureReferenceFrameUID));
       return typeList;
     }
   }
@@ -1669,7 +1669,7 @@ namespace Ixmebex.UID
   /// GetDerivedTypes.
   /// </summary>
   [Serializable]
-  public class DiverReferenceFrameUID : Ixmebex.UID.VehicleReferenceFrameUID
+  public class DiverReferenceFrameUID : VehicleReferenceFrameUID
   {
     public DiverReferenceFrameUID()
     {
@@ -1680,7 +1680,7 @@ namespace Ixmebex.UID
     {
     }
 
-    public DiverReferenceFrameUID(UID.UIDType tUID)
+    public DiverReferenceFrameUID(UIDType tUID)
       : base(tUID)
     {
     }
@@ -1696,7 +1696,7 @@ namespace Ixmebex.UID
     {
       get
       {
-        return Ixmebex.UID.DiverReferenceFrameUID.CategoryName;
+        return DiverReferenceFrameUID.CategoryName;
       }
     }
 
@@ -1715,7 +1715,7 @@ namespace Ixmebex.UID
     public static List<Type> GetDerivedTypes()
     {
       List<Type> typeList = new List<Type>();
-      typeList.Add(typeof (Ixmebex.UID.DiverReferenceFrameUID));
+      typeList.Add(typeof (DiverReferenceFrameUID));
       return typeList;
     }
   }
