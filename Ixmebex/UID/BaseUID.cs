@@ -95,17 +95,17 @@ namespace Ixmebex.UID
 		/// </summary>
 		public override bool Equals (object obj)
 		{
-			BaseUID db = obj as BaseUID;
+			BaseUID uid = obj as BaseUID;
 
 			// object.Equals is used instead of == so that the null test does not recurse into the
 			// overloaded operator below.
-			if (object.Equals (db, null))
+			if (object.Equals (uid, null))
 			{
 				return false;
 			}
 			else
 			{
-				if (Value == db.Value)
+				if (Value == uid.Value)
 				{
 					return true;
 				}
@@ -260,13 +260,13 @@ namespace Ixmebex.UID
 				if ((sBase64.Length % 4) == 0)
 				{
 					// convert the base64 encoded string to the int64 value
-					byte[] Padding = Convert.FromBase64String (sBase64);
+					byte[] decodedBytes = Convert.FromBase64String (sBase64);
 					byte[] val64 = new byte[8];
 					// Decoded input shorter than eight bytes is zero-padded at the high end and
 					// longer input is cut to its first eight bytes, so a 4-character string
 					// decodes to 3 bytes and still parses.
-					int copy_size = (Padding.Length < 8) ? Padding.Length : 8;
-					System.Buffer.BlockCopy (Padding, 0, val64, 0, copy_size);
+					int copy_size = (decodedBytes.Length < 8) ? decodedBytes.Length : 8;
+					System.Buffer.BlockCopy (decodedBytes, 0, val64, 0, copy_size);
 
 					// convert to a generic int64 and parse to our type
 					n64 = BitConverter.ToInt64 (val64, 0);
