@@ -64,9 +64,7 @@ namespace Ixmebex.Time
         {
             get
             {
-                Int64 res;
-                res = m_nFrequencyReference;
-                return res;
+                return m_nFrequencyReference;
             }
         }
 
@@ -74,9 +72,7 @@ namespace Ixmebex.Time
         {
             get
             {
-                Int64 res;
-                res = m_nCounterReference;
-                return res;
+                return m_nCounterReference;
             }
         }
 
@@ -84,9 +80,7 @@ namespace Ixmebex.Time
         {
             get
             {
-                DateTime res;
-                res = m_UTCReference;
-                return res;
+                return m_UTCReference;
             }
         }
 
@@ -95,19 +89,15 @@ namespace Ixmebex.Time
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                Boolean res;
-                res = m_bIsValid;
-                return res;
+                return m_bIsValid;
             }
         }
 
         public Double GetDATE()
         {
-            Double res;
             // An OLE Automation date counts days from 30 December 1899. For example, noon on 31
             // December 1899 gives 1.5.
-            res = GetDateTime().ToOADate();
-            return res;
+            return GetDateTime().ToOADate();
         }
 
         public virtual void Shutdown()
@@ -156,13 +146,9 @@ namespace Ixmebex.Time
         // Override the ToString() method:
         public override string ToString()
         {
-            string strRet = null;
-
             String[] args = {m_bIsValid.ToString(), m_nFrequencyReference.ToString(),
                              m_nCounterReference.ToString(), m_UTCReference.ToString()};
-            strRet = String.Format("IsValid={0}, Freq={1}, Counter={2}, UTC={3}", args);
-
-            return strRet;
+            return String.Format("IsValid={0}, Freq={1}, Counter={2}, UTC={3}", args);
         }
 
         // Override the == and != operators:

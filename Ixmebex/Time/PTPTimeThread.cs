@@ -32,18 +32,14 @@ namespace Ixmebex.Time
 
         public void PTPThreadProc()
         {
-            bool bRet = Start();
+            Start();
             m_PTPRunningEvent.WaitOne();  // Don't exit thread.
             Stop();
         }
 
         public long GetUTCTimeOffset()
         {
-            long OffsetFromMaster = 0;
-
-            OffsetFromMaster = GetPTPOffset();
-
-            return OffsetFromMaster;
+            return GetPTPOffset();
         }
 
         public void ShutDown()
