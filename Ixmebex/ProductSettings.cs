@@ -36,8 +36,7 @@ namespace Ixmebex
 
                 // A key missing from the .resx makes this return null. Lookup uses the thread's UI
                 // culture, not ProductisationImages.Culture.
-                Image image = (Image)resourceManager.GetObject("IxmebexLogo285x79");
-                return (image);
+                return (Image)resourceManager.GetObject("IxmebexLogo285x79");
             }
         }
 
@@ -49,8 +48,7 @@ namespace Ixmebex
                     @"Ixmebex.ProductisationImages",
                     Assembly.GetExecutingAssembly());
 
-                Image image = (Image)resourceManager.GetObject("IxmebexWideBand");
-                return (image);
+                return (Image)resourceManager.GetObject("IxmebexWideBand");
             }
         }
 
@@ -62,8 +60,7 @@ namespace Ixmebex
                     @"Ixmebex.ProductisationImages",
                     Assembly.GetExecutingAssembly());
 
-                Image image = (Image)resourceManager.GetObject("SplashScreen500x360");
-                return (image);
+                return (Image)resourceManager.GetObject("SplashScreen500x360");
             }
         }
         public static Icon ApplicationIcon
@@ -75,8 +72,7 @@ namespace Ixmebex
                     Assembly.GetExecutingAssembly());
 
                 // The cast throws if this entry is not an Icon.
-                var icon = (Icon)resourceManager.GetObject("MarksmanIcon_Part");
-                return (icon);
+                return (Icon)resourceManager.GetObject("MarksmanIcon_Part");
             }
         }
     }
