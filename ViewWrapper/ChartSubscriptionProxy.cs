@@ -300,13 +300,13 @@ namespace ViewWrapper
                             // subscription is silently dropped.
                             if (osad != null && osad.IsValid())
                             {
-                                osad.ObservationDataEvent += (ObservationDataDelegate)del;
+                                osad.ObservationDataEvent += del;
                             }
                             else
                             {
                                 osad = new ObservationSubscriptionSourceAndItsDelegate();
                                 osad.ObservationSubscriptionSource = oss;
-                                osad.ObservationDataEvent += (ObservationDataDelegate)del;
+                                osad.ObservationDataEvent += del;
                                 m_ObservationsSubscribedTo[osk].Add(osad);
                             }
                         }
@@ -315,7 +315,7 @@ namespace ViewWrapper
                     {
                         ObservationSubscriptionSourceAndItsDelegate osad = new ObservationSubscriptionSourceAndItsDelegate();
                         osad.ObservationSubscriptionSource = oss;
-                        osad.ObservationDataEvent += (ObservationDataDelegate)del;
+                        osad.ObservationDataEvent += del;
                         List<ObservationSubscriptionSourceAndItsDelegate> lo = new List<ObservationSubscriptionSourceAndItsDelegate>();
                         lo.Add(osad);
                         m_ObservationsSubscribedTo.Add(osk, lo);
@@ -367,10 +367,10 @@ namespace ViewWrapper
                         }
                         if (osad != null && osad.IsValid())
                         {
-                            osad.ObservationDataEvent -= (ObservationDataDelegate)del;
+                            osad.ObservationDataEvent -= del;
                             // Once the last delegate is gone, the entry is removed, and the key is
                             // removed when its list empties, so FireObservation stops finding it.
-                            if (osad.ObservationDataEvent == null || ((Delegate)osad.ObservationDataEvent).GetInvocationList().Count() == 0)
+                            if (osad.ObservationDataEvent == null || osad.ObservationDataEvent.GetInvocationList().Count() == 0)
                             {
                                 m_ObservationsSubscribedTo[osk].Remove(osad);
                                 if (m_ObservationsSubscribedTo[osk].Count == 0)
@@ -393,7 +393,7 @@ namespace ViewWrapper
             {
                 // The key is built from the telegram type cast to a reference frame UID, so a
                 // subscriber's source UID must equal that type value.
-                ObservationSubscriptionKey osk = new ObservationSubscriptionKey(new ReferenceFrameUID((long)Telegram.m_TgType));
+                ObservationSubscriptionKey osk = new ObservationSubscriptionKey(new ReferenceFrameUID(Telegram.m_TgType));
                 List<ObservationSubscriptionSourceAndItsDelegate> lo = null;
                 lock (m_Lock)
                 {
