@@ -571,12 +571,12 @@ namespace ViewWrapper
             LeverArm = 0;
         }
 
-        public LeverArmNode(byte tType)
+        public LeverArmNode(byte nLeverArm)
         {
-            LeverArm = tType;
+            LeverArm = nLeverArm;
             // A byte lever arm id is wrapped in a VehicleReferenceFrameUID; AddTelegram looks
             // nodes up by a ReferenceFrameUID of the same id.
-            TreeNodeUID = new VehicleReferenceFrameUID(tType);
+            TreeNodeUID = new VehicleReferenceFrameUID(nLeverArm);
         }
 
         public override bool CompletelyEquals(BaseUIDNode node)
