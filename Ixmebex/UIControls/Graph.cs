@@ -91,22 +91,22 @@ namespace Ixmebex.UIControls
         /// </summary>
         private static IntervalInfo[] m_IntervalInfo = new IntervalInfo[]
         {
-            new IntervalInfo(10, "HH:mm:ss.fff", new MMG[] { new MMG(10, 1), new MMG(5, 2), new MMG(2, 5), new MMG(1, 5) }),
-            new IntervalInfo(20, "HH:mm:ss.fff", new MMG[] { new MMG(10, 1), new MMG(4, 5), new MMG(2, 5), new MMG(1, 4) }),
-            new IntervalInfo(30, "HH:mm:ss.fff", new MMG[] { new MMG(10, 1), new MMG(6, 5), new MMG(5, 6), new MMG(3, 5), new MMG(2, 3), new MMG(1, 6) }),
-            new IntervalInfo(60, "HH:mm:ss.fff", new MMG[] { new MMG(12, 1), new MMG(6, 5), new MMG(4, 3), new MMG(3, 4), new MMG(2, 6), new MMG(1, 6) }),
-            new IntervalInfo(120, "HH:mm:ss", new MMG[] { new MMG(12, 1), new MMG(8, 3), new MMG(4, 6), new MMG(2, 4), new MMG(1, 2) }),
-            new IntervalInfo(300, "HH:mm:ss", new MMG[] { new MMG(10, 1), new MMG(5, 4), new MMG(1, 5) }),
-            new IntervalInfo(600, "HH:mm:ss", new MMG[] { new MMG(10, 1), new MMG(5, 2), new MMG(2, 5), new MMG(1, 5) }),
-            new IntervalInfo(1200, "HH:mm:ss", new MMG[] { new MMG(10, 1), new MMG(4, 5), new MMG(2, 5), new MMG(1, 4) }),
-            new IntervalInfo(1800, "HH:mm:ss", new MMG[] { new MMG(10, 1), new MMG(6, 5), new MMG(5, 6), new MMG(3, 5), new MMG(2, 3), new MMG(1, 6) }),
-            new IntervalInfo(3600, "HH:mm:ss", new MMG[] { new MMG(12, 1), new MMG(6, 5), new MMG(4, 3), new MMG(3, 4), new MMG(2, 6), new MMG(1, 6) }),
-            new IntervalInfo(7200, "HH:mm:ss", new MMG[] { new MMG(12, 1), new MMG(8, 3), new MMG(4, 6), new MMG(2, 4), new MMG(1, 2) }),
-            new IntervalInfo(18000, "HH:mm:ss", new MMG[] { new MMG(10, 1), new MMG(5, 4), new MMG(1, 5) }),
-            new IntervalInfo(36000, "HH:mm:ss", new MMG[] { new MMG(10, 1), new MMG(5, 2), new MMG(2, 5), new MMG(1, 5) }),
-            new IntervalInfo(86400, "dd/MM,HH:mm", new MMG[] { new MMG(12, 2), new MMG(6, 4), new MMG(4, 6), new MMG(3, 8), new MMG(2, 6), new MMG(1, 4) }),
-            new IntervalInfo(172800, "dd/MM,HH:mm", new MMG[] { new MMG(12, 4), new MMG(8, 3), new MMG(6, 8), new MMG(4, 6), new MMG(3, 4), new MMG(2, 6), new MMG(1, 6) }),
-            new IntervalInfo(604800, "dd/MM,HH:mm", new MMG[] { new MMG(7, 2), new MMG(1, 7) }),
+            new IntervalInfo(10, "HH:mm:ss.fff", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(5, 2), new MajorMinorGap(2, 5), new MajorMinorGap(1, 5) }),
+            new IntervalInfo(20, "HH:mm:ss.fff", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(4, 5), new MajorMinorGap(2, 5), new MajorMinorGap(1, 4) }),
+            new IntervalInfo(30, "HH:mm:ss.fff", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(6, 5), new MajorMinorGap(5, 6), new MajorMinorGap(3, 5), new MajorMinorGap(2, 3), new MajorMinorGap(1, 6) }),
+            new IntervalInfo(60, "HH:mm:ss.fff", new MajorMinorGap[] { new MajorMinorGap(12, 1), new MajorMinorGap(6, 5), new MajorMinorGap(4, 3), new MajorMinorGap(3, 4), new MajorMinorGap(2, 6), new MajorMinorGap(1, 6) }),
+            new IntervalInfo(120, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(12, 1), new MajorMinorGap(8, 3), new MajorMinorGap(4, 6), new MajorMinorGap(2, 4), new MajorMinorGap(1, 2) }),
+            new IntervalInfo(300, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(5, 4), new MajorMinorGap(1, 5) }),
+            new IntervalInfo(600, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(5, 2), new MajorMinorGap(2, 5), new MajorMinorGap(1, 5) }),
+            new IntervalInfo(1200, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(4, 5), new MajorMinorGap(2, 5), new MajorMinorGap(1, 4) }),
+            new IntervalInfo(1800, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(6, 5), new MajorMinorGap(5, 6), new MajorMinorGap(3, 5), new MajorMinorGap(2, 3), new MajorMinorGap(1, 6) }),
+            new IntervalInfo(3600, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(12, 1), new MajorMinorGap(6, 5), new MajorMinorGap(4, 3), new MajorMinorGap(3, 4), new MajorMinorGap(2, 6), new MajorMinorGap(1, 6) }),
+            new IntervalInfo(7200, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(12, 1), new MajorMinorGap(8, 3), new MajorMinorGap(4, 6), new MajorMinorGap(2, 4), new MajorMinorGap(1, 2) }),
+            new IntervalInfo(18000, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(5, 4), new MajorMinorGap(1, 5) }),
+            new IntervalInfo(36000, "HH:mm:ss", new MajorMinorGap[] { new MajorMinorGap(10, 1), new MajorMinorGap(5, 2), new MajorMinorGap(2, 5), new MajorMinorGap(1, 5) }),
+            new IntervalInfo(86400, "dd/MM,HH:mm", new MajorMinorGap[] { new MajorMinorGap(12, 2), new MajorMinorGap(6, 4), new MajorMinorGap(4, 6), new MajorMinorGap(3, 8), new MajorMinorGap(2, 6), new MajorMinorGap(1, 4) }),
+            new IntervalInfo(172800, "dd/MM,HH:mm", new MajorMinorGap[] { new MajorMinorGap(12, 4), new MajorMinorGap(8, 3), new MajorMinorGap(6, 8), new MajorMinorGap(4, 6), new MajorMinorGap(3, 4), new MajorMinorGap(2, 6), new MajorMinorGap(1, 6) }),
+            new IntervalInfo(604800, "dd/MM,HH:mm", new MajorMinorGap[] { new MajorMinorGap(7, 2), new MajorMinorGap(1, 7) }),
         };
 
 
@@ -1086,7 +1086,7 @@ namespace Ixmebex.UIControls
             IntervalInfo ii = GetNearestIntervalInfo(xAxis.ScaleRange.Span * 24 * 60 * 60);
             xAxis.ScaleDisplay.TextFormatting.DateTimeFormat = ii.DateTimeFormat;
 
-            MMG minMatch = null;
+            MajorMinorGap minMatch = null;
             int j;
 
             // When no pair fits, for example an axis under 80 px, the loop ends on the last and

@@ -21,9 +21,9 @@ namespace Ixmebex.UIControls
         /// <param name="spanSecs"></param>
         /// <param name="dateTimeFormat"></param>
         /// <param name="intervals"></param>
-        public IntervalInfo(int spanSecs, string dateTimeFormat, MMG[] intervals)
+        public IntervalInfo(int spanSecs, string dateTimeFormat, MajorMinorGap[] intervals)
         {
-            // For example, TimeSpanSeconds 60 with an MMG(10000, 1000) entry gives a major marker
+            // For example, TimeSpanSeconds 60 with a MajorMinorGap(10000, 1000) entry gives a major marker
             // every 10 s and a minor marker every 1 s.
             TimeSpanSeconds = spanSecs;
             DateTimeFormat = dateTimeFormat;
@@ -34,17 +34,17 @@ namespace Ixmebex.UIControls
 
         public string DateTimeFormat { get; set; }
 
-        public MMG[] AvailableIntervals { get; set; }
+        public MajorMinorGap[] AvailableIntervals { get; set; }
     }
 
-    public class MMG
+    public class MajorMinorGap
     {
         /// <summary>
         /// Stores the major and minor gap (in milliseconds) between adjacent markers
         /// </summary>
         /// <param name="majorGap"></param>
         /// <param name="minorGap"></param>
-        public MMG(int majorGap, int minorGap)
+        public MajorMinorGap(int majorGap, int minorGap)
         {
             MajorGap = majorGap;
             MinorGap = minorGap;
