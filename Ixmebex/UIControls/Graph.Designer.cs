@@ -282,7 +282,7 @@ namespace Ixmebex.UIControls
             this.Controls.Add(this.m_StandardToolBar);
             this.Name = "Graph";
             this.Size = new System.Drawing.Size(607, 401);
-            this.Load += new System.EventHandler(this.GraphingCtrl_Load);
+            this.Load += new System.EventHandler(this.Graph_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

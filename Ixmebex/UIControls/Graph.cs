@@ -283,19 +283,19 @@ namespace Ixmebex.UIControls
         public static IntervalInfo GetNearestIntervalInfo(double currentTimeSpanSeconds)
         {
             IntervalInfo ii = null;
-            double minIi = double.MaxValue;
+            double minDistance = double.MaxValue;
 
             for (int i = 0; i < m_IntervalInfo.Length; i++)
             {
-                IntervalInfo tip = m_IntervalInfo[i];
-                double r = tip.TimeSpanSeconds;
-                double dis = Math.Abs(r - currentTimeSpanSeconds);
+                IntervalInfo candidate = m_IntervalInfo[i];
+                double span = candidate.TimeSpanSeconds;
+                double distance = Math.Abs(span - currentTimeSpanSeconds);
 
-                if (dis < minIi)
+                if (distance < minDistance)
                 {
                     // new min.
-                    ii = tip;
-                    minIi = dis;
+                    ii = candidate;
+                    minDistance = distance;
                 }
             }
 
@@ -592,10 +592,10 @@ namespace Ixmebex.UIControls
                     GraphObservation gObservation = new GraphObservation();
                     gObservation.LoadXML(gObservationEle);
 
-                    string axisName = XMLHelper.LoadAttribute(gObservationEle, "AssignedChannelName", string.Empty);
+                    string channelName = XMLHelper.LoadAttribute(gObservationEle, "AssignedChannelName", string.Empty);
                     // The channel is looked up by the saved name, so every channel has to be
                     // created before this point.
-                    PlotChannelBase p = m_Plot.Channels[axisName];
+                    PlotChannelBase p = m_Plot.Channels[channelName];
                     m_ChannelAssignment.Add(gObservation, p);
                 }
             }
@@ -1108,7 +1108,7 @@ namespace Ixmebex.UIControls
             }
         }
 
-        private void GraphingCtrl_Load(object sender, EventArgs e)
+        private void Graph_Load(object sender, EventArgs e)
         {
         }
 
@@ -1215,12 +1215,12 @@ namespace Ixmebex.UIControls
                 int nPoints = go.PlottedPoints.Count;
                 // Logs at most the last three plotted points. With 5 points, indices 2, 3 and 4
                 // are logged.
-                int ans = nPoints - 3;
-                if (ans < 0)
+                int firstIndex = nPoints - 3;
+                if (firstIndex < 0)
                 {
-                    ans = 0;
+                    firstIndex = 0;
                 }
-                for (int index = ans; index < nPoints; index++)
+                for (int index = firstIndex; index < nPoints; index++)
                 {
                     PlotPoint plotPoint = go.PlottedPoints[index];
                     requestDescription += plotPoint.ToString() + "\n";

@@ -164,11 +164,11 @@ namespace Ixmebex.UIControls
 
       private void m_CreateGraphButton_Click( object sender, EventArgs e )
       {
-         AskForNewGraphDetailsForm graphDetilsForm = new AskForNewGraphDetailsForm();
-         graphDetilsForm.GraphList = m_GraphList;
-         if ( graphDetilsForm.ShowDialog() == DialogResult.OK )
+         AskForNewGraphDetailsForm graphDetailsForm = new AskForNewGraphDetailsForm();
+         graphDetailsForm.GraphList = m_GraphList;
+         if ( graphDetailsForm.ShowDialog() == DialogResult.OK )
          {
-            CreateGraph( null, graphDetilsForm.GraphType, graphDetilsForm.GraphName, graphDetilsForm.RingBufferSize ); 
+            CreateGraph( null, graphDetailsForm.GraphType, graphDetailsForm.GraphName, graphDetailsForm.RingBufferSize ); 
          }
       }
 

@@ -61,38 +61,38 @@ namespace Ixmebex.UIControls
                 if(value!=null)
                 {
                     m_ChannelList.Items.Clear();
-                    String Name = "Remove All Channels";
-                    ListViewItem lViewItem1 = new ListViewItem(Name);
-                    lViewItem1.Name = Name;
-                    lViewItem1.Text = Name;
-                    lViewItem1.ToolTipText = Name;
+                    String itemText = "Remove All Channels";
+                    ListViewItem listItem = new ListViewItem(itemText);
+                    listItem.Name = itemText;
+                    listItem.Text = itemText;
+                    listItem.ToolTipText = itemText;
                     // The axis name is copied into the tag when this setter runs, so YAxisName
                     // must be assigned before the list is set. A string tag means "remove all",
                     // while channel rows carry their GraphObservation.
-                    lViewItem1.Tag = YAxisName;
-                    lViewItem1.ForeColor = Color.Red;
-                    m_ChannelList.Items.Add(lViewItem1);
-                    Name = "";
-                    lViewItem1 = new ListViewItem(Name);
-                    lViewItem1.Name = Name;
-                    lViewItem1.Text = Name;
-                    lViewItem1.ToolTipText = Name;
+                    listItem.Tag = YAxisName;
+                    listItem.ForeColor = Color.Red;
+                    m_ChannelList.Items.Add(listItem);
+                    itemText = "";
+                    listItem = new ListViewItem(itemText);
+                    listItem.Name = itemText;
+                    listItem.Text = itemText;
+                    listItem.ToolTipText = itemText;
                     // This blank row is a separator only. Its null tag keeps OK disabled while it
                     // is selected.
-                    lViewItem1.Tag = null;
-                    lViewItem1.ForeColor = Color.SteelBlue;
-                    m_ChannelList.Items.Add(lViewItem1);
+                    listItem.Tag = null;
+                    listItem.ForeColor = Color.SteelBlue;
+                    m_ChannelList.Items.Add(listItem);
 
                     foreach (GraphObservation graphObservation in value)
                     {
-                        Name = graphObservation.GetChannelDescription();
-                        lViewItem1 = new ListViewItem(Name);
-                        lViewItem1.Name = Name;
-                        lViewItem1.Text = Name;
-                        lViewItem1.ToolTipText = Name;
-                        lViewItem1.Tag = graphObservation;
-                        lViewItem1.ForeColor = Color.SteelBlue;
-                        m_ChannelList.Items.Add(lViewItem1);
+                        itemText = graphObservation.GetChannelDescription();
+                        listItem = new ListViewItem(itemText);
+                        listItem.Name = itemText;
+                        listItem.Text = itemText;
+                        listItem.ToolTipText = itemText;
+                        listItem.Tag = graphObservation;
+                        listItem.ForeColor = Color.SteelBlue;
+                        m_ChannelList.Items.Add(listItem);
                     }
                 }
             }
