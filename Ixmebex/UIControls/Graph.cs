@@ -327,9 +327,7 @@ namespace Ixmebex.UIControls
             if (timeSpan.Seconds > 0)
                 txt += timeSpan.Seconds + " Sec ";
 
-            txt = txt.Trim();
-
-            return txt;
+            return txt.Trim();
         }
 
         /// <summary>
@@ -346,9 +344,7 @@ namespace Ixmebex.UIControls
             double yR = (y1 - y0);
             double a = MaxTimeSpan / Math.Pow(maxMinRatio, y1 / yR);
             double b = Math.Log10(maxMinRatio) / yR;
-            double timeSpan_Seconds = a * Math.Pow(10, (b * dSliderPos));
-
-            return timeSpan_Seconds;
+            return a * Math.Pow(10, (b * dSliderPos));
         }
 
         /// <summary>
@@ -1343,17 +1339,13 @@ namespace Ixmebex.UIControls
             // The result looks like YAxis<...>. Channels and saved XML refer to the axis by this
             // name.
             string s64 = RandomNumberSingleton.ToBase64(RandomNumberSingleton.NewInt64);
-            string txt = @"YAxis<" + s64 + ">";
-            
-            return txt;
+            return @"YAxis<" + s64 + ">";
         }
 
         private String GetUniqueChannelName()
         {
             string s64 = RandomNumberSingleton.ToBase64(RandomNumberSingleton.NewInt64);
-            string txt = @"Channel<" + s64 + ">";
-
-            return txt;
+            return @"Channel<" + s64 + ">";
         }
 
         public ePrintAction PrintButtonAction { get { return m_ePrintAction; } set { m_ePrintAction = value; } }
@@ -1443,8 +1435,7 @@ namespace Ixmebex.UIControls
         {
             try
             {                
-                IDataObject data = new DataObject();
-                data = System.Windows.Forms.Clipboard.GetDataObject();
+                IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
 
                 // Image is in Bitmap format
                 if (data.GetDataPresent(System.Windows.Forms.DataFormats.Bitmap))

@@ -493,9 +493,7 @@ namespace Ixmebex.UIControls
             }
 
             // Calculate the final upper limit
-            double dRet = CNiceNumbers[nBestIndex] * dMultiplier;
-
-            return dRet;
+            return CNiceNumbers[nBestIndex] * dMultiplier;
         }
 
         /// <summary>
