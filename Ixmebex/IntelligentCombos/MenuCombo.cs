@@ -65,7 +65,7 @@ namespace Ixmebex.IntelligentCombos
             {
                 m_SelectedItemUID = value;
                 foreach (ToolStripMenuItem item in m_Items)
-                    item.Checked = (BaseUID)(item.Tag as ReferenceFrameUID) == (BaseUID)value;
+                    item.Checked = (item.Tag as ReferenceFrameUID) == value;
                 Invalidate();
             }
         }
@@ -91,7 +91,7 @@ namespace Ixmebex.IntelligentCombos
             ToolStripMenuItem item = new ToolStripMenuItem(name, image);
             item.Tag = uid;
             item.ForeColor = Color.SteelBlue;
-            item.Checked = (BaseUID)uid == (BaseUID)m_SelectedItemUID;
+            item.Checked = uid == m_SelectedItemUID;
             item.Click += new EventHandler(item_Click);
             m_Items.Add(item);
             m_Menu.Items.Add(item);

@@ -53,7 +53,7 @@ namespace Ixmebex.UIControls
             {
                 foreach (Graph graph in m_Graphs)
                 {
-                    if ((BaseUID)graph.UID == (BaseUID)uid)
+                    if (graph.UID == uid)
                         return graph;
                 }
                 return null;
@@ -74,7 +74,7 @@ namespace Ixmebex.UIControls
         public DataObjectUID CreateGraph(DataObjectUID newUID, GraphType graphType, string graphName, int ringBufferSize)
         {
             Graph graph = new Graph();
-            if ((BaseUID)newUID != (BaseUID)null)
+            if (newUID != null)
                 graph.UID = newUID;
             graph.GraphName = graphName;
             if (graphType == GraphType.StackedTimeSeries || graphType == GraphType.SideBySideTimeSeries)

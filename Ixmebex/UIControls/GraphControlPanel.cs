@@ -111,7 +111,7 @@ namespace Ixmebex.UIControls
             m_GraphList.Items.Add ( listItem );
             // Setting Selected after the item is added may raise SelectedIndexChanged, which
             // activates that graph.
-            listItem.Selected = ( (BaseUID)iGraph.UID == (BaseUID)activeUID );
+            listItem.Selected = ( iGraph.UID == activeUID );
          }
          
          // Called directly so the remove button and the channel panels match the list, even when
@@ -127,7 +127,7 @@ namespace Ixmebex.UIControls
          DataObjectUID graphUID = this.GraphContainerWithSlider.CreateGraph(newUID, graphType, graphName, ringBufferSize);
          // The UIDs are compared as BaseUID. A null UID means the graph was not created, and the
          // list is then left unchanged.
-         if ( (BaseUID)graphUID != (BaseUID)null )
+         if ( graphUID != null )
          {
             ListViewItem listItem;
 
