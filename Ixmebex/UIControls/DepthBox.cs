@@ -211,7 +211,7 @@ namespace Ixmebex.UIControls
         public void UndoModification()
         {
             // Undo is delegated per child, so only the NumericBox's own undo rules apply.
-            Helpers.UndoModifictation_ForChildren(Controls);
+            Helpers.UndoModification_ForChildren(Controls);
         }
         #endregion
 

@@ -296,7 +296,7 @@ public void FireUACChangeEvent(UnitAwareControlChangeEventArgs value)
 
 public void UndoModification()
 {
-    Helpers.UndoModifictation_ForChildren(this.Controls);
+    Helpers.UndoModification_ForChildren(this.Controls);
 }
 
 #endregion

@@ -54,16 +54,16 @@ namespace Ixmebex.UIControls
         {
             // Walks the whole tree, but stops at each unit aware control and does not enter its
             // children. Those children forward their events through the parent instead.
-            IUnitAwareControl uniAwarectrl;
+            IUnitAwareControl unitAwareCtrl;
 
             foreach (Control ctrl in controls)
             {
                 if (ctrl as IUnitAwareControl != null)
                 {
-                    uniAwarectrl = ctrl as IUnitAwareControl;
+                    unitAwareCtrl = ctrl as IUnitAwareControl;
                     // If this is called twice with the same delegate, the delegate is added twice
                     // and runs twice per event.
-                    uniAwarectrl.UnitAwareControlChangeEvent += del; // standard: needs to set in form__load
+                    unitAwareCtrl.UnitAwareControlChangeEvent += del; // standard: needs to set in form__load
                 }
                 else
                 {   // recurse down
@@ -82,16 +82,16 @@ namespace Ixmebex.UIControls
         public static void UnSubscribeToUnitAwareControlChanges(Control.ControlCollection controls, UnitAwareControlChangeDelegate del)
         {
             // Must mirror the subscribe walk, so that it reaches exactly the same controls.
-            IUnitAwareControl uniAwarectrl;
+            IUnitAwareControl unitAwareCtrl;
 
             foreach (Control ctrl in controls)
             {
                 if (ctrl as IUnitAwareControl != null)
                 {
-                    uniAwarectrl = ctrl as IUnitAwareControl;
+                    unitAwareCtrl = ctrl as IUnitAwareControl;
                     // Removes one copy of the delegate. Removing a delegate that was never added
                     // does nothing.
-                    uniAwarectrl.UnitAwareControlChangeEvent -= del; 
+                    unitAwareCtrl.UnitAwareControlChangeEvent -= del; 
                 }
                 else
                 {   // recurse down
@@ -109,14 +109,14 @@ namespace Ixmebex.UIControls
         public static bool HasAtLeastOneUnitAwareControlChanged(Control.ControlCollection controls)
         {
             bool returnVal = false;
-            IUnitAwareControl uniAwarectrl;
+            IUnitAwareControl unitAwareCtrl;
 
             foreach (Control ctrl in controls)
             {
                 if (ctrl as IUnitAwareControl != null)
                 {
-                    uniAwarectrl = ctrl as IUnitAwareControl;
-                    if (uniAwarectrl.UserModified)
+                    unitAwareCtrl = ctrl as IUnitAwareControl;
+                    if (unitAwareCtrl.UserModified)
                     {
                         // Stops at the first modified control. No other controls are checked after
                         // that.
@@ -143,15 +143,15 @@ namespace Ixmebex.UIControls
             if (controls == null)
                 return;
 
-            IUnitAwareControl uniAwarectrl;
+            IUnitAwareControl unitAwareCtrl;
 
             foreach (Control ctrl in controls)
             {
                 if (ctrl as IUnitAwareControl != null)
                 {
-                    uniAwarectrl = ctrl as IUnitAwareControl;
+                    unitAwareCtrl = ctrl as IUnitAwareControl;
                     // A unit aware control's setter may itself clear its own children.
-                    uniAwarectrl.UserModified = false;
+                    unitAwareCtrl.UserModified = false;
                 }
 
                 // Recurses into every control, including unit aware ones, so their children are
@@ -166,16 +166,16 @@ namespace Ixmebex.UIControls
             if (controls == null)
                 return;
 
-            IUnitAwareControl uniAwarectrl;
+            IUnitAwareControl unitAwareCtrl;
 
             foreach (Control ctrl in controls)
             {
                 if (ctrl as IUnitAwareControl != null)
                 {
-                    uniAwarectrl = ctrl as IUnitAwareControl;
+                    unitAwareCtrl = ctrl as IUnitAwareControl;
                     // For SpeedBox and PitchRollBox, this setter calls back into this helper for
                     // their own children.
-                    uniAwarectrl.UserModified = bState;
+                    unitAwareCtrl.UserModified = bState;
                 }
 
                 // Children of unit aware controls are visited again here, which is harmless
@@ -184,26 +184,26 @@ namespace Ixmebex.UIControls
             }
         }
 
-        public static void UndoModifictation_ForChildren(Control.ControlCollection controls)
+        public static void UndoModification_ForChildren(Control.ControlCollection controls)
         {
             // Null is tolerated, so the recursion ends safely on any branch.
             if (controls == null)
                 return;
 
-            IUnitAwareControl uniAwarectrl;
+            IUnitAwareControl unitAwareCtrl;
 
             foreach (Control ctrl in controls)
             {
                 if (ctrl as IUnitAwareControl != null)
                 {
-                    uniAwarectrl = ctrl as IUnitAwareControl;
+                    unitAwareCtrl = ctrl as IUnitAwareControl;
                     // SpeedBox and PitchRollBox pass this call on to their own children.
-                    uniAwarectrl.UndoModification();
+                    unitAwareCtrl.UndoModification();
                 }
 
                 // Recurses into every child, so the children of a unit aware control get
                 // UndoModification both from their parent and from this walk.
-                UndoModifictation_ForChildren(ctrl.Controls);
+                UndoModification_ForChildren(ctrl.Controls);
             }
         }
 

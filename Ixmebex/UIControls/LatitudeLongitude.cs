@@ -290,7 +290,7 @@ namespace Ixmebex.UIControls
         }
         public void UndoModification()
         {
-            Helpers.UndoModifictation_ForChildren(this.Controls);
+            Helpers.UndoModification_ForChildren(this.Controls);
         }
     }
 }

@@ -105,9 +105,9 @@ namespace Ixmebex.UIControls
                 wParamKey == Keys.Left || wParamKey == Keys.Right) ? true : false;
 
                 // Key code 13 is Enter. It is let through so OnKeyPress can commit the value.
-                bool IsRetrunKey = (msgKeyCode == 13) ? true : false;
+                bool IsReturnKey = (msgKeyCode == 13) ? true : false;
                 if (IsNumber | IsDelete | IsBack | IsArrowKeys | IsHome | IsEnd |
-                    IsCtrlC | IsCtrlX | IsCtrlV | IsCtrlZ | IsRetrunKey | IsEscape)
+                    IsCtrlC | IsCtrlX | IsCtrlV | IsCtrlZ | IsReturnKey | IsEscape)
                 {
 
                     return false;
@@ -146,8 +146,8 @@ namespace Ixmebex.UIControls
             if (m.Msg == WM_PASTE)
             {
                 IDataObject iData = Clipboard.GetDataObject();
-                string strPast = (string)iData.GetData(DataFormats.Text.GetType());
-                string s = GetPosibleText(strPast);
+                string strPasted = (string)iData.GetData(DataFormats.Text.GetType());
+                string s = GetPossibleText(strPasted);
                 if (!IsValidFormat(s))
                 {
                     m.Result = (IntPtr)0;
@@ -217,7 +217,7 @@ namespace Ixmebex.UIControls
 
                     // Checks the text as it would be after this key replaces the selection, so the
                     // whole result must match FormatString, not only the single character.
-                    string s = GetPosibleText(sInput);
+                    string s = GetPossibleText(sInput);
                     string n = Normalize(s);
 
                     bIsValidFormat = IsValidFormat(n);
@@ -499,7 +499,7 @@ namespace Ixmebex.UIControls
             return CultureInfo.CurrentCulture.NumberFormat.NegativeSign;
         }
 
-        private string GetPosibleText(string text)
+        private string GetPossibleText(string text)
         {
             // The current text with the selection replaced by the given text. For example "12|34"
             // with "5" at caret 2 gives "12534".

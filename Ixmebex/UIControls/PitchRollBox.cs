@@ -387,7 +387,7 @@ namespace Ixmebex.UIControls
         {
             // Each box undoes its own edit. When a parent also recurses into these Controls
             // through the same helper, the boxes are undone a second time.
-            Helpers.UndoModifictation_ForChildren(this.Controls);
+            Helpers.UndoModification_ForChildren(this.Controls);
         }
 
         /// <summary>

@@ -345,7 +345,7 @@ namespace Ixmebex.UIControls
         {
             // Undo is handed to every child control, and each child raises its own Reset, which
             // reaches listeners through the forwarding handler.
-            Helpers.UndoModifictation_ForChildren(this.Controls);
+            Helpers.UndoModification_ForChildren(this.Controls);
         }
         #endregion
     }

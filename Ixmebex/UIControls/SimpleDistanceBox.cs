@@ -259,7 +259,7 @@ namespace Ixmebex.UIControls {
 		public void UndoModification()
 		{
 			// Undo is left to the helper for every child control.
-			Helpers.UndoModifictation_ForChildren(this.Controls);
+			Helpers.UndoModification_ForChildren(this.Controls);
 		}		
 
 		#endregion

@@ -258,7 +258,7 @@ namespace Ixmebex.UIControls
         {
             // Undo is delegated to each unit aware child. When a parent also recurses into these
             // Controls through the same helper, the children are undone a second time.
-            Helpers.UndoModifictation_ForChildren(this.Controls);
+            Helpers.UndoModification_ForChildren(this.Controls);
         }
 
         /// <summary>

@@ -398,7 +398,7 @@ namespace Ixmebex.UIControls
         /// </summary>
         public void UndoModification()
         {
-            Helpers.UndoModifictation_ForChildren(this.Controls);
+            Helpers.UndoModification_ForChildren(this.Controls);
         }
 #endregion
 

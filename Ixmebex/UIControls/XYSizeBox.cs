@@ -259,7 +259,7 @@ namespace Ixmebex.UIControls
         }
         public void UndoModification()
         {
-            Helpers.UndoModifictation_ForChildren(Controls);
+            Helpers.UndoModification_ForChildren(Controls);
         }
         #endregion
         

@@ -494,7 +494,7 @@ namespace Ixmebex.UIControls
 		public void UndoModification()
 		{
 			// Acts on all child controls; the bound PositionXYZ is not reverted by this call.
-			Helpers.UndoModifictation_ForChildren(this.Controls);
+			Helpers.UndoModification_ForChildren(this.Controls);
 		}
 
 

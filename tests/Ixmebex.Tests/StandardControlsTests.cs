@@ -99,7 +99,7 @@ namespace Ixmebex.Tests
                 Ixmebex.UIControls.Helpers.Set_UserModified_ForChildren(form.Controls, true);
                 Assert.True(combo.UserModified && picker.UserModified && text.UserModified);
                 Assert.True(Ixmebex.UIControls.Helpers.HasAtLeastOneUnitAwareControlChanged(form.Controls));
-                Ixmebex.UIControls.Helpers.UndoModifictation_ForChildren(form.Controls);
+                Ixmebex.UIControls.Helpers.UndoModification_ForChildren(form.Controls);
                 Assert.False(Ixmebex.UIControls.Helpers.HasAtLeastOneUnitAwareControlChanged(form.Controls));
                 Assert.Equal(new DateTime(2020, 1, 2, 21, 4, 5), picker.Value);
             }
