@@ -124,11 +124,11 @@ namespace Ixmebex.UIControls
 
         #endregion VS Designer Created Code
 
-        UnitAwareControlChangeDelegate ad = null;
+        UnitAwareControlChangeDelegate m_ChangeHandlers = null;
         public event UnitAwareControlChangeDelegate UnitAwareControlChangeEvent
         {
-            add { ad += value; }
-            remove { ad -= value; }
+            add { m_ChangeHandlers += value; }
+            remove { m_ChangeHandlers -= value; }
         }
 
         #endregion Simple Event Handlers
@@ -245,8 +245,8 @@ namespace Ixmebex.UIControls
         /// </summary>
         private void m_NumericBoxRange_UnitAwareControlChangeEvent(object sender, UnitAwareControlChangeEventArgs value)
         {
-            if (ad != null)
-                ad(this, value);
+            if (m_ChangeHandlers != null)
+                m_ChangeHandlers(this, value);
         }        // Transparent event subscriber
 
 
@@ -290,8 +290,8 @@ public Color HighlightBackColor
 
 public void FireUACChangeEvent(UnitAwareControlChangeEventArgs value)
 {
-    if (ad != null)
-        ad(this, value);
+    if (m_ChangeHandlers != null)
+        m_ChangeHandlers(this, value);
 }
 
 public void UndoModification()

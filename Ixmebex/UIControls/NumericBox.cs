@@ -218,9 +218,9 @@ namespace Ixmebex.UIControls
                     // Checks the text as it would be after this key replaces the selection, so the
                     // whole result must match FormatString, not only the single character.
                     string s = GetPossibleText(sInput);
-                    string n = Normalize(s);
+                    string sNormalized = Normalize(s);
 
-                    bIsValidFormat = IsValidFormat(n);
+                    bIsValidFormat = IsValidFormat(sNormalized);
                     if (bIsValidFormat)
                     {
                         m_bModified = true;
@@ -233,7 +233,7 @@ namespace Ixmebex.UIControls
                         // raise the event if there is one.
                         if (UnitAwareControlChangeEvent != null)
                         {
-                            UnitAwareControlChangeEvent.Invoke(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, this.Name, n));
+                            UnitAwareControlChangeEvent.Invoke(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, this.Name, sNormalized));
                         }
 
                     }
@@ -284,16 +284,16 @@ namespace Ixmebex.UIControls
 
         protected override void OnValidated(EventArgs e)
         {
-            double num = 0;
+            double dParsed = 0;
             // Text that cannot be parsed, such as an empty box or a lone sign, reverts to the last
             // good value.
             string input = Normalize(Text);
 
-            Boolean NotNaN = Double.TryParse(input, out num);
-            if (NotNaN)
+            Boolean bParsed = Double.TryParse(input, out dParsed);
+            if (bParsed)
             {
-                m_dValue = num;
-                FormatAndSetAsBaseText(num);
+                m_dValue = dParsed;
+                FormatAndSetAsBaseText(dParsed);
             }
             else
             {

@@ -12,11 +12,11 @@ namespace Ixmebex.UIControls
     /// </summary>
     public class ValidatingComboBox : ComboBox, IUnitAwareControl
     {
-        UnitAwareControlChangeDelegate ac = null;
+        UnitAwareControlChangeDelegate m_ChangeHandlers = null;
         public event UnitAwareControlChangeDelegate UnitAwareControlChangeEvent
         {
-            add { ac += value; }
-            remove { ac -= value; }
+            add { m_ChangeHandlers += value; }
+            remove { m_ChangeHandlers -= value; }
         }
         bool m_bUserChangedSomething = false;
         bool m_bModified = false;
@@ -108,8 +108,8 @@ namespace Ixmebex.UIControls
             {
                 m_bUserChangedSomething = true;
                 SetUserModifiedState(true);
-                if (ac != null)
-                    ac(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, Name, Text)); // Notify the client we have a new value
+                if (m_ChangeHandlers != null)
+                    m_ChangeHandlers(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, Name, Text)); // Notify the client we have a new value
                 // Return validates at once rather than waiting for focus to leave.
                 if (e.KeyCode == Keys.Return)                           // Validate the new value on each new Return key                
                     ValidateTextBoxAgainstListItems();
@@ -147,8 +147,8 @@ namespace Ixmebex.UIControls
             {
                 for (int i = 0; i < Items.Count; i++)
                 {
-                    string str = Items[i].ToString();
-                    if (String.Compare(queryString, str, true) == 0)     //String strings are equal disregarding case
+                    string itemText = Items[i].ToString();
+                    if (String.Compare(queryString, itemText, true) == 0)     //String strings are equal disregarding case
                     {
                         bResult = true;
                         break;
@@ -172,15 +172,15 @@ namespace Ixmebex.UIControls
                     if (String.Compare(Text, m_LastGoodItem.ToString(), true) != 0)     // Have we modified it from last time to something else (??)
                     {
                         SetUserModifiedState(true);                                     // Only regard this as a changed value if there is a real difference
-                        if (ac != null)
-                            ac(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, Name, Text));
+                        if (m_ChangeHandlers != null)
+                            m_ChangeHandlers(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, Name, Text));
                     }
                 }
                 else  // Last good value was null
                 {
                     SetUserModifiedState(true);
-                    if (ac != null)
-                        ac(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, Name, Text));
+                    if (m_ChangeHandlers != null)
+                        m_ChangeHandlers(this, new UnitAwareControlChangeEventArgs(ChangeType.NewValue, Name, Text));
                 }
             }
             else    // Nope, not in the list
@@ -191,8 +191,8 @@ namespace Ixmebex.UIControls
                     base.Text = m_LastGoodItem.ToString();          // Undo what you just ordered
                 else
                     base.Text = "";                                  // Last was null, fake it
-                if (ac != null)
-                    ac(this, new UnitAwareControlChangeEventArgs(ChangeType.Reset, Name, Text));
+                if (m_ChangeHandlers != null)
+                    m_ChangeHandlers(this, new UnitAwareControlChangeEventArgs(ChangeType.Reset, Name, Text));
             }
             OnValidated(new EventArgs());
         }
@@ -274,11 +274,11 @@ namespace Ixmebex.UIControls
 
         public void FireUACChangeEvent(UnitAwareControlChangeEventArgs value)
         {
-            if (ac != null)
+            if (m_ChangeHandlers != null)
             {
                 value.ControlName = Name;
                 value.ControlValue = Text;
-                ac(this, value);
+                m_ChangeHandlers(this, value);
             }
         }
 
@@ -293,8 +293,8 @@ namespace Ixmebex.UIControls
                 SetUserModifiedState(false);
                 // Bypasses the Text override so undoing is not itself recorded as a set.
                 base.Text = (m_LastGoodItem != null ? m_LastGoodItem.ToString() : "");
-                if (ac != null)
-                    ac(this, new UnitAwareControlChangeEventArgs(ChangeType.Reset, Name, Text));
+                if (m_ChangeHandlers != null)
+                    m_ChangeHandlers(this, new UnitAwareControlChangeEventArgs(ChangeType.Reset, Name, Text));
             }
         }
         #endregion
