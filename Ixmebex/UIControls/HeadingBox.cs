@@ -221,8 +221,8 @@ namespace Ixmebex.UIControls
             InitializeComponent();
 
             // Delegates set up
-            m_NumericBoxHeading.UnitAwareControlChangeEvent += new UnitAwareControlChangeDelegate(m_NumericBoxRange_UnitAwareControlChangeEvent);
-            m_NumericBoxHeading.NumericValidityChangedEvent += new NumericBox.ValidityChangedDelegate(m_NumericBoxRange_NumericValidityChangedEvent);
+            m_NumericBoxHeading.UnitAwareControlChangeEvent += new UnitAwareControlChangeDelegate(m_NumericBoxHeading_UnitAwareControlChangeEvent);
+            m_NumericBoxHeading.NumericValidityChangedEvent += new NumericBox.ValidityChangedDelegate(m_NumericBoxHeading_NumericValidityChangedEvent);
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace Ixmebex.UIControls
         /// <summary>
         /// Any validity change resets the unit label to degrees.
         /// </summary>
-        private void m_NumericBoxRange_NumericValidityChangedEvent(object sender, EventArgs ea)
+        private void m_NumericBoxHeading_NumericValidityChangedEvent(object sender, EventArgs ea)
         {
             SetDisplayedUnitsString();
         }                                  // Set Viewed unit string
@@ -243,7 +243,7 @@ namespace Ixmebex.UIControls
         /// <summary>
         /// Sender is replaced with this control so listeners see the HeadingBox, not the inner box.
         /// </summary>
-        private void m_NumericBoxRange_UnitAwareControlChangeEvent(object sender, UnitAwareControlChangeEventArgs value)
+        private void m_NumericBoxHeading_UnitAwareControlChangeEvent(object sender, UnitAwareControlChangeEventArgs value)
         {
             if (m_ChangeHandlers != null)
                 m_ChangeHandlers(this, value);

@@ -28,44 +28,44 @@ namespace Ixmebex.UIControls
 
         private IContainer components = null;
 
-        private Label m_LabelEastings;
-        private Label m_LabelNorthings;
+        private Label m_LabelLongitude;
+        private Label m_LabelLatitude;
         private DegreesMinutesSeconds m_Longitude;
         private DegreesMinutesSeconds m_Latitude;
 
         private void InitializeComponent()
         {
-            this.m_LabelEastings = new System.Windows.Forms.Label();
-            this.m_LabelNorthings = new System.Windows.Forms.Label();
+            this.m_LabelLongitude = new System.Windows.Forms.Label();
+            this.m_LabelLatitude = new System.Windows.Forms.Label();
             this.m_Longitude = new Ixmebex.UIControls.DegreesMinutesSeconds();
             this.m_Latitude = new Ixmebex.UIControls.DegreesMinutesSeconds();
             this.SuspendLayout();
             // 
-            // m_LabelEastings
+            // m_LabelLongitude
             // 
-            this.m_LabelEastings.AutoSize = true;
-            this.m_LabelEastings.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.m_LabelEastings.ForeColor = System.Drawing.Color.SteelBlue;
-            this.m_LabelEastings.Location = new System.Drawing.Point(-1, 41);
-            this.m_LabelEastings.Margin = new System.Windows.Forms.Padding(3);
-            this.m_LabelEastings.Name = "m_LabelEastings";
-            this.m_LabelEastings.Size = new System.Drawing.Size(62, 15);
-            this.m_LabelEastings.TabIndex = 3;
-            this.m_LabelEastings.Text = "Longitude";
-            this.m_LabelEastings.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.m_LabelLongitude.AutoSize = true;
+            this.m_LabelLongitude.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.m_LabelLongitude.ForeColor = System.Drawing.Color.SteelBlue;
+            this.m_LabelLongitude.Location = new System.Drawing.Point(-1, 41);
+            this.m_LabelLongitude.Margin = new System.Windows.Forms.Padding(3);
+            this.m_LabelLongitude.Name = "m_LabelLongitude";
+            this.m_LabelLongitude.Size = new System.Drawing.Size(62, 15);
+            this.m_LabelLongitude.TabIndex = 3;
+            this.m_LabelLongitude.Text = "Longitude";
+            this.m_LabelLongitude.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // m_LabelNorthings
+            // m_LabelLatitude
             // 
-            this.m_LabelNorthings.AutoSize = true;
-            this.m_LabelNorthings.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.m_LabelNorthings.ForeColor = System.Drawing.Color.SteelBlue;
-            this.m_LabelNorthings.Location = new System.Drawing.Point(10, 6);
-            this.m_LabelNorthings.Margin = new System.Windows.Forms.Padding(3);
-            this.m_LabelNorthings.Name = "m_LabelNorthings";
-            this.m_LabelNorthings.Size = new System.Drawing.Size(51, 15);
-            this.m_LabelNorthings.TabIndex = 4;
-            this.m_LabelNorthings.Text = "Latitude";
-            this.m_LabelNorthings.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.m_LabelLatitude.AutoSize = true;
+            this.m_LabelLatitude.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.m_LabelLatitude.ForeColor = System.Drawing.Color.SteelBlue;
+            this.m_LabelLatitude.Location = new System.Drawing.Point(10, 6);
+            this.m_LabelLatitude.Margin = new System.Windows.Forms.Padding(3);
+            this.m_LabelLatitude.Name = "m_LabelLatitude";
+            this.m_LabelLatitude.Size = new System.Drawing.Size(51, 15);
+            this.m_LabelLatitude.TabIndex = 4;
+            this.m_LabelLatitude.Text = "Latitude";
+            this.m_LabelLatitude.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // m_Longitude
             // 
@@ -113,8 +113,8 @@ namespace Ixmebex.UIControls
             this.BackColor = System.Drawing.Color.Black;
             this.Controls.Add(this.m_Longitude);
             this.Controls.Add(this.m_Latitude);
-            this.Controls.Add(this.m_LabelEastings);
-            this.Controls.Add(this.m_LabelNorthings);
+            this.Controls.Add(this.m_LabelLongitude);
+            this.Controls.Add(this.m_LabelLatitude);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.ForeColor = System.Drawing.Color.LightBlue;
             this.Margin = new System.Windows.Forms.Padding(5);

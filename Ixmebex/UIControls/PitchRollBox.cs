@@ -24,12 +24,12 @@ namespace Ixmebex.UIControls
         /// <summary>
         /// Label beside the Pitch box, containing the word Pitch
         /// </summary>
-        private System.Windows.Forms.Label m_LabelRoll;
+        private System.Windows.Forms.Label m_LabelPitch;
 
         /// <summary>
         /// Label beside the Roll box, containing the word Roll
         /// </summary>
-        private System.Windows.Forms.Label m_LabelPitch;
+        private System.Windows.Forms.Label m_LabelRoll;
 
         /// <summary>
         /// Label containing the displayed Units, in this instance just '°', for the Pitch
@@ -224,10 +224,10 @@ namespace Ixmebex.UIControls
         [Category("Behavior")]
         public String RollLabel
         {
-            // Reads m_LabelPitch, which is the label placed beside the roll box and whose designer
+            // Reads m_LabelRoll, which is the label placed beside the roll box and whose designer
             // text is "Roll".
-            get { return m_LabelPitch.Text; }
-            set { m_LabelPitch.Text = value; }
+            get { return m_LabelRoll.Text; }
+            set { m_LabelRoll.Text = value; }
         }
 
         /// <summary>
@@ -237,10 +237,10 @@ namespace Ixmebex.UIControls
         [Category("Behavior")]
         public String PitchLabel
         {
-            // Reads m_LabelRoll, which is the label placed beside the pitch box and whose designer
+            // Reads m_LabelPitch, which is the label placed beside the pitch box and whose designer
             // text is "Pitch".
-            get { return m_LabelRoll.Text; }
-            set { m_LabelRoll.Text = value; }
+            get { return m_LabelPitch.Text; }
+            set { m_LabelPitch.Text = value; }
         }
 
         #endregion
@@ -422,37 +422,37 @@ namespace Ixmebex.UIControls
         /// </summary>
         private void InitializeComponent()
         {
-            this.m_LabelRoll = new System.Windows.Forms.Label();
             this.m_LabelPitch = new System.Windows.Forms.Label();
+            this.m_LabelRoll = new System.Windows.Forms.Label();
             this.m_UnitPitch = new System.Windows.Forms.Label();
             this.m_UnitRoll = new System.Windows.Forms.Label();
             this.m_NumericBoxPitch = new NumericBox();
             this.m_NumericBoxRoll = new NumericBox();
             this.SuspendLayout();
 
-            // m_LabelRoll
-            this.m_LabelRoll.AutoSize = true;
-            this.m_LabelRoll.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.m_LabelRoll.ForeColor = System.Drawing.Color.SteelBlue;
-            this.m_LabelRoll.Location = new System.Drawing.Point(16, 6);
-            this.m_LabelRoll.Margin = new System.Windows.Forms.Padding(3);
-            this.m_LabelRoll.Name = "m_LabelRoll";
-            this.m_LabelRoll.Size = new System.Drawing.Size(34, 15);
-            this.m_LabelRoll.TabIndex = 8;
-            this.m_LabelRoll.Text = "Pitch";
-            this.m_LabelRoll.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-
             // m_LabelPitch
             this.m_LabelPitch.AutoSize = true;
             this.m_LabelPitch.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.m_LabelPitch.ForeColor = System.Drawing.Color.SteelBlue;
-            this.m_LabelPitch.Location = new System.Drawing.Point(21, 42);
+            this.m_LabelPitch.Location = new System.Drawing.Point(16, 6);
             this.m_LabelPitch.Margin = new System.Windows.Forms.Padding(3);
             this.m_LabelPitch.Name = "m_LabelPitch";
-            this.m_LabelPitch.Size = new System.Drawing.Size(29, 15);
-            this.m_LabelPitch.TabIndex = 7;
-            this.m_LabelPitch.Text = "Roll";
+            this.m_LabelPitch.Size = new System.Drawing.Size(34, 15);
+            this.m_LabelPitch.TabIndex = 8;
+            this.m_LabelPitch.Text = "Pitch";
             this.m_LabelPitch.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+
+            // m_LabelRoll
+            this.m_LabelRoll.AutoSize = true;
+            this.m_LabelRoll.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.m_LabelRoll.ForeColor = System.Drawing.Color.SteelBlue;
+            this.m_LabelRoll.Location = new System.Drawing.Point(21, 42);
+            this.m_LabelRoll.Margin = new System.Windows.Forms.Padding(3);
+            this.m_LabelRoll.Name = "m_LabelRoll";
+            this.m_LabelRoll.Size = new System.Drawing.Size(29, 15);
+            this.m_LabelRoll.TabIndex = 7;
+            this.m_LabelRoll.Text = "Roll";
+            this.m_LabelRoll.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 
             // m_UnitPitch
             this.m_UnitPitch.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
@@ -537,8 +537,8 @@ namespace Ixmebex.UIControls
             this.BackColor = System.Drawing.Color.Black;
             this.Controls.Add(this.m_NumericBoxPitch);
             this.Controls.Add(this.m_NumericBoxRoll);
-            this.Controls.Add(this.m_LabelRoll);
             this.Controls.Add(this.m_LabelPitch);
+            this.Controls.Add(this.m_LabelRoll);
             this.Controls.Add(this.m_UnitPitch);
             this.Controls.Add(this.m_UnitRoll);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

@@ -83,7 +83,7 @@ namespace Ixmebex.UIControls
             m_ForeColorBeforeEdit = ForeColor;
 
             InitializeComponent();
-            this.KeyDown += new KeyEventHandler(StandardTextBox_KeyDown);
+            this.KeyDown += new KeyEventHandler(StandardDateTimePicker_KeyDown);
         }
         /// <summary>
         /// Assigns Text directly, so no modified flag, highlight or change event follows.
@@ -109,7 +109,7 @@ namespace Ixmebex.UIControls
         /// Escape undoes. Navigation and Return keys only revalidate. Any other key counts as an
         /// edit and raises NewValue with the Text as it is before the key is applied.
         /// </summary>
-        private void StandardTextBox_KeyDown(object sender, KeyEventArgs e)
+        private void StandardDateTimePicker_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)
             {
