@@ -33,8 +33,7 @@ namespace Ixmebex.UIControls
                 4,  5,  6,  7,  
                 8,  9,  10, 11, 12
             };
-            TypeConverter.StandardValuesCollection svc = new TypeConverter.StandardValuesCollection(items);
-            return svc;
+            return new TypeConverter.StandardValuesCollection(items);
         }
     }
 
