@@ -104,8 +104,8 @@ namespace Ixmebex.UIControls
                 bool IsArrowKeys = (wParamKey == Keys.Up || wParamKey == Keys.Down ||
                 wParamKey == Keys.Left || wParamKey == Keys.Right) ? true : false;
 
-                // Key code 13 is Enter. It is let through so OnKeyPress can commit the value.
-                bool IsReturnKey = (msgKeyCode == 13) ? true : false;
+                // Enter is let through so OnKeyPress can commit the value.
+                bool IsReturnKey = (wParamKey == Keys.Return) ? true : false;
                 if (IsNumber | IsDelete | IsBack | IsArrowKeys | IsHome | IsEnd |
                     IsCtrlC | IsCtrlX | IsCtrlV | IsCtrlZ | IsReturnKey | IsEscape)
                 {
@@ -150,7 +150,7 @@ namespace Ixmebex.UIControls
                 string s = GetPossibleText(strPasted);
                 if (!IsValidFormat(s))
                 {
-                    m.Result = (IntPtr)0;
+                    m.Result = IntPtr.Zero;
                     return;
                 }
 
