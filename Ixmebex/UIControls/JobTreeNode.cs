@@ -37,16 +37,16 @@ namespace Ixmebex.UIControls
             // null BaseUIDNode throws here rather than returning false.
             if ( this.Label != node.Name || !(this.BaseUIDNode.CompletelyEquals(node))) return (false);
 
-            int n_children = this.Nodes.Count;
-            if (n_children != node.ChildUIDNodes.Count) return (false);
+            int nChildren = this.Nodes.Count;
+            if (nChildren != node.ChildUIDNodes.Count) return (false);
 
-            for (int i = 0; i < n_children; i++)
+            for (int i = 0; i < nChildren; i++)
             {
                 // Children are compared by position, so the same nodes in another order do not
                 // match. A child that is not a JobTreeNode becomes null and throws.
                 JobTreeNode child = this.Nodes[i] as JobTreeNode;
-                BaseUIDNode child2 = node.ChildUIDNodes[i];
-                if (!child.CompletelyEquals(child2))
+                BaseUIDNode childUIDNode = node.ChildUIDNodes[i];
+                if (!child.CompletelyEquals(childUIDNode))
                 {
                     res = false;
                     break;

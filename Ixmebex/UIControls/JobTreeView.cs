@@ -845,27 +845,27 @@ namespace Ixmebex.UIControls
         /// <summary>
         /// Determine if the 'Expanded' flag is set to true in the TreeNode object or if special nodes (i.e. Root node)
         /// </summary>
-        /// <param name="parent">The UID node the tree node is for.</param>
+        /// <param name="uidNode">The UID node the tree node is for.</param>
         /// <returns>True if the tree node should be expanded, false otherwise.</returns>
-        private Boolean NodeShouldBeExpanded(BaseUIDNode parent)
+        private Boolean NodeShouldBeExpanded(BaseUIDNode uidNode)
         {
-            bool bSould = parent.Expanded;
+            bool bShould = uidNode.Expanded;
 
-            if (parent != null)
+            if (uidNode != null)
             {
                 // Root and category nodes ignore their saved flag and always open. Every other
                 // node follows its Expanded value, which the expand and collapse handlers keep
                 // current.
-                if (((parent is RootUIDNode)) ||
-                    ((parent is TrackerRootUIDNode)) ||
-                    ((parent is ArraysRootUIDNode)) ||
-                    ((parent is MobilesRootUIDNode)))
+                if (((uidNode is RootUIDNode)) ||
+                    ((uidNode is TrackerRootUIDNode)) ||
+                    ((uidNode is ArraysRootUIDNode)) ||
+                    ((uidNode is MobilesRootUIDNode)))
                 {
-                    bSould = true;
+                    bShould = true;
                 }
             }
 
-            return bSould;
+            return bShould;
         }
         /// <summary>
         /// Helper factory method used to create a new tree node with the correct icon, colour and context menu from a job UID node.
@@ -1034,10 +1034,10 @@ namespace Ixmebex.UIControls
         private void DeleteSelectedVehicleDevice()
         {
             // Device can be deleted at any time
-            ReferenceFrameUID selectedVesselRF = GetSelectedNode() as ReferenceFrameUID;
-            if (selectedVesselRF != null)
+            ReferenceFrameUID selectedDeviceRF = GetSelectedNode() as ReferenceFrameUID;
+            if (selectedDeviceRF != null)
             {
-                m_IUISubscriptionProxy.DeleteReferenceFrame(selectedVesselRF);
+                m_IUISubscriptionProxy.DeleteReferenceFrame(selectedDeviceRF);
             }
         }
         
