@@ -1205,21 +1205,20 @@ namespace Ixmebex.UIControls
                 int obsOffset = (int)ImageProvider.ImageType.ObsType;
 
                 ReferenceFrameUID rfUID = null;
-                ObservationUIDNode obuUIDNode = (ObservationUIDNode)uidNode;
 
                 // An observation may hang directly under a reference frame node or under an
                 // observation group, and the frame is taken from whichever applies. If the parent
                 // is neither, rfUID stays null and the icon falls back to ObsType plus the default
                 // image type.
-                BaseUIDNode parent = m_JobUIDTree.FindNodeByTreeUID(obuUIDNode.ParentTreeNodeUID);
+                BaseUIDNode parent = m_JobUIDTree.FindNodeByTreeUID(uidNode.ParentTreeNodeUID);
                 if (parent is ObservationGroupUIDNode)
                 {
                     // The source reference frame UID is the parent parent UID uidNode.ParentTreeNodeUID= the obs series UID         
-                    rfUID = ((ObservationGroupUIDNode)parent).ParentTreeNodeUID as ReferenceFrameUID;
+                    rfUID = parent.ParentTreeNodeUID as ReferenceFrameUID;
                 }
                 else if ((parent is ReferenceFrameUIDNode))
                 {
-                    rfUID = ((ReferenceFrameUIDNode)parent).TreeNodeUID as ReferenceFrameUID;
+                    rfUID = parent.TreeNodeUID as ReferenceFrameUID;
                 }
                 imageIndex = obsOffset + (int)GetImageTypeForReferenceFrameUID(rfUID);
 
