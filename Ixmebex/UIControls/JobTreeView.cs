@@ -1147,7 +1147,7 @@ namespace Ixmebex.UIControls
         {
             // These defaults apply to node kinds not matched below: index 0 and the tree's own
             // text colour.
-            nodeTextColor = m_TreeView.ForeColor; ;
+            nodeTextColor = m_TreeView.ForeColor;
             imageIndex = 0;
 
             if (uidNode is MobilesRootUIDNode)
