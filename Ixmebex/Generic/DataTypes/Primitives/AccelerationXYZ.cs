@@ -73,7 +73,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
         /// <param name="e">The element under which we will serialise our data.</param>
         public override void SaveToXML(ref XmlDocument doc, ref XmlElement e)
         {
-            XmlElement mItem = null;     // node used to hold the item.
+            XmlElement itemNode = null;     // node used to hold the item.
             XmlElement parent;
 
             parent = null;
@@ -85,17 +85,17 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 
             // Children are written as X, Y, Z for indexes 0, 1, 2, matching the X, Y and Z
             // properties.
-            mItem = doc.CreateElement("X");
-            parent.AppendChild(mItem);
-            SaveToVectorItemXML(0, ref doc, ref mItem);
+            itemNode = doc.CreateElement("X");
+            parent.AppendChild(itemNode);
+            SaveToVectorItemXML(0, ref doc, ref itemNode);
 
-            mItem = doc.CreateElement("Y");
-            parent.AppendChild(mItem);
-            SaveToVectorItemXML(1, ref doc, ref mItem);
+            itemNode = doc.CreateElement("Y");
+            parent.AppendChild(itemNode);
+            SaveToVectorItemXML(1, ref doc, ref itemNode);
 
-            mItem = doc.CreateElement("Z");
-            parent.AppendChild(mItem);
-            SaveToVectorItemXML(2, ref doc, ref mItem);
+            itemNode = doc.CreateElement("Z");
+            parent.AppendChild(itemNode);
+            SaveToVectorItemXML(2, ref doc, ref itemNode);
         }
 
         [Category("AccelerationXYZ"), Description("X Acceleration"), DefaultValue(0)]
