@@ -27,15 +27,13 @@ namespace Ixmebex.Generic.DataTypes.Primitives
             : base(vals)
         {
             //check the only being made with initial values length == 3
-            IndexOutOfRangeException iore = null;
 
             // The base constructor has already taken the array by the time this runs, so a wrong
             // length is only rejected afterwards. Any length other than 3 throws, e.g. {1.0, 2.0}
             // or {1, 2, 3, 4}.
             if (vals.Length != 3)
             {
-                iore = new IndexOutOfRangeException("Error constructing AccelerationXYZ() with an array length != 3");
-                throw iore;
+                throw new IndexOutOfRangeException("Error constructing AccelerationXYZ() with an array length != 3");
             }
         }
 
@@ -75,8 +73,6 @@ namespace Ixmebex.Generic.DataTypes.Primitives
         {
             XmlElement itemNode = null;     // node used to hold the item.
             XmlElement parent;
-
-            parent = null;
 
             // The wrapper element is named after the runtime type's full name, so a derived class
             // saves under its own name, not this one.
