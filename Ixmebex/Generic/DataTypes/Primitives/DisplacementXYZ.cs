@@ -36,8 +36,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 			// rejected only afterwards, with IndexOutOfRangeException.
 			if(vals.Length != 3)
 			{
-				IndexOutOfRangeException exception = new IndexOutOfRangeException("Error constructing DisplacementXYZ() with an array length != 3");
-				throw(exception);		
+				throw new IndexOutOfRangeException("Error constructing DisplacementXYZ() with an array length != 3");
 			}
 		}
 

@@ -36,8 +36,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 			// length throws only after the base has been built.
 			if(vals.Length != 3)
 			{
-				IndexOutOfRangeException exception = new IndexOutOfRangeException("Error constructing LatLong() with an array length != 3");
-				throw(exception);		
+				throw new IndexOutOfRangeException("Error constructing LatLong() with an array length != 3");
 			}
 		}
 

@@ -45,8 +45,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 			// afterwards with IndexOutOfRangeException.
 			if(vals.Length != 3)
 			{
-				IndexOutOfRangeException exception = new IndexOutOfRangeException("Error constructing PitchRollHeading() with an array length != 3");
-				throw(exception);		
+				throw new IndexOutOfRangeException("Error constructing PitchRollHeading() with an array length != 3");
 			}
 		}
 

@@ -35,8 +35,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 			// check throws.
 			if(vals.Length != 2)
 			{
-				IndexOutOfRangeException exception = new IndexOutOfRangeException("Error constructing PositionXY() with an array length != 2");
-				throw(exception);		
+				throw new IndexOutOfRangeException("Error constructing PositionXY() with an array length != 2");
 			}
 		}
 

@@ -46,8 +46,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 			// afterwards with IndexOutOfRangeException.
 			if(vals.Length != 3)
 			{
-				IndexOutOfRangeException exception = new IndexOutOfRangeException("Error constructing PositionXYZ() with an array length != 3");
-				throw(exception);		
+				throw new IndexOutOfRangeException("Error constructing PositionXYZ() with an array length != 3");
 			}
 		}
 

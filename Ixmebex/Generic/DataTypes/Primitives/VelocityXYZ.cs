@@ -36,8 +36,7 @@ namespace Ixmebex.Generic.DataTypes.Primitives
 			// rejected afterwards with IndexOutOfRangeException.
 			if(vals.Length != 3)
 			{
-				IndexOutOfRangeException exception = new IndexOutOfRangeException("Error constructing VelocityXYZ() with an array length != 3");
-				throw(exception);		
+				throw new IndexOutOfRangeException("Error constructing VelocityXYZ() with an array length != 3");
 			}
 		}
 
